@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holder for CarriageSliderContext.
+/// </summary>
+public class CarriagesliderHolder : BaseHolder<CarriageSliderContext>
+{ }

@@ -1,0 +1,5 @@
+/// <summary>
+/// Holder for StationContext.
+/// </summary>
+public class StationContextHolder : BaseHolder<StationContext>
+{ }
