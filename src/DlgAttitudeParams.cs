@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Attitude parameters of NPC conversations.
+/// </summary>
+[Serializable]
+public class DlgAttitudeParams
+{
+}
