@@ -23,7 +23,7 @@ public class SoundManager
 
 	public Sound SoundTrack { get; private set; }
 	public Sound SoundAmbient { get; private set; }
-	public TrainSound TrainSoundObj { get; private set; }
+	public TrainSound TrainSoundObj { get; private set; } = new TrainSound();
 	
 	private ESceneType _lastSceneType = ESceneType.MainMenu;
 
@@ -84,8 +84,8 @@ public class SoundManager
 
 	public void Load()
 	{
-		// Returns early when the prefab has no UISounds, which also leaves TrainSoundObj null;
-		// Update then fails once dt is nonzero.
+		// Returns early when the prefab has no UISounds, which leaves TrainSoundObj with no
+		// sounds.
 		UISounds uiSounds = SpecialModifiersGUI.Context.PrefUISounds.GetComponent<UISounds>();
 		
 		if(uiSounds == null)

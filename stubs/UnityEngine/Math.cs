@@ -176,6 +176,23 @@ namespace UnityEngine
         }
     }
 
+    [Serializable]
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+    }
+
     public static class Mathf
     {
         public static float Clamp(float value, float min, float max)

@@ -1,0 +1,10 @@
+/// <summary>
+/// The kinds of scene the game runs in.
+/// </summary>
+public enum ESceneType
+{
+    MainMenu,
+    WorldMap,
+    Station,
+    Action
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds the GUI settings.
+/// </summary>
+public class SpecialModifiersGUIHolder : BaseSpecialModifiersContextHolder<SpecialModifiersGUIContext>
+{
+}

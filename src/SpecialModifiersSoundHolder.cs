@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds the sound settings.
+/// </summary>
+public class SpecialModifiersSoundHolder : BaseSpecialModifiersContextHolder<SpecialModifiersSoundContext>
+{
+}
