@@ -8,7 +8,13 @@ public class Game : MonoBehaviour
 {
     public static Game Instance { get; private set; }
 
+    /// <summary>
+    /// Hi-res textures need this much graphics memory, in MB.
+    /// </summary>
+    private const int HiResTexturesMemorySize = 2048;
+
     public static SoundManager soundManager;
+    public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
     public static BaseRandom random
@@ -29,6 +35,24 @@ public class Game : MonoBehaviour
         get { return Time.unscaledDeltaTime; }
     }
 
+    public static bool CanUseHiResTextures
+    {
+        get { return SystemInfo.graphicsMemorySize >= HiResTexturesMemorySize; }
+    }
+
+    /// <summary>
+    /// The option of hi-res textures, in effect at once; never on where they can't be used.
+    /// </summary>
+    public static bool UseHiResTextures
+    {
+        get { return CanUseHiResTextures && Options.GetBool("UseHiResTextures", true); }
+        set
+        {
+            Options.SetBool("UseHiResTextures", value);
+            QualitySettings.masterTextureLimit = UseHiResTextures ? 0 : 1;
+        }
+    }
+
     public static void StopTime()
     {
         Time.timeScale = 0;
@@ -40,7 +64,7 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes what is missing of the game's hub, the UI and the sound manager.
+    /// Makes what is missing of the game's hub, the UI, the statistics and the sound manager.
     /// </summary>
     public static void Create()
     {
@@ -53,6 +77,10 @@ public class Game : MonoBehaviour
         if (!UIManager.IsAlive)
         {
             UIManager.Create();
+        }
+        if (statisticManager == null)
+        {
+            statisticManager = new StatisticManager();
         }
         if (soundManager == null)
         {

@@ -29,4 +29,66 @@ public static class Options
     {
         get { return GetBool("UISoundEnable", true); }
     }
+
+    public static bool UseRealtimeShadows
+    {
+        get { return GetBool("UseRealtimeShadows", SpecialModifiers.Context.useHardwareShadows); }
+        set { SetBool("UseRealtimeShadows", value); }
+    }
+
+    public static bool FullScreen
+    {
+        get { return GetBool("FullScreen", true); }
+        set { SetBool("FullScreen", value); }
+    }
+
+    public static bool RunInBackground
+    {
+        get { return GetBool("RunInBackground", false); }
+        set { SetBool("RunInBackground", value); }
+    }
+
+    public static ELLanguage Language
+    {
+        get { return (ELLanguage)PlayerPrefs.GetInt("Language", (int)ELLanguage.English); }
+        set { PlayerPrefs.SetInt("Language", (int)value); }
+    }
+
+    public static EUnitsSystem UnitsSystem
+    {
+        get { return (EUnitsSystem)PlayerPrefs.GetInt("UnitsSystem", (int)EUnitsSystem.Imperial); }
+        set { PlayerPrefs.SetInt("UnitsSystem", (int)value); }
+    }
+
+    public static bool ScreenBorderAutoScrolling
+    {
+        get { return GetBool("ScreenBorderAutoScrolling", true); }
+        set { SetBool("ScreenBorderAutoScrolling", value); }
+    }
+
+    public static bool AutomaticallyBuyCoal
+    {
+        get { return GetBool("AutomaticallyBuyCoal", true); }
+        set { SetBool("AutomaticallyBuyCoal", value); }
+    }
+
+    public static bool ShowMonthlyReport
+    {
+        get { return GetBool("ShowMonthlyReport", true); }
+        set { SetBool("ShowMonthlyReport", value); }
+    }
+
+    /// <summary>
+    /// Puts the options into effect: running in the background and the shadows.
+    /// </summary>
+    public static void Apply()
+    {
+        Application.runInBackground = RunInBackground;
+        QualitySettings.shadows = UseRealtimeShadows ? ShadowQuality.All : ShadowQuality.Disable;
+    }
+
+    public static void Save()
+    {
+        PlayerPrefs.Save();
+    }
 }

@@ -19,6 +19,8 @@ public class UIManager : MonoBehaviour
     private Transform nuRoot;
     [SerializeField]
     private ToolTipManager toolTipManager;
+    [SerializeField]
+    private NUGameOptionsDialog2 gameOptionsDialog2;
 
     public Transform NURoot
     {
@@ -28,6 +30,11 @@ public class UIManager : MonoBehaviour
     public ToolTipManager ToolTipManager
     {
         get { return toolTipManager; }
+    }
+
+    public NUGameOptionsDialog2 GameOptionsDialog2
+    {
+        get { return gameOptionsDialog2; }
     }
 
     public NUDimmer Dimmer { get; private set; }
@@ -41,6 +48,12 @@ public class UIManager : MonoBehaviour
     {
         instance = this;
         Dimmer = NUDimmer.Create();
+        // Each dialog wakes once, so that its Awake has filled it in, and stays hidden until shown.
+        foreach (NUDialogBase dialog in nuRoot.GetComponentsInChildren<NUDialogBase>(true))
+        {
+            dialog.gameObject.SetActive(true);
+            dialog.gameObject.SetActive(false);
+        }
     }
 
     private void OnDestroy()

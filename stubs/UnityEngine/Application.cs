@@ -19,6 +19,8 @@ namespace UnityEngine
 
         public static readonly List<string> openedURLs = new List<string>();
 
+        public static bool runInBackground;
+
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "GamePersistentData");
 
         internal static void Log(LogType type, object message)

@@ -3,7 +3,9 @@
 // { "name": "X", "active": true, "components": [ { "type": "TypeName", "field": value, ... } ],
 //   "children": [ { ...same shape... }, { "prefab": "Other/Asset" } ] }
 // A field of an engine object type takes a path inside the asset ("" is its root), "res:Path" for
-// another asset, or, for art (Sprite, AudioClip), a blank placeholder of that name.
+// another asset, or, for art (Sprite, AudioClip), a blank placeholder of that name. An event field
+// (Button.onClick, ...) takes the calls that the inspector wires:
+// [ { "target": "path", "method": "Handler", "argument": "path or literal" } ].
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +14,7 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -48,7 +51,7 @@ namespace UnityEngine
                 ContractResolver = new FieldResolver(),
                 ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
                 ObjectCreationHandling = ObjectCreationHandling.Replace,
-                Converters = { new ObjectReferenceConverter(asset) }
+                Converters = { new ObjectReferenceConverter(asset), new EventConverter(asset) }
             });
             foreach (KeyValuePair<Component, JObject> entry in pending)
             {
@@ -189,22 +192,81 @@ namespace UnityEngine
                     return art;
                 }
                 string path = (string)token;
-                Transform found;
-                if (path.StartsWith("res:"))
-                {
-                    var asset = Load(path.Substring(4)) as GameObject;
-                    found = asset == null ? null : asset.transform;
-                }
-                else
-                {
-                    found = _root.transform.Find(path);
-                }
+                Transform found = FindPath(_root, path);
                 Object result = found == null ? null
                     : objectType == typeof(GameObject) || objectType == typeof(Object) ? found.gameObject
                     : (Object)found.GetComponent(objectType);
                 if (result == null)
                 {
                     throw new InvalidDataException("No " + objectType.Name + " at \"" + path + "\" in " + _root.name);
+                }
+                return result;
+            }
+        }
+
+        private static Transform FindPath(GameObject root, string path)
+        {
+            if (path.StartsWith("res:"))
+            {
+                var asset = Load(path.Substring(4)) as GameObject;
+                return asset == null ? null : asset.transform;
+            }
+            return root.transform.Find(path);
+        }
+
+        /// <summary>
+        /// Reads an event's wired calls: the target component is the one on the target object
+        /// that has the method; an argument of an engine object type is a path like any other.
+        /// </summary>
+        private class EventConverter : JsonConverter
+        {
+            private readonly GameObject _root;
+
+            public EventConverter(GameObject root)
+            {
+                _root = root;
+            }
+
+            public override bool CanConvert(Type objectType)
+            {
+                return typeof(UnityEventBase).IsAssignableFrom(objectType);
+            }
+
+            public override bool CanWrite
+            {
+                get { return false; }
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                var result = (UnityEventBase)Activator.CreateInstance(objectType, true);
+                foreach (JObject call in JArray.Load(reader))
+                {
+                    string path = (string)call["target"], method = (string)call["method"];
+                    Transform target = FindPath(_root, path);
+                    Component component = target == null ? null
+                        : target.GetComponents<Component>().FirstOrDefault(c => PersistentCall.FindMethod(c.GetType(), method) != null);
+                    if (component == null)
+                    {
+                        throw new InvalidDataException("No " + method + " at \"" + path + "\" in " + _root.name);
+                    }
+                    var persistent = new PersistentCall { target = component, methodName = method };
+                    JToken argument = call["argument"];
+                    Type parameter = PersistentCall.FindMethod(component.GetType(), method).GetParameters().Select(p => p.ParameterType).FirstOrDefault();
+                    if (argument != null && parameter != null && typeof(Object).IsAssignableFrom(parameter))
+                    {
+                        persistent.objectArgument = (Object)argument.ToObject(parameter, serializer);
+                    }
+                    else if (argument != null)
+                    {
+                        persistent.argument = (string)argument;
+                    }
+                    result.m_PersistentCalls.Add(persistent);
                 }
                 return result;
             }
