@@ -17,6 +17,27 @@ public class Game : MonoBehaviour
     public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
+    /// <summary>
+    /// True until the first entry to the main menu has ended (the logos have been shown).
+    /// </summary>
+    public static bool isEntryStart = true;
+
+    /// <summary>
+    /// Set by the tests, which skip what only a player's start needs.
+    /// </summary>
+    public static bool IsUnitTestRunning;
+
+    /// <summary>
+    /// The name of the game scene being played; null in the main menu.
+    /// </summary>
+    public string currentScene;
+
+    public static ESceneType SceneType
+    {
+        get { return sceneType; }
+        set { sceneType = value; }
+    }
+
     public static BaseRandom random
     {
         get { return GameRandom.random; }
@@ -61,6 +82,38 @@ public class Game : MonoBehaviour
     public static void ResumeTime()
     {
         Time.timeScale = 1;
+    }
+
+    /// <summary>
+    /// What the game checks and sets at launch: the frame rate limit and the options.
+    /// </summary>
+    public static void LaunchChecks()
+    {
+        SpecialModifiersContext context = SpecialModifiers.Context;
+        Application.targetFrameRate = context.EnableFpsRestriction60 ? context.maxFps : -1;
+        Options.Apply();
+    }
+
+    /// <summary>
+    /// A new scene has started: the dialogs of the scene before are closed.
+    /// </summary>
+    public void OnNewSceneLoad()
+    {
+        UIManager.instance.HideDialogs();
+    }
+
+    /// <summary>
+    /// Continues the game of the slot: its data is restored and its scene loaded.
+    /// </summary>
+    public static void LoadGame(SaveGameProvider.Slot slot)
+    {
+        Options.CurrentGameGuid = slot.ssd.gameGuid;
+        NUScreenLoader.LoadScene(slot.ssd.sceneName);
+    }
+
+    public static void Exit()
+    {
+        Application.Quit();
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A dialog with a caption and a close button. Showing it applies its customization; the close
-/// button calls OnCloseAction, which hides it.
+/// button calls OnCloseAction.
 /// </summary>
 public class NUDialog<T> : NUDialogBase where T : NUDialog<T>
 {
@@ -50,10 +50,5 @@ public class NUDialog<T> : NUDialogBase where T : NUDialog<T>
             Caption = customize.caption;
         }
         base.Show(show);
-    }
-
-    public virtual void OnCloseAction()
-    {
-        Show(false);
     }
 }

@@ -17,4 +17,12 @@ public class NUDialogBase : MonoBehaviour
             UIManager.instance.Dimmer.Deactivate(this);
         }
     }
+
+    /// <summary>
+    /// What closing the dialog does: it hides it.
+    /// </summary>
+    public virtual void OnCloseAction()
+    {
+        Show(false);
+    }
 }

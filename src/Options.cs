@@ -79,6 +79,15 @@ public static class Options
     }
 
     /// <summary>
+    /// The guid of the game being played.
+    /// </summary>
+    public static string CurrentGameGuid
+    {
+        get { return PlayerPrefs.GetString("CurrentGameGuid", null); }
+        set { PlayerPrefs.SetString("CurrentGameGuid", value); }
+    }
+
+    /// <summary>
     /// Puts the options into effect: running in the background and the shadows.
     /// </summary>
     public static void Apply()

@@ -10,6 +10,8 @@ public class UIManager : MonoBehaviour
 
     public static UIManager instance { get; private set; }
 
+    public static readonly MessagePool messagePool = new MessagePool();
+
     public static bool IsAlive
     {
         get { return instance != null; }
@@ -20,7 +22,17 @@ public class UIManager : MonoBehaviour
     [SerializeField]
     private ToolTipManager toolTipManager;
     [SerializeField]
+    private GameObject gamePanels;
+    [SerializeField]
     private NUGameOptionsDialog2 gameOptionsDialog2;
+    [SerializeField]
+    private NewGameDialog3 newGameDialog3;
+    [SerializeField]
+    private NUSaveLoadDialog2 saveLoadDialog;
+    [SerializeField]
+    private ScoreDialog scoreDialog;
+    [SerializeField]
+    private Credits credits;
 
     public Transform NURoot
     {
@@ -35,6 +47,26 @@ public class UIManager : MonoBehaviour
     public NUGameOptionsDialog2 GameOptionsDialog2
     {
         get { return gameOptionsDialog2; }
+    }
+
+    public NewGameDialog3 NewGameDialog3
+    {
+        get { return newGameDialog3; }
+    }
+
+    public NUSaveLoadDialog2 SaveLoadDialog
+    {
+        get { return saveLoadDialog; }
+    }
+
+    public ScoreDialog ScoreDialog
+    {
+        get { return scoreDialog; }
+    }
+
+    public Credits Credits
+    {
+        get { return credits; }
     }
 
     public NUDimmer Dimmer { get; private set; }
@@ -53,6 +85,30 @@ public class UIManager : MonoBehaviour
         {
             dialog.gameObject.SetActive(true);
             dialog.gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// The game's panels are hidden in the main menu.
+    /// </summary>
+    public void OnEnterMainMenu()
+    {
+        gamePanels.SetActive(false);
+    }
+
+    public void OnLeaveMainMenu()
+    {
+        gamePanels.SetActive(true);
+    }
+
+    /// <summary>
+    /// Closes the dialogs left open by the scene before.
+    /// </summary>
+    public void HideDialogs()
+    {
+        foreach (NUDialogBase dialog in nuRoot.GetComponentsInChildren<NUDialogBase>())
+        {
+            dialog.Show(false);
         }
     }
 

@@ -20,6 +20,7 @@ namespace UnityEngine
         public static readonly List<string> openedURLs = new List<string>();
 
         public static bool runInBackground;
+        public static int targetFrameRate = -1;
 
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "GamePersistentData");
 

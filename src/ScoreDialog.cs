@@ -1,0 +1,6 @@
+/// <summary>
+/// The dialog of the leaderboards.
+/// </summary>
+public class ScoreDialog : NUDialog<ScoreDialog>
+{
+}
