@@ -1,10 +1,34 @@
+using Steamworks;
+
 /// <summary>
-/// Steam achievements and leaderboards. SteamManager makes it once Steam is up and updates it every
-/// frame.
+/// Steam achievements, stats and leaderboards. SteamManager makes it once Steam is up and updates
+/// it every frame, which runs the leaderboards' loading.
 /// </summary>
 public class SALManager
 {
+    public LeaderboardManager Leaderboards { get; private set; }
+
+    public SALManager()
+    {
+        Leaderboards = new LeaderboardManager();
+    }
+
     public void Update(float dt)
     {
+        Leaderboards.Update(dt);
+    }
+
+    public static void UnlockAchievement(EAchievement achievement)
+    {
+        SteamUserStats.SetAchievement(achievement.ToString());
+        SteamUserStats.StoreStats();
+    }
+
+    public static void IncrementStat(EStat stat, int increment)
+    {
+        int value;
+        SteamUserStats.GetStat(stat.ToString(), out value);
+        SteamUserStats.SetStat(stat.ToString(), value + increment);
+        SteamUserStats.StoreStats();
     }
 }

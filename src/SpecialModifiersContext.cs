@@ -100,9 +100,26 @@ public class SpecialModifiersContext : BaseSpecialModifiersContext {
     /// </summary>
     [System.Serializable]
     public class ScoreBoard {
+        public enum EMarkType { None, OnVictory }
+
+        public string id;
+        public string name;
+        public EMarkType markType;
+        public int dayMark;
         [Range(0, 1)]
         public float scorePercentage;
         public Color levelColor;
+
+        public ScoreBoard() { }
+
+        public ScoreBoard(ScoreBoard other) {
+            id = other.id;
+            name = other.name;
+            markType = other.markType;
+            dayMark = other.dayMark;
+            scorePercentage = other.scorePercentage;
+            levelColor = other.levelColor;
+        }
     }
 
     public ScoreBoard[] scoreBoards;

@@ -8,6 +8,11 @@ public static class UIHelper
     private const float LineHeight = 20;
 
     /// <summary>
+    /// The colour of highlighted text.
+    /// </summary>
+    public static readonly Color ClrHighlight = new Color(1, 0.8f, 0.2f);
+
+    /// <summary>
     /// The width of the debug lines that DrawLine draws.
     /// </summary>
     public static float CurrentWidth = 100;

@@ -24,6 +24,8 @@ public class UIManager : MonoBehaviour
     [SerializeField]
     private GameObject gamePanels;
     [SerializeField]
+    private NUInfoPanel infoPanel;
+    [SerializeField]
     private NUGameOptionsDialog2 gameOptionsDialog2;
     [SerializeField]
     private NewGameDialog3 newGameDialog3;
@@ -47,6 +49,11 @@ public class UIManager : MonoBehaviour
     public NUGameOptionsDialog2 GameOptionsDialog2
     {
         get { return gameOptionsDialog2; }
+    }
+
+    public NUInfoPanel InfoPanel
+    {
+        get { return infoPanel; }
     }
 
     public NewGameDialog3 NewGameDialog3

@@ -25,6 +25,7 @@ public class MainMenuSceneTest
     [SetUp]
     public void LoadMenuScene()
     {
+        TestHelper.BehindLicenceCheck();
         Application.persistentDataPath = TestHelper.FreshFolder();
         Options.CurrentGameGuid = null;
         var root = new GameObject("MainMenu");

@@ -14,6 +14,14 @@ public class SteamManagerTest
         var logs = new List<string>();
         Application.LogCallback capture = (text, stack, type) => logs.Add(text);
         Application.logMessageReceived += capture;
+        // The boot scene starts with no SteamManager.
+        foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
+        {
+            if (behaviour.GetType().Name == "SteamManager")
+            {
+                Object.Destroy(behaviour.gameObject);
+            }
+        }
         int quits = Application.quitCount;
         int loads = SceneManager.loadCount;
         var go = new GameObject("SteamManager");

@@ -8,6 +8,16 @@ using UnityEngine;
 /// </summary>
 public static class TestHelper
 {
+    /// <summary>
+    /// Where tests begin: the boot scene's SteamManager has started Steam, its licence check has
+    /// stopped the boot, and what follows the check (SALManager) is made as the boot would.
+    /// </summary>
+    public static void BehindLicenceCheck()
+    {
+        System.Type.GetType("SteamManager, Game", true).GetProperty("Instance").GetValue(null);
+        Singleton<SALManager>.Init();
+    }
+
     public static string FreshFolder()
     {
         string path = Path.Combine(Path.GetTempPath(), "GameTests", Path.GetRandomFileName());

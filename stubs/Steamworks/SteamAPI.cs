@@ -1,5 +1,5 @@
 // Stand-in for Steamworks.NET's SteamAPI, SteamClient, Packsize and DllCheck: an in-memory Steam
-// client that starts, runs the pending callbacks and shuts down.
+// client that starts, hands completed calls' results to their CallResults, and shuts down.
 using System;
 using System.Collections.Generic;
 
@@ -7,9 +7,9 @@ namespace Steamworks
 {
     public static class SteamAPI
     {
-        internal static bool running;
         internal static AppId_t runningApp;
-        private static readonly Queue<Action> Pending = new Queue<Action>();
+        private static ulong _lastCall;
+        private static readonly Dictionary<ulong, KeyValuePair<object, bool>> Completed = new Dictionary<ulong, KeyValuePair<object, bool>>();
 
         /// <summary>
         /// The game was started through this client, so no relaunch is needed: the app id is the
@@ -23,28 +23,39 @@ namespace Steamworks
 
         public static bool Init()
         {
-            running = true;
             return true;
         }
 
         public static void Shutdown()
         {
-            running = false;
-            Pending.Clear();
+            Completed.Clear();
             SteamUser.Sessions.Clear();
         }
 
+        /// <summary>
+        /// Hands each completed call's result to the CallResult waiting for it.
+        /// </summary>
         public static void RunCallbacks()
         {
-            for (int n = Pending.Count; n > 0; n--)
+            foreach (ICallResult callResult in CallResults.Waiting.ToArray())
             {
-                Pending.Dequeue()();
+                KeyValuePair<object, bool> result;
+                if (Completed.TryGetValue(callResult.Call.m_SteamAPICall, out result))
+                {
+                    Completed.Remove(callResult.Call.m_SteamAPICall);
+                    callResult.Dispatch(result.Key, result.Value);
+                }
             }
         }
 
-        internal static void Post(Action callback)
+        /// <summary>
+        /// A call whose result is ready: the handle that its CallResult waits on.
+        /// </summary>
+        internal static SteamAPICall_t Complete(object result, bool ioFailure)
         {
-            Pending.Enqueue(callback);
+            var call = new SteamAPICall_t(++_lastCall);
+            Completed[call.m_SteamAPICall] = new KeyValuePair<object, bool>(result, ioFailure);
+            return call;
         }
     }
 

@@ -67,9 +67,29 @@ namespace Steamworks
     {
         public static string personaName = "Player";
 
+        /// <summary>
+        /// The persona names of the other users this client knows, and the nicknames that the
+        /// user gave some of them.
+        /// </summary>
+        internal static readonly Dictionary<ulong, string> personaNames = new Dictionary<ulong, string>();
+        public static readonly Dictionary<ulong, string> nicknames = new Dictionary<ulong, string>();
+
         public static string GetPersonaName()
         {
             return personaName;
+        }
+
+        public static string GetFriendPersonaName(CSteamID steamIDFriend)
+        {
+            string name;
+            return steamIDFriend.m_SteamID == SteamUser.GetSteamID().m_SteamID ? personaName
+                : personaNames.TryGetValue(steamIDFriend.m_SteamID, out name) ? name : "[unknown]";
+        }
+
+        public static string GetPlayerNickname(CSteamID steamIDPlayer)
+        {
+            string name;
+            return nicknames.TryGetValue(steamIDPlayer.m_SteamID, out name) ? name : null;
         }
     }
 
