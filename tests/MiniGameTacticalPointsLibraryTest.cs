@@ -16,6 +16,12 @@ public class MiniGameTacticalPointsLibraryTest : BaseTest
 
 	private MiniGameDatabaseEntry[] _entires;
 
+	// NUnit makes the fixture with the argument of [TestFixture(true)], so it needs this constructor.
+	public MiniGameTacticalPointsLibraryTest(bool isInitGame)
+	{
+		IsInitGame = isInitGame;
+	}
+
 	[SetUp]
 	public override void SetupTest()
 	{

@@ -31,4 +31,31 @@ public static class TestHelper
         return root.GetComponentsInChildren<AudioSource>(true)
             .Where(s => s.isPlaying && s.clip != null && s.clip.name == clipName).ToList();
     }
+
+    /// <summary>
+    /// A tactical point of no kind, with its health and armor.
+    /// </summary>
+    public static TacticalPoint CreateDefaultTacticalPoint(out TacticalPointContext context, float health, float armor)
+    {
+        TacticalPoint tp = CreateTacticalPoint(out context, ETacticalPointKind.None);
+        context.health = health;
+        context.armor = armor;
+        return tp;
+    }
+
+    public static TacticalPoint CreateShelterTacticalPoint(out TacticalPointContext context)
+    {
+        return CreateTacticalPoint(out context, ETacticalPointKind.Shelter);
+    }
+
+    public static TacticalPoint CreateTurretTacticalPoint(out TacticalPointContext context)
+    {
+        return CreateTacticalPoint(out context, ETacticalPointKind.Turret);
+    }
+
+    private static TacticalPoint CreateTacticalPoint(out TacticalPointContext context, ETacticalPointKind kind)
+    {
+        context = new TacticalPointContext { kind = kind };
+        return new TacticalPoint(context);
+    }
 }

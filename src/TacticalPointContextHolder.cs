@@ -1,0 +1,6 @@
+/// <summary>
+/// Holder for TacticalPointContext.
+/// </summary>
+public class TacticalPointContextHolder : BaseHolder<TacticalPointContext>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Ties a tactical point, its view and its context together.
+/// </summary>
+public class TacticalPointController : BaseController<TacticalPoint, TacticalPointView, TacticalPointContext>
+{
+}

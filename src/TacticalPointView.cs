@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The scene view of a tactical point.
+/// </summary>
+public class TacticalPointView : MonoBehaviour
+{
+}
