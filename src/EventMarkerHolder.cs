@@ -1,0 +1,6 @@
+/// <summary>
+/// Holder for EventMarkerContext.
+/// </summary>
+public class EventMarkerHolder : BaseHolder<EventMarkerContext>
+{
+}

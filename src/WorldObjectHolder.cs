@@ -1,0 +1,6 @@
+/// <summary>
+/// Holder for WorldObjectContext.
+/// </summary>
+public class WorldObjectHolder : BaseHolder<WorldObjectContext>
+{
+}
