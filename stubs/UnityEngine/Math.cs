@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's value types and math: Vector2, Vector3, Quaternion, Color, Rect and
-// Mathf, with the members the game calls.
+// Stand-in for UnityEngine's value types and math: Vector2, Vector3, Quaternion, Color, Rect,
+// Bounds and Mathf, with the members the game calls.
 using System;
 
 namespace UnityEngine
@@ -191,6 +191,11 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+    }
+
+    [Serializable]
+    public struct Bounds
+    {
     }
 
     public static class Mathf

@@ -1,0 +1,6 @@
+/// <summary>
+/// Holder for CharacterContext.
+/// </summary>
+public class CharacterHolder : BaseHolder<CharacterContext>
+{
+}

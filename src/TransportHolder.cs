@@ -1,0 +1,6 @@
+/// <summary>
+/// Holder for TransportContext.
+/// </summary>
+public class TransportHolder : BaseHolder<TransportContext>
+{
+}
