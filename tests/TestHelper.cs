@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Helpers of the tests: folders, frames and the objects a test looks for.
+/// Helpers of the tests: folders, frames, the objects a test looks for and the tactical points it
+/// makes.
 /// </summary>
 public static class TestHelper
 {

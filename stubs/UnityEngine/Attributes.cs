@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's inspector and serialization attributes. They only mark fields here:
+// Stand-in for UnityEngine's inspector and serialization attributes. They only mark members here:
 // SerializeField is read by the stand-in's serialization (Resources.Load, Instantiate).
 using System;
 
