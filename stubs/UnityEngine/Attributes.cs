@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's inspector and serialization attributes. They only mark fields here:
+// Stand-in for UnityEngine's inspector and serialization attributes. They only mark members here:
 // SerializeField is read by the stand-in's serialization (Resources.Load, Instantiate).
 using System;
 
@@ -63,7 +63,7 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class HideInInspector : Attribute
     {
     }
