@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The game's hub: its managers and state are static. Create makes what the menu needs, and the
@@ -14,6 +15,8 @@ public class Game : MonoBehaviour
     private const int HiResTexturesMemorySize = 2048;
 
     public static SoundManager soundManager;
+    public static Player player;
+    public static GameTimeLine timeLine;
     public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
@@ -31,6 +34,8 @@ public class Game : MonoBehaviour
     /// The name of the game scene being played; null in the main menu.
     /// </summary>
     public string currentScene;
+
+    public EGameProgress GameProgress { get; set; }
 
     public static ESceneType SceneType
     {
@@ -103,12 +108,73 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
+    /// Starts a new game in the campaign's first scene.
+    /// </summary>
+    public static void StartNewGame()
+    {
+        Options.CurrentGameGuid = System.Guid.NewGuid().ToString();
+        InitGame(new SerializableSaveData
+        {
+            player = Player.GetInitData(),
+            timeLine = GameTimeLine.GetInitData()
+        });
+        NUScreenLoader.LoadScene(SpecialModifiers.Context.startSceneName);
+    }
+
+    /// <summary>
     /// Continues the game of the slot: its data is restored and its scene loaded.
     /// </summary>
     public static void LoadGame(SaveGameProvider.Slot slot)
     {
         Options.CurrentGameGuid = slot.ssd.gameGuid;
+        InitGame(slot.ssd);
         NUScreenLoader.LoadScene(slot.ssd.sceneName);
+    }
+
+    /// <summary>
+    /// Makes the game's state from the data of a new game or a save.
+    /// </summary>
+    private static void InitGame(SerializableSaveData ssd)
+    {
+        Instance.GameProgress = ssd.gameProgress;
+        player = new Player();
+        player.Load(ssd.player);
+        timeLine = new GameTimeLine();
+        timeLine.Load(ssd.timeLine);
+    }
+
+    /// <summary>
+    /// Saves the game being played as a save of that type.
+    /// </summary>
+    public static void SaveGame(ESaveType type)
+    {
+        SaveGameProvider.Save(new SerializableSaveData
+        {
+            gameGuid = Options.CurrentGameGuid,
+            sceneName = SceneManager.GetActiveScene().name,
+            svnRevision = Svn.Revision,
+            gameProgress = Instance.GameProgress,
+            player = player.GetSaveData(),
+            timeLine = timeLine.GetSaveData()
+        }, type);
+    }
+
+    /// <summary>
+    /// The won campaign is kept as a save of the player's own.
+    /// </summary>
+    public static void SaveVictory()
+    {
+        SaveGame(ESaveType.User);
+    }
+
+    /// <summary>
+    /// Ends the game being played and goes back to the main menu.
+    /// </summary>
+    public static void Over()
+    {
+        player = null;
+        timeLine = null;
+        NUScreenLoader.LoadScene(SpecialModifiers.Context.MainMenuSceneName);
     }
 
     public static void Exit()

@@ -2,7 +2,7 @@ using Steamworks;
 
 /// <summary>
 /// Steam achievements, stats and leaderboards. SteamManager makes it once Steam is up and updates
-/// it every frame, which runs the leaderboards' loading.
+/// it every frame, which runs the leaderboards' loading, started when it is made.
 /// </summary>
 public class SALManager
 {
@@ -11,6 +11,7 @@ public class SALManager
     public SALManager()
     {
         Leaderboards = new LeaderboardManager();
+        Leaderboards.Load();
     }
 
     public void Update(float dt)

@@ -105,6 +105,10 @@ public static class SaveGameProvider
         {
             return "The save has no game or scene";
         }
+        if (ssd.player == null || ssd.timeLine == null)
+        {
+            return "The save has no game state";
+        }
         return null;
     }
 

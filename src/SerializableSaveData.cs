@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// What a save holds: its game, its scene and the revision that wrote it.
+/// What a save holds: its game, its scene, the revision that wrote it, and the game's state.
 /// </summary>
 [Serializable]
 public class SerializableSaveData
@@ -9,4 +9,7 @@ public class SerializableSaveData
     public string gameGuid;
     public string sceneName;
     public string svnRevision;
+    public EGameProgress gameProgress;
+    public Player.Data player;
+    public GameTimeLine.Data timeLine;
 }

@@ -35,6 +35,10 @@ public class UIManager : MonoBehaviour
     private ScoreDialog scoreDialog;
     [SerializeField]
     private Credits credits;
+    [SerializeField]
+    private NUGameOverDialog gameOverDialog;
+    [SerializeField]
+    private NewspaperGameOver newspaperGameOver;
 
     public Transform NURoot
     {
@@ -74,6 +78,16 @@ public class UIManager : MonoBehaviour
     public Credits Credits
     {
         get { return credits; }
+    }
+
+    public NUGameOverDialog GameOverDialog
+    {
+        get { return gameOverDialog; }
+    }
+
+    public NewspaperGameOver NewspaperGameOver
+    {
+        get { return newspaperGameOver; }
     }
 
     public NUDimmer Dimmer { get; private set; }

@@ -112,7 +112,7 @@ public class MainMenuSceneTest
     [Test, Order(2)]
     public void ButtonsOpenTheirDialogsAndLinks()
     {
-        var save = new SerializableSaveData { gameGuid = "g1", sceneName = "Portland", svnRevision = "1" };
+        var save = TestHelper.SaveData("g1", "Portland");
         SaveGameProvider.Save(save, ESaveType.User);
         Enter();
         Assert.IsTrue(_scene.loadButton.gameObject.activeSelf);
@@ -158,8 +158,8 @@ public class MainMenuSceneTest
     [Test, Order(3)]
     public void ContinueLoadsTheNewerSaveOfTheMenuOrTheGame()
     {
-        SaveGameProvider.Save(new SerializableSaveData { gameGuid = "g1", sceneName = "WorldMap" }, ESaveType.Current);
-        SaveGameProvider.Save(new SerializableSaveData { gameGuid = "g1", sceneName = "Portland" }, ESaveType.MenuAndCrash);
+        SaveGameProvider.Save(TestHelper.SaveData("g1", "WorldMap"), ESaveType.Current);
+        SaveGameProvider.Save(TestHelper.SaveData("g1", "Portland"), ESaveType.MenuAndCrash);
         File.SetLastWriteTimeUtc(SaveGameProvider.FindSlot("g1", ESaveType.Current).path, System.DateTime.UtcNow.AddHours(-1));
         Enter();
         Assert.IsTrue(_scene.continueButton.gameObject.activeSelf);

@@ -15,7 +15,7 @@ public class SaveGameProviderTest
 
     private static SaveGameProvider.Slot Save(string game, ESaveType type, int hoursAgo)
     {
-        SaveGameProvider.Save(new SerializableSaveData { gameGuid = game, sceneName = "Portland" }, type);
+        SaveGameProvider.Save(TestHelper.SaveData(game, "Portland"), type);
         SaveGameProvider.Slot slot = SaveGameProvider.FindSlot(game, type);
         File.SetLastWriteTimeUtc(slot.path, DateTime.UtcNow.AddHours(-hoursAgo));
         return slot;
@@ -49,6 +49,9 @@ public class SaveGameProviderTest
         Assert.IsNull(quick.ssd);
         Assert.IsNotNull(quick.corrupted);
         Assert.AreEqual("The save is empty", SaveGameProvider.IsCorrectSaveData(null));
+        SerializableSaveData stateless = TestHelper.SaveData("g2", "Portland");
+        stateless.player = null;
+        Assert.AreEqual("The save has no game state", SaveGameProvider.IsCorrectSaveData(stateless));
         Assert.AreEqual(2, SaveGameProvider.CheckSaves().Count);
     }
 }

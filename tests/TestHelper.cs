@@ -19,6 +19,14 @@ public static class TestHelper
         Singleton<SALManager>.Init();
     }
 
+    /// <summary>
+    /// The data of a new game's save in that scene.
+    /// </summary>
+    public static SerializableSaveData SaveData(string game, string scene)
+    {
+        return new SerializableSaveData { gameGuid = game, sceneName = scene, player = Player.GetInitData(), timeLine = GameTimeLine.GetInitData() };
+    }
+
     public static string FreshFolder()
     {
         string path = Path.Combine(Path.GetTempPath(), "GameTests", Path.GetRandomFileName());

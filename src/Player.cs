@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The player: money, experience, the hardcore options of the game and the score records.
+/// </summary>
+public class Player
+{
+    [Serializable]
+    public class Data
+    {
+        public float money;
+        public float experience;
+        public EHardcoreOptions difficultyFlags;
+        public List<ScoreBoard> scoreRecords = new List<ScoreBoard>();
+    }
+
+    private Data _data = new Data();
+
+    public float Money
+    {
+        get { return _data.money; }
+    }
+
+    public float Experience
+    {
+        get { return _data.experience; }
+    }
+
+    public EHardcoreOptions DifficultyFlags
+    {
+        get { return _data.difficultyFlags; }
+    }
+
+    public List<ScoreBoard> ScoreRecords
+    {
+        get { return _data.scoreRecords; }
+    }
+
+    /// <summary>
+    /// The player's score, as the settings rate money and experience.
+    /// </summary>
+    public int Score
+    {
+        get
+        {
+            SpecialModifiersContext context = SpecialModifiers.Context;
+            return (int)(Money * context.playerScoreFromMoney + Experience * context.playerScoreFromExp);
+        }
+    }
+
+    public static Data GetInitData()
+    {
+        return new Data { money = SpecialModifiers.Context.playerStartMoneyStoryLine };
+    }
+
+    public void Load(Data data)
+    {
+        _data = data;
+    }
+
+    public Data GetSaveData()
+    {
+        return _data;
+    }
+
+    /// <summary>
+    /// Keeps the record and submits the player's score to its board's leaderboard.
+    /// </summary>
+    public void AddScoreRecord(ScoreBoard record)
+    {
+        _data.scoreRecords.Add(record);
+        Singleton<SALManager>.instance.Leaderboards.SubmitScore(record.id, Score);
+    }
+}
