@@ -17,6 +17,8 @@ public class Game : MonoBehaviour
     public static SoundManager soundManager;
     public static Player player;
     public static GameTimeLine timeLine;
+    public static WMNodeManager wmNodeManager;
+    public static EconomyManager economyManager;
     public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
@@ -116,7 +118,9 @@ public class Game : MonoBehaviour
         InitGame(new SerializableSaveData
         {
             player = Player.GetInitData(),
-            timeLine = GameTimeLine.GetInitData()
+            timeLine = GameTimeLine.GetInitData(),
+            wmNodes = WMNodeManager.GetInitData(),
+            economy = EconomyManager.GetInitData()
         });
         NUScreenLoader.LoadScene(SpecialModifiers.Context.startSceneName);
     }
@@ -141,6 +145,10 @@ public class Game : MonoBehaviour
         player.Load(ssd.player);
         timeLine = new GameTimeLine();
         timeLine.Load(ssd.timeLine);
+        wmNodeManager = new WMNodeManager();
+        wmNodeManager.Load(ssd.wmNodes);
+        economyManager = new EconomyManager();
+        economyManager.Load(ssd.economy);
     }
 
     /// <summary>
@@ -155,7 +163,9 @@ public class Game : MonoBehaviour
             svnRevision = Svn.Revision,
             gameProgress = Instance.GameProgress,
             player = player.GetSaveData(),
-            timeLine = timeLine.GetSaveData()
+            timeLine = timeLine.GetSaveData(),
+            wmNodes = wmNodeManager.GetSaveData(),
+            economy = economyManager.GetSaveData()
         }, type);
     }
 
@@ -172,8 +182,6 @@ public class Game : MonoBehaviour
     /// </summary>
     public static void Over()
     {
-        player = null;
-        timeLine = null;
         NUScreenLoader.LoadScene(SpecialModifiers.Context.MainMenuSceneName);
     }
 

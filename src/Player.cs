@@ -12,6 +12,10 @@ public class Player
         public float money;
         public float experience;
         public EHardcoreOptions difficultyFlags;
+        /// <summary>
+        /// The game's difficulty, from 0 (easiest) to 1.
+        /// </summary>
+        public float difficulty;
         public List<ScoreBoard> scoreRecords = new List<ScoreBoard>();
     }
 
@@ -30,6 +34,19 @@ public class Player
     public EHardcoreOptions DifficultyFlags
     {
         get { return _data.difficultyFlags; }
+    }
+
+    public float Difficulty01
+    {
+        get { return _data.difficulty; }
+    }
+
+    /// <summary>
+    /// The node of the world map the player is on.
+    /// </summary>
+    public int CurrentNodeId
+    {
+        get { return Game.wmNodeManager.CurrentNodeId; }
     }
 
     public List<ScoreBoard> ScoreRecords

@@ -105,7 +105,7 @@ public static class SaveGameProvider
         {
             return "The save has no game or scene";
         }
-        if (ssd.player == null || ssd.timeLine == null)
+        if (ssd.player == null || ssd.timeLine == null || ssd.wmNodes == null || ssd.economy == null)
         {
             return "The save has no game state";
         }

@@ -12,4 +12,6 @@ public class SerializableSaveData
     public EGameProgress gameProgress;
     public Player.Data player;
     public GameTimeLine.Data timeLine;
+    public WMNodeManager.Data wmNodes;
+    public EconomyManager.Data economy;
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -39,6 +40,10 @@ public class UIManager : MonoBehaviour
     private NUGameOverDialog gameOverDialog;
     [SerializeField]
     private NewspaperGameOver newspaperGameOver;
+    [SerializeField]
+    private NUEconomy economy;
+
+    private readonly List<IEventUpdateable> _eventUpdateables = new List<IEventUpdateable>();
 
     public Transform NURoot
     {
@@ -90,22 +95,53 @@ public class UIManager : MonoBehaviour
         get { return newspaperGameOver; }
     }
 
+    public NUEconomy Economy
+    {
+        get { return economy; }
+    }
+
     public NUDimmer Dimmer { get; private set; }
 
+    /// <summary>
+    /// Makes the UI from its prefab. The dialogs that the prefab holds active have woken with it;
+    /// they are hidden until shown, like the others.
+    /// </summary>
     public static void Create()
     {
         DontDestroyOnLoad(Instantiate(Preloader.LoadGameObject(PrefabPath)));
+        foreach (NUDialogBase dialog in instance.nuRoot.GetComponentsInChildren<NUDialogBase>())
+        {
+            dialog.gameObject.SetActive(false);
+        }
     }
 
     private void Awake()
     {
         instance = this;
         Dimmer = NUDimmer.Create();
-        // Each dialog wakes once, so that its Awake has filled it in, and stays hidden until shown.
-        foreach (NUDialogBase dialog in nuRoot.GetComponentsInChildren<NUDialogBase>(true))
+    }
+
+    public void SubscribeForUpdate(IEventUpdateable updateable)
+    {
+        if (!_eventUpdateables.Contains(updateable))
         {
-            dialog.gameObject.SetActive(true);
-            dialog.gameObject.SetActive(false);
+            _eventUpdateables.Add(updateable);
+        }
+    }
+
+    public void UnSubscribeForUpdate(IEventUpdateable updateable)
+    {
+        _eventUpdateables.Remove(updateable);
+    }
+
+    /// <summary>
+    /// The game's events have changed: what follows them is updated.
+    /// </summary>
+    public void UpdateEventPanel(bool force = false)
+    {
+        foreach (IEventUpdateable updateable in _eventUpdateables.ToArray())
+        {
+            updateable.OnEventUpdate();
         }
     }
 

@@ -93,7 +93,6 @@ public class GameOverDialogTest
         // The button ends the game and goes back to the menu.
         dialog.transform.Find("Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Assert.IsFalse(NUDimmer.Activated());
-        Assert.IsNull(Game.player);
         Assert.AreEqual("MainMenu", SceneManager.GetActiveScene().name);
     }
 

@@ -24,7 +24,8 @@ public static class TestHelper
     /// </summary>
     public static SerializableSaveData SaveData(string game, string scene)
     {
-        return new SerializableSaveData { gameGuid = game, sceneName = scene, player = Player.GetInitData(), timeLine = GameTimeLine.GetInitData() };
+        return new SerializableSaveData { gameGuid = game, sceneName = scene, player = Player.GetInitData(), timeLine = GameTimeLine.GetInitData(),
+            wmNodes = WMNodeManager.GetInitData(), economy = EconomyManager.GetInitData() };
     }
 
     public static string FreshFolder()

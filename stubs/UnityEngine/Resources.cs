@@ -126,6 +126,17 @@ namespace UnityEngine
         /// </summary>
         private class FieldResolver : DefaultContractResolver
         {
+            /// <summary>
+            /// A serializable class of the game's is read by its fields, even when it is also a
+            /// collection.
+            /// </summary>
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                bool gameCollection = typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType) && !objectType.IsArray
+                    && objectType.IsDefined(typeof(SerializableAttribute), false) && (objectType.Namespace == null || !objectType.Namespace.StartsWith("System"));
+                return gameCollection ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+            }
+
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
                 return Serialization.SerializedFields(objectType).Cast<MemberInfo>().ToList();

@@ -1,0 +1,10 @@
+/// <summary>
+/// The kinds of company at a station.
+/// </summary>
+public enum EStationCompanyType
+{
+    Warehouse,
+    Saloon,
+    Hotel,
+    Bank
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The kinds of station.
+/// </summary>
+public enum EStationType
+{
+    SmallStation,
+    MediumStation,
+    BigStation,
+    WashingtonStation,
+    NPCStation
+}

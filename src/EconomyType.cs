@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One kind of town economy, as the settings define it.
+/// </summary>
+[Serializable]
+public class EconomyType
+{
+}

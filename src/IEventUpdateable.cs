@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that follows the game's events: the UI calls it when they change.
+/// </summary>
+public interface IEventUpdateable
+{
+    void OnEventUpdate();
+}

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// A reference to a prefab in Resources, by its path.
+/// </summary>
+[Serializable]
+public class PrefabRef
+{
+    public string uri;
+}

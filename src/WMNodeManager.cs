@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// The world map as a game plays it: its towns with their markets, the node the player is on, the
+/// town last visited, and what the player saw in the towns visited.
+/// </summary>
+public class WMNodeManager
+{
+    [Serializable]
+    public class VisitedTown
+    {
+        public int nodeId;
+        public DateTime date;
+        public List<EconomyGoods> goods;
+    }
+
+    [Serializable]
+    public class Data
+    {
+        public int currentNodeId;
+        public int lastVisitedTownId;
+        public List<VisitedTown> visitedTowns = new List<VisitedTown>();
+        public List<int> subscriptions = new List<int>();
+    }
+
+    private Data _data;
+
+    public List<WorldMapTown> TownList { get; private set; }
+
+    public WMNodeManager()
+    {
+        TownList = WorldMap.Towns.Select(t => t.GetCopy()).ToList();
+    }
+
+    public int CurrentNodeId
+    {
+        get { return _data.currentNodeId; }
+    }
+
+    public int LastVisitedTownId
+    {
+        get { return _data.lastVisitedTownId; }
+    }
+
+    /// <summary>
+    /// The town on the player's node, or null.
+    /// </summary>
+    public WorldMapTown CurrentTown
+    {
+        get { return GetTown(CurrentNodeId); }
+    }
+
+    public WorldMapTown GetTown(string name)
+    {
+        return TownList.Find(t => t.Name == name);
+    }
+
+    public WorldMapTown GetTown(int nodeId)
+    {
+        return TownList.Find(t => t.ParentId == nodeId);
+    }
+
+    /// <summary>
+    /// A new game starts in the campaign's start town, which it has seen.
+    /// </summary>
+    public static Data GetInitData()
+    {
+        WorldMapTown start = WorldMap.Towns.Find(t => t.Name == SpecialModifiers.Context.startSceneName);
+        var data = new Data { currentNodeId = start.ParentId, lastVisitedTownId = start.ParentId };
+        data.visitedTowns.Add(new VisitedTown { nodeId = start.ParentId, date = GameTimeLine.startDate, goods = start.Economy.GetCopy().goods });
+        return data;
+    }
+
+    public void Load(Data data)
+    {
+        _data = data;
+        foreach (VisitedTown visited in data.visitedTowns)
+        {
+            WorldMapTown town = GetTown(visited.nodeId);
+            town.isVisited = true;
+            town.Economy.cachedGoods = visited.goods;
+            town.Economy.cachedDate = visited.date;
+        }
+        foreach (int nodeId in data.subscriptions)
+        {
+            GetTown(nodeId).Economy.HasSubscription = true;
+        }
+    }
+
+    public Data GetSaveData()
+    {
+        return _data;
+    }
+}

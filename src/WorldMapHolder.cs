@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds the world map's data.
+/// </summary>
+public class WorldMapHolder : BaseHolder<WorldMapContext>
+{
+}

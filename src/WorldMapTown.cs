@@ -1,0 +1,47 @@
+using System;
+
+/// <summary>
+/// A town of the world map, on its node: its name, its government and its market.
+/// </summary>
+[Serializable]
+public class WorldMapTown
+{
+    public string name;
+    public int nodeId;
+    public OrganizationRef government;
+    public Economy economy;
+
+    [NonSerialized]
+    public bool isVisited;
+
+    public string Name
+    {
+        get { return name; }
+    }
+
+    public int ParentId
+    {
+        get { return nodeId; }
+    }
+
+    public Economy Economy
+    {
+        get { return economy; }
+    }
+
+    public bool IsVisited
+    {
+        get { return isVisited; }
+    }
+
+    /// <summary>
+    /// A town of its own, with a market of its own, as a game plays it.
+    /// </summary>
+    public WorldMapTown GetCopy()
+    {
+        var copy = (WorldMapTown)MemberwiseClone();
+        copy.economy = economy.GetCopy();
+        copy.economy.Town = copy;
+        return copy;
+    }
+}
