@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// A date packed into an int as yyyymmdd, and back.
+/// The game's date extensions: a date packed into an int as yyyymmdd, and back; a day's midnight.
 /// </summary>
 public static class DateExtensions
 {
@@ -16,5 +16,13 @@ public static class DateExtensions
     public static DateTime ToDate(this int value)
     {
         return value <= 0 ? DateTime.MinValue : new DateTime(value / 10000, value / 100 % 100, value % 100);
+    }
+
+    /// <summary>
+    /// The date at midnight.
+    /// </summary>
+    public static DateTime Set0h0m0s0ms(this DateTime date)
+    {
+        return date.Date;
     }
 }

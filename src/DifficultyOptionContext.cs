@@ -1,9 +1,11 @@
 using System;
 
 /// <summary>
-/// One difficulty option of the game's settings.
+/// One hardcore option of the game's settings, with its value when it is on.
 /// </summary>
 [Serializable]
 public class DifficultyOptionContext
 {
+    public EHardcoreOptions option;
+    public float value;
 }

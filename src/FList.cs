@@ -23,6 +23,26 @@ public class FList<T> : IEnumerable<T>
         set { items[index] = value; }
     }
 
+    public void Add(T item)
+    {
+        items.Add(item);
+    }
+
+    public void AddRange(IEnumerable<T> range)
+    {
+        items.AddRange(range);
+    }
+
+    public bool Remove(T item)
+    {
+        return items.Remove(item);
+    }
+
+    public void Clear()
+    {
+        items.Clear();
+    }
+
     public IEnumerator<T> GetEnumerator()
     {
         return items.GetEnumerator();

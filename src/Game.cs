@@ -19,6 +19,10 @@ public class Game : MonoBehaviour
     public static GameTimeLine timeLine;
     public static WMNodeManager wmNodeManager;
     public static EconomyManager economyManager;
+    public static PersonPool personPool;
+    public static FeatureManager featureManager;
+    public static SceneDescription sceneDescription;
+    public static WMNpcManager wmNpcManager;
     public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
@@ -48,6 +52,21 @@ public class Game : MonoBehaviour
     public static BaseRandom random
     {
         get { return GameRandom.random; }
+    }
+
+    public static bool IsWorldMap
+    {
+        get { return sceneType == ESceneType.WorldMap; }
+    }
+
+    public static bool IsStation
+    {
+        get { return sceneType == ESceneType.Station; }
+    }
+
+    public static bool IsAction
+    {
+        get { return sceneType == ESceneType.Action; }
     }
 
     public static bool IsPaused
@@ -120,7 +139,9 @@ public class Game : MonoBehaviour
             player = Player.GetInitData(),
             timeLine = GameTimeLine.GetInitData(),
             wmNodes = WMNodeManager.GetInitData(),
-            economy = EconomyManager.GetInitData()
+            economy = EconomyManager.GetInitData(),
+            persons = PersonPool.GetInitData(),
+            features = FeatureManager.GetInitData()
         });
         NUScreenLoader.LoadScene(SpecialModifiers.Context.startSceneName);
     }
@@ -149,6 +170,13 @@ public class Game : MonoBehaviour
         wmNodeManager.Load(ssd.wmNodes);
         economyManager = new EconomyManager();
         economyManager.Load(ssd.economy);
+        personPool = new PersonPool();
+        personPool.Load(ssd.persons);
+        featureManager = new FeatureManager();
+        featureManager.Load(ssd.features);
+        sceneDescription = sceneDescription ?? new SceneDescription();
+        wmNpcManager = new WMNpcManager();
+        wmNpcManager.Load(ssd.wmNpcs ?? WMNpcManager.GetInitData());
     }
 
     /// <summary>
@@ -165,7 +193,10 @@ public class Game : MonoBehaviour
             player = player.GetSaveData(),
             timeLine = timeLine.GetSaveData(),
             wmNodes = wmNodeManager.GetSaveData(),
-            economy = economyManager.GetSaveData()
+            economy = economyManager.GetSaveData(),
+            persons = personPool.GetSaveData(),
+            features = featureManager.GetSaveData(),
+            wmNpcs = wmNpcManager.GetSaveData()
         }, type);
     }
 
@@ -220,5 +251,9 @@ public class Game : MonoBehaviour
     private void Update()
     {
         soundManager.Update(RealDeltaTime);
+        if (wmNpcManager != null)
+        {
+            wmNpcManager.Update();
+        }
     }
 }

@@ -3,3 +3,5 @@ namespace Zallelia.Common.Diagnostics.Storage { }
 namespace Windows { }
 namespace Zallelia.IO { }
 namespace Zallelia.Geometry { }
+namespace Core { }
+namespace Kingmaker.Localization { }

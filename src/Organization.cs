@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// An organization of the world (a government, a company, a gang), read from the organizations
-/// asset.
+/// asset, where an organization that is part of another is its child.
 /// </summary>
 public class Organization : MonoBehaviour
 {
@@ -25,7 +25,25 @@ public class Organization : MonoBehaviour
         {
             return null;
         }
-        Transform org = Preloader.LoadGameObject(DbPath).transform.Find(name);
-        return org == null ? null : org.GetComponent<Organization>();
+        foreach (Organization org in Preloader.LoadGameObject(DbPath).GetComponentsInChildren<Organization>(true))
+        {
+            if (org.name == name)
+            {
+                return org;
+            }
+        }
+        return null;
+    }
+
+    public bool IsPartOf(string orgName)
+    {
+        for (Transform t = transform; t != null; t = t.parent)
+        {
+            if (t.name == orgName && t.GetComponent<Organization>() != null)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }

@@ -8,8 +8,26 @@ public class OrganizationRef
 {
     public string name;
 
+    public OrganizationRef()
+    {
+    }
+
+    public OrganizationRef(OrganizationRef other)
+    {
+        name = other.name;
+    }
+
     public Organization Org
     {
         get { return Organization.Find(name); }
+    }
+
+    /// <summary>
+    /// Whether the organization is the one of that name or part of it.
+    /// </summary>
+    public bool IsPartOf(string orgName)
+    {
+        Organization org = Org;
+        return org != null && org.IsPartOf(orgName);
     }
 }

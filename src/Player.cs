@@ -16,6 +16,10 @@ public class Player
         /// The game's difficulty, from 0 (easiest) to 1.
         /// </summary>
         public float difficulty;
+        /// <summary>
+        /// The player's game level, from 0 (L1) to 9 (L10).
+        /// </summary>
+        public int level;
         public List<ScoreBoard> scoreRecords = new List<ScoreBoard>();
     }
 
@@ -34,6 +38,24 @@ public class Player
     public EHardcoreOptions DifficultyFlags
     {
         get { return _data.difficultyFlags; }
+    }
+
+    public int Level
+    {
+        get { return _data.level; }
+    }
+
+    /// <summary>
+    /// The value of a hardcore option when the game has it on (as the settings give it), else 0.
+    /// </summary>
+    public float DifficultyValue(EHardcoreOptions option)
+    {
+        if ((DifficultyFlags & option) == 0)
+        {
+            return 0;
+        }
+        DifficultyOptionContext context = Array.Find(SpecialModifiers.Context.difficultyOptions, o => o.option == option);
+        return context == null ? 0 : context.value;
     }
 
     public float Difficulty01

@@ -17,4 +17,17 @@ public static class Preloader
         }
         return go;
     }
+
+    /// <summary>
+    /// The prefab at uri (for the named thing that needs it, for the log), or null.
+    /// </summary>
+    public static GameObject LoadPrefab(string uri, string name = null)
+    {
+        GameObject go = Resources.Load<GameObject>(uri);
+        if (go == null)
+        {
+            Debug.LogError("Can't load prefab: " + uri + (name == null ? string.Empty : " for " + name));
+        }
+        return go;
+    }
 }

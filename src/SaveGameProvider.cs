@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +14,49 @@ using UnityEngine;
 public static class SaveGameProvider
 {
     private const string Extension = ".save";
+
+    /// <summary>
+    /// The data's fields are saved (public ones, and those marked to be); an object that the data
+    /// holds in two places is one object again when loaded.
+    /// </summary>
+    private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+    {
+        ContractResolver = new FieldResolver(),
+        PreserveReferencesHandling = PreserveReferencesHandling.Objects
+    };
+
+    private class FieldResolver : DefaultContractResolver
+    {
+        /// <summary>
+        /// The game's own lists (FList) are saved by their fields too.
+        /// </summary>
+        protected override JsonContract CreateContract(Type objectType)
+        {
+            return objectType.IsGenericType || objectType.BaseType == null || !objectType.BaseType.IsGenericType || objectType.BaseType.GetGenericTypeDefinition() != typeof(FList<>)
+                ? base.CreateContract(objectType)
+                : CreateObjectContract(objectType);
+        }
+
+        protected override List<MemberInfo> GetSerializableMembers(Type objectType)
+        {
+            var members = new List<MemberInfo>();
+            for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
+            {
+                members.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsDefined(typeof(JsonIgnoreAttribute), false)
+                        && (f.IsPublic || f.IsDefined(typeof(JsonPropertyAttribute), false) || f.IsDefined(typeof(SerializeField), false))));
+            }
+            return members;
+        }
+
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        {
+            JsonProperty property = base.CreateProperty(member, memberSerialization);
+            property.Readable = true;
+            property.Writable = true;
+            return property;
+        }
+    }
 
     /// <summary>
     /// A save file: its type, its game, when it was written, its data, and what is wrong with it.
@@ -40,7 +85,7 @@ public static class SaveGameProvider
     public static void Save(SerializableSaveData ssd, ESaveType type)
     {
         Directory.CreateDirectory(Folder);
-        File.WriteAllText(Path.Combine(Folder, ssd.gameGuid + "." + type + Extension), JsonConvert.SerializeObject(ssd));
+        File.WriteAllText(Path.Combine(Folder, ssd.gameGuid + "." + type + Extension), JsonConvert.SerializeObject(ssd, Settings));
     }
 
     /// <summary>
@@ -64,7 +109,7 @@ public static class SaveGameProvider
             var slot = new Slot { path = path, type = type, gameGuid = parts[0], FileWriteTime = File.GetLastWriteTimeUtc(path) };
             try
             {
-                slot.ssd = JsonConvert.DeserializeObject<SerializableSaveData>(File.ReadAllText(path));
+                slot.ssd = JsonConvert.DeserializeObject<SerializableSaveData>(File.ReadAllText(path), Settings);
                 slot.corrupted = IsCorrectSaveData(slot.ssd);
             }
             catch (Exception e) when (e is JsonException || e is IOException)
@@ -105,7 +150,8 @@ public static class SaveGameProvider
         {
             return "The save has no game or scene";
         }
-        if (ssd.player == null || ssd.timeLine == null || ssd.wmNodes == null || ssd.economy == null)
+        if (ssd.player == null || ssd.timeLine == null || ssd.wmNodes == null || ssd.economy == null || ssd.persons == null
+            || ssd.features == null || ssd.wmNpcs == null)
         {
             return "The save has no game state";
         }

@@ -14,4 +14,7 @@ public class SerializableSaveData
     public GameTimeLine.Data timeLine;
     public WMNodeManager.Data wmNodes;
     public EconomyManager.Data economy;
+    public PersonPool.Data persons;
+    public FeatureManager.Data features;
+    public WMNpcManager.Data wmNpcs;
 }

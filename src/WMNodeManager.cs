@@ -27,11 +27,31 @@ public class WMNodeManager
 
     private Data _data;
 
+    private readonly List<WMNode> _nodes;
+
     public List<WorldMapTown> TownList { get; private set; }
 
     public WMNodeManager()
     {
         TownList = WorldMap.Towns.Select(t => t.GetCopy()).ToList();
+        _nodes = WorldMap.NodeContextList.Select(n => new WMNode(n.id)).ToList();
+    }
+
+    public WMNode GetNode(int nodeId)
+    {
+        return _nodes.Find(n => n.id == nodeId);
+    }
+
+    /// <summary>
+    /// Puts the NPC's town (its station, if it has one) on the node.
+    /// </summary>
+    public void CreateNpcTown(int nodeId, WMNpcContext context)
+    {
+        WMNode node = GetNode(nodeId);
+        if (node != null && !string.IsNullOrEmpty(context.stationNpcAsset.uri))
+        {
+            node.CreateNpcTown(context.TownContext);
+        }
     }
 
     public int CurrentNodeId

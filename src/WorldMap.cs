@@ -64,4 +64,13 @@ public static class WorldMap
         }
         return -1;
     }
+
+    /// <summary>
+    /// Leaves the station for the world map.
+    /// </summary>
+    public static void EnterWorldMapOrTown()
+    {
+        Game.SceneType = ESceneType.WorldMap;
+        NUScreenLoader.LoadScene(SpecialModifiers.Context.WorldMapSceneName);
+    }
 }

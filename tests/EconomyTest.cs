@@ -57,8 +57,8 @@ public class EconomyTest
         Assert.AreEqual(new[] { "", "120", "350", "600", "1050" }, Enumerable.Range(0, 5).Select(i => RowText(i, "imgDistance/txtDistance")).ToArray());
         Assert.AreEqual(Row(0).Find("imgDistance/txtDistance"), _dialog.imgWalter.transform.parent);
         Assert.IsTrue(_dialog.imgWalter.gameObject.activeSelf);
-        Assert.AreEqual("icon_union", Row(0).Find("panelTown/Image").GetComponent<Image>().sprite.name);
-        Assert.AreEqual("icon_confederates", Row(3).Find("panelTown/Image").GetComponent<Image>().sprite.name);
+        Assert.AreEqual("icon_us", Row(0).Find("panelTown/Image").GetComponent<Image>().sprite.name);
+        Assert.AreEqual("icon_cs", Row(3).Find("panelTown/Image").GetComponent<Image>().sprite.name);
 
         // Portland shows its prices of the last visit under a clock; Denver is subscribed.
         Transform clock = Row(1).Find("panelTown/imgClock");

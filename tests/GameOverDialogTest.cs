@@ -58,6 +58,7 @@ public class GameOverDialogTest
         Assert.IsTrue(SteamUserStats.storedAchievements.Contains("QUESTS_WIN_THE_GAME"));
         Assert.IsNull(SaveGameProvider.FindSlot(ESaveType.Current));
         Assert.IsNull(SaveGameProvider.FindSlot(ESaveType.MenuAndCrash));
+        Assert.IsNull(SaveGameProvider.FindSlot(ESaveType.User).corrupted);
         Assert.AreEqual(EGameProgress.CampaignWon, SaveGameProvider.FindSlot(ESaveType.User).ssd.gameProgress);
 
         // The screen fades out, then the newspaper shows; the score (1000 + 200 * 0.5) is submitted.

@@ -25,7 +25,8 @@ public static class TestHelper
     public static SerializableSaveData SaveData(string game, string scene)
     {
         return new SerializableSaveData { gameGuid = game, sceneName = scene, player = Player.GetInitData(), timeLine = GameTimeLine.GetInitData(),
-            wmNodes = WMNodeManager.GetInitData(), economy = EconomyManager.GetInitData() };
+            wmNodes = WMNodeManager.GetInitData(), economy = EconomyManager.GetInitData(), persons = PersonPool.GetInitData(),
+            features = FeatureManager.GetInitData(), wmNpcs = new WMNpcManager.Data() };
     }
 
     public static string FreshFolder()

@@ -225,6 +225,11 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
+        public static int Abs(int value)
+        {
+            return Math.Abs(value);
+        }
+
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);

@@ -64,6 +64,7 @@ namespace UnityEngine
                     }
                     field.SetValue(entry.Key, property.Value.ToObject(field.FieldType, serializer));
                 }
+                Serialization.FillNulls(entry.Key);
                 var receiver = entry.Key as ISerializationCallbackReceiver;
                 if (receiver != null)
                 {

@@ -56,6 +56,50 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// As Unity reads an asset, no serialized field of a string, array, list or serializable
+        /// class is left null: it is empty (to a nesting depth of 7).
+        /// </summary>
+        public static void FillNulls(object target, int depth = 0)
+        {
+            if (depth > 7)
+            {
+                return;
+            }
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if (t.IsPrimitive || t.IsEnum || t.IsValueType || typeof(Object).IsAssignableFrom(t))
+                {
+                    continue;
+                }
+                object value = f.GetValue(target);
+                if (value == null)
+                {
+                    value = t == typeof(string) ? string.Empty
+                        : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0)
+                        : t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null ? null
+                        : Activator.CreateInstance(t, true);
+                    f.SetValue(target, value);
+                }
+                var list = value as IList;
+                if (list != null)
+                {
+                    foreach (object item in list)
+                    {
+                        if (item != null && !(item is string) && !(item is Object) && !item.GetType().IsValueType)
+                        {
+                            FillNulls(item, depth + 1);
+                        }
+                    }
+                }
+                else if (value != null && !(value is string))
+                {
+                    FillNulls(value, depth + 1);
+                }
+            }
+        }
+
+        /// <summary>
         /// Copies the whole GameObject of the original (a GameObject or a component) and returns
         /// the copy of the original. Asset copies stay assets and get no Awake.
         /// </summary>

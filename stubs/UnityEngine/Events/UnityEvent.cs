@@ -53,7 +53,7 @@ namespace UnityEngine.Events
                 args = new[]
                 {
                     objectArgument != null ? objectArgument
-                    : argument == null ? eventArgs.FirstOrDefault()
+                    : string.IsNullOrEmpty(argument) ? eventArgs.FirstOrDefault()
                     : type.IsEnum ? Enum.Parse(type, argument)
                     : Convert.ChangeType(argument, type, System.Globalization.CultureInfo.InvariantCulture)
                 };

@@ -1,0 +1,9 @@
+/// <summary>
+/// The landscape of a world-map NPC area.
+/// </summary>
+public enum ENpcAreaLandscape
+{
+    Prairie,
+    Forest,
+    Mountains
+}

@@ -1,0 +1,18 @@
+using System;
+
+/// <summary>
+/// A guid, kept as its string.
+/// </summary>
+[Serializable]
+public class GuidContext
+{
+    public string strGuid = Guid.NewGuid().ToString();
+
+    /// <summary>
+    /// Takes a new guid.
+    /// </summary>
+    public void Reset()
+    {
+        strGuid = Guid.NewGuid().ToString();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds a town's description on its station asset.
+/// </summary>
+public class WorldMapTownHolder : BaseHolder<WorldMapTownContext>
+{
+}
