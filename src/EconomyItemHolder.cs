@@ -1,6 +1,6 @@
 /// <summary>
 /// Holds the item of a kind of goods.
 /// </summary>
-public class EconomyItemHolder : BaseHolder<EconomyItemContext>
+public class EconomyItemHolder : ItemHolder<EconomyItemContext>
 {
 }

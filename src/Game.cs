@@ -23,6 +23,7 @@ public class Game : MonoBehaviour
     public static FeatureManager featureManager;
     public static SceneDescription sceneDescription;
     public static WMNpcManager wmNpcManager;
+    public static ItemManager itemManager;
     public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
@@ -141,7 +142,8 @@ public class Game : MonoBehaviour
             wmNodes = WMNodeManager.GetInitData(),
             economy = EconomyManager.GetInitData(),
             persons = PersonPool.GetInitData(),
-            features = FeatureManager.GetInitData()
+            features = FeatureManager.GetInitData(),
+            items = ItemManager.GetInitData()
         });
         NUScreenLoader.LoadScene(SpecialModifiers.Context.startSceneName);
     }
@@ -170,6 +172,8 @@ public class Game : MonoBehaviour
         wmNodeManager.Load(ssd.wmNodes);
         economyManager = new EconomyManager();
         economyManager.Load(ssd.economy);
+        itemManager = new ItemManager();
+        itemManager.Load(ssd.items);
         personPool = new PersonPool();
         personPool.Load(ssd.persons);
         featureManager = new FeatureManager();
@@ -196,7 +200,8 @@ public class Game : MonoBehaviour
             economy = economyManager.GetSaveData(),
             persons = personPool.GetSaveData(),
             features = featureManager.GetSaveData(),
-            wmNpcs = wmNpcManager.GetSaveData()
+            wmNpcs = wmNpcManager.GetSaveData(),
+            items = itemManager.GetSaveData()
         }, type);
     }
 

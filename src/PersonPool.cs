@@ -42,6 +42,10 @@ public class PersonPool
     public void Load(Data data)
     {
         _data = data;
+        foreach (Person person in data.persons)
+        {
+            person.inventory.Link();
+        }
     }
 
     public Data GetSaveData()

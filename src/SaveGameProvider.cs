@@ -17,12 +17,13 @@ public static class SaveGameProvider
 
     /// <summary>
     /// The data's fields are saved (public ones, and those marked to be); an object that the data
-    /// holds in two places is one object again when loaded.
+    /// holds in two places is one object again when loaded, and of its own type.
     /// </summary>
     private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
     {
         ContractResolver = new FieldResolver(),
-        PreserveReferencesHandling = PreserveReferencesHandling.Objects
+        PreserveReferencesHandling = PreserveReferencesHandling.Objects,
+        TypeNameHandling = TypeNameHandling.Auto
     };
 
     private class FieldResolver : DefaultContractResolver
@@ -151,7 +152,7 @@ public static class SaveGameProvider
             return "The save has no game or scene";
         }
         if (ssd.player == null || ssd.timeLine == null || ssd.wmNodes == null || ssd.economy == null || ssd.persons == null
-            || ssd.features == null || ssd.wmNpcs == null)
+            || ssd.features == null || ssd.wmNpcs == null || ssd.items == null)
         {
             return "The save has no game state";
         }

@@ -17,4 +17,5 @@ public class SerializableSaveData
     public PersonPool.Data persons;
     public FeatureManager.Data features;
     public WMNpcManager.Data wmNpcs;
+    public ItemManager.Data items;
 }

@@ -26,7 +26,7 @@ public static class TestHelper
     {
         return new SerializableSaveData { gameGuid = game, sceneName = scene, player = Player.GetInitData(), timeLine = GameTimeLine.GetInitData(),
             wmNodes = WMNodeManager.GetInitData(), economy = EconomyManager.GetInitData(), persons = PersonPool.GetInitData(),
-            features = FeatureManager.GetInitData(), wmNpcs = new WMNpcManager.Data() };
+            features = FeatureManager.GetInitData(), wmNpcs = new WMNpcManager.Data(), items = ItemManager.GetInitData() };
     }
 
     public static string FreshFolder()

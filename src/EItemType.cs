@@ -1,0 +1,11 @@
+/// <summary>
+/// The kinds of item.
+/// </summary>
+public enum EItemType
+{
+    RangeWeapon,
+    Consumable,
+    Quest,
+    Goods,
+    Carriage
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An item that is used up.
+/// </summary>
+public interface IConsumable : IItemable
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds a weapon's item type.
+/// </summary>
+public class WeaponItemHolder : ItemHolder<WeaponItemContext>
+{
+}
