@@ -110,6 +110,29 @@ namespace UnityEngine
             get { return new Quaternion(0, 0, 0, 1); }
         }
 
+        /// <summary>
+        /// The point rotated by the rotation.
+        /// </summary>
+        public static Vector3 operator *(Quaternion rotation, Vector3 point)
+        {
+            float x2 = rotation.x * 2;
+            float y2 = rotation.y * 2;
+            float z2 = rotation.z * 2;
+            float xx = rotation.x * x2;
+            float yy = rotation.y * y2;
+            float zz = rotation.z * z2;
+            float xy = rotation.x * y2;
+            float xz = rotation.x * z2;
+            float yz = rotation.y * z2;
+            float wx = rotation.w * x2;
+            float wy = rotation.w * y2;
+            float wz = rotation.w * z2;
+            return new Vector3(
+                (1 - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
+                (xy + wz) * point.x + (1 - (xx + zz)) * point.y + (yz - wx) * point.z,
+                (xz - wy) * point.x + (yz + wx) * point.y + (1 - (xx + yy)) * point.z);
+        }
+
         public Vector3 eulerAngles
         {
             get
