@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds a carriage's item type.
+/// </summary>
+public class CarriageHolder : ItemHolder<CarriageContext>
+{
+}
