@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The scene view of a carriage on a train.
+/// </summary>
+public class CarriageView : MonoBehaviour
+{
+}
