@@ -44,4 +44,15 @@ public class WorldMapTown
         copy.economy.Town = copy;
         return copy;
     }
+
+    [NonSerialized]
+    private Depo _depo;
+
+    /// <summary>
+    /// The town's depot, made when first asked for.
+    /// </summary>
+    public Depo Depo
+    {
+        get { return _depo ?? (_depo = new Depo()); }
+    }
 }

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A town's depot: the player's carriages kept there as data, on its repair line or parked.
+/// </summary>
+public class Depo
+{
+    private readonly List<CarriageDataContainer> _repairLine = new List<CarriageDataContainer>();
+    private readonly List<CarriageDataContainer> _parked = new List<CarriageDataContainer>();
+
+    public void AddCarriage(CarriageDataContainer container, bool inRepair)
+    {
+        if (inRepair)
+        {
+            _repairLine.Add(container);
+        }
+        else
+        {
+            _parked.Add(container);
+        }
+    }
+}
