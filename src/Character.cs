@@ -22,6 +22,14 @@ public class Character : IItemInteractor
     }
 
     /// <summary>
+    /// Experience gained outside a fight goes to the person.
+    /// </summary>
+    public void GainFreeExperience(float amount)
+    {
+        person.experience += amount;
+    }
+
+    /// <summary>
     /// A consumable gives its health back, up to the maximum.
     /// </summary>
     public void Consume(IConsumable item)

@@ -40,6 +40,14 @@ public class EconomyGoods
         }
     }
 
+    /// <summary>
+    /// The goods and their quantity as the player reads them, e.g. "Cotton x 5".
+    /// </summary>
+    public static string Localized(EEconomyGoodsType type, int quantity)
+    {
+        return type.ToString().Localize(ELCategory.Name) + " x " + quantity;
+    }
+
     public EconomyGoods Clone()
     {
         return (EconomyGoods)MemberwiseClone();

@@ -1,12 +1,15 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
-/// A serializable list, the base of the lists of the settings and of the game's data.
+/// A serializable list, the base of the lists of the settings and of the game's data; it is
+/// saved as an object of its fields.
 /// </summary>
 [Serializable]
+[JsonObject(MemberSerialization.Fields)]
 public class FList<T> : IEnumerable<T>
 {
     [SerializeField]

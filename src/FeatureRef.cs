@@ -7,4 +7,9 @@ using System;
 public class FeatureRef
 {
     public string name;
+
+    public override string ToString()
+    {
+        return name;
+    }
 }

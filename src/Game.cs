@@ -24,6 +24,10 @@ public class Game : MonoBehaviour
     public static SceneDescription sceneDescription;
     public static WMNpcManager wmNpcManager;
     public static ItemManager itemManager;
+    public static QuestManager questManager;
+    public static HistoryEventManager historyEventManager;
+    public static GEventManager geventManager;
+    public static MailManager mailManager;
     public static StatisticManager statisticManager;
     public static ESceneType sceneType;
 
@@ -143,7 +147,11 @@ public class Game : MonoBehaviour
             economy = EconomyManager.GetInitData(),
             persons = PersonPool.GetInitData(),
             features = FeatureManager.GetInitData(),
-            items = ItemManager.GetInitData()
+            items = ItemManager.GetInitData(),
+            quests = QuestManager.GetInitData(),
+            historyEvents = HistoryEventManager.GetInitData(),
+            gevents = GEventManager.GetInitData(),
+            mail = MailManager.GetInitData()
         });
         NUScreenLoader.LoadScene(SpecialModifiers.Context.startSceneName);
     }
@@ -166,8 +174,15 @@ public class Game : MonoBehaviour
         Instance.GameProgress = ssd.gameProgress;
         player = new Player();
         player.Load(ssd.player);
+        if (mailManager != null)
+        {
+            MailManager.Destroy();
+        }
         timeLine = new GameTimeLine();
         timeLine.Load(ssd.timeLine);
+        mailManager = MailManager.Instance();
+        mailManager.Load(ssd.mail);
+        GuidRef<Mail>.SetManager(mailManager);
         wmNodeManager = new WMNodeManager();
         wmNodeManager.Load(ssd.wmNodes);
         economyManager = new EconomyManager();
@@ -178,6 +193,17 @@ public class Game : MonoBehaviour
         personPool.Load(ssd.persons);
         featureManager = new FeatureManager();
         featureManager.Load(ssd.features);
+        questManager = new QuestManager();
+        questManager.Load(ssd.quests);
+        historyEventManager = new HistoryEventManager();
+        historyEventManager.Load(ssd.historyEvents);
+        geventManager = new GEventManager();
+        geventManager.Load(ssd.gevents);
+        Singleton<CarriageManager>.Fini();
+        Singleton<CarriageManager>.Init();
+        Singleton<StationCarriageManager>.Fini();
+        Singleton<StationCarriageManager>.Init();
+        Train.userTrain = new Train();
         sceneDescription = sceneDescription ?? new SceneDescription();
         wmNpcManager = new WMNpcManager();
         wmNpcManager.Load(ssd.wmNpcs ?? WMNpcManager.GetInitData());
@@ -201,7 +227,11 @@ public class Game : MonoBehaviour
             persons = personPool.GetSaveData(),
             features = featureManager.GetSaveData(),
             wmNpcs = wmNpcManager.GetSaveData(),
-            items = itemManager.GetSaveData()
+            items = itemManager.GetSaveData(),
+            quests = questManager.GetSaveData(),
+            historyEvents = historyEventManager.GetSaveData(),
+            gevents = geventManager.GetSaveData(),
+            mail = mailManager.GetSaveData()
         }, type);
     }
 
@@ -258,7 +288,10 @@ public class Game : MonoBehaviour
         soundManager.Update(RealDeltaTime);
         if (wmNpcManager != null)
         {
+            timeLine.Update(GameTime.time.DeltaTime);
             wmNpcManager.Update();
+            geventManager.Update();
+            economyManager.auctionManager.Update();
         }
     }
 }

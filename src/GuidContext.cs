@@ -8,6 +8,15 @@ public class GuidContext
 {
     public string strGuid = Guid.NewGuid().ToString();
 
+    public GuidContext()
+    {
+    }
+
+    public GuidContext(GuidContext other)
+    {
+        strGuid = other.strGuid;
+    }
+
     /// <summary>
     /// Takes a new guid.
     /// </summary>

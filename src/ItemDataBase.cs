@@ -43,6 +43,11 @@ public class ItemDataBase : MonoBehaviour
         return Instance.items.Select(i => i.GetComponent<IItemHolder>().ItemContext).FirstOrDefault(c => c.itemTypeID == id);
     }
 
+    public static ItemContext GetItem(int id)
+    {
+        return GetItemContext(id);
+    }
+
     /// <summary>
     /// The store's item types of that kind, level and race.
     /// </summary>

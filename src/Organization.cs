@@ -10,6 +10,10 @@ public class Organization : MonoBehaviour
     private const string DbPath = "Database/System/Organizations";
 
     public Sprite icon;
+    /// <summary>
+    /// The organization's attitude to the player, from -1 (hostile) to 1 (friendly).
+    /// </summary>
+    public float attitude;
 
     public Sprite Icon
     {
@@ -45,5 +49,20 @@ public class Organization : MonoBehaviour
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// Changes the attitude to the player (within -1 to 1) for what the person did; spreading,
+    /// half of the change also reaches the organizations this one is part of.
+    /// </summary>
+    public void ChangeAttitude(float amount, int personUID, bool spread)
+    {
+        attitude = Mathf.Clamp(attitude + amount, -1, 1);
+        Debug.Log(name + " attitude changed by " + amount + " for person " + personUID);
+        Organization parent = transform.parent == null ? null : transform.parent.GetComponent<Organization>();
+        if (spread && parent != null)
+        {
+            parent.ChangeAttitude(amount / 2, personUID, true);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 
 /// <summary>
 /// A reference to an organization, by its name; an empty one names none.
@@ -17,6 +18,13 @@ public class OrganizationRef
         name = other.name;
     }
 
+    [JsonIgnore]
+    public string Name
+    {
+        get { return name; }
+    }
+
+    [JsonIgnore]
     public Organization Org
     {
         get { return Organization.Find(name); }
@@ -29,5 +37,14 @@ public class OrganizationRef
     {
         Organization org = Org;
         return org != null && org.IsPartOf(orgName);
+    }
+
+    public void ChangeAttitude(float amount, int personUID, bool spread)
+    {
+        Organization org = Org;
+        if (org != null)
+        {
+            org.ChangeAttitude(amount, personUID, spread);
+        }
     }
 }

@@ -19,6 +19,17 @@ public class Person
         Black
     }
 
+    /// <summary>
+    /// The groups a person belongs to, as flags.
+    /// </summary>
+    [Flags]
+    public enum EGroup
+    {
+        None = 0,
+        Passenger = 1,
+        Guard = 2
+    }
+
     public int UID;
     public string name;
     public OrganizationRef org;
@@ -26,6 +37,10 @@ public class Person
     public int level;
     public float priceForHire;
     public ERace race;
+    public EGroup group;
+    public float experience;
+    public TextAssetRef dialog = new TextAssetRef();
+    public WariantFList dialogWArgs = new WariantFList();
     public ItemStorage inventory = new ItemStorage();
 
     /// <summary>
@@ -47,7 +62,8 @@ public class Person
     }
 
     /// <summary>
-    /// Brings the person into the scene as a character, if not there yet.
+    /// Brings the person into the scene as a character, if not there yet (with its view when
+    /// asked).
     /// </summary>
     public void SpawnCharacter(bool spawnView)
     {
@@ -55,10 +71,105 @@ public class Person
         {
             character = new Character(this);
         }
+        if (spawnView)
+        {
+            SpawnView(true);
+        }
     }
 
     public void RemoveCharacter()
     {
         character = null;
+    }
+
+    /// <summary>
+    /// The person's object in the scene (no renderer: an object named after the person), shown or
+    /// not.
+    /// </summary>
+    public void SpawnView(bool visible)
+    {
+        if (view == null)
+        {
+            view = new UnityEngine.GameObject(name);
+        }
+        view.SetActive(visible);
+    }
+
+    [NonSerialized]
+    public UnityEngine.GameObject view;
+
+    private static PersonPool.Data Pool
+    {
+        get { return Game.personPool.data; }
+    }
+
+    /// <summary>
+    /// The person travels on the player's train (with the character spawned when asked).
+    /// </summary>
+    public void Entrain(bool spawnCharacter)
+    {
+        if (!Pool.train.Contains(UID))
+        {
+            Pool.train.Add(UID);
+        }
+        if (spawnCharacter)
+        {
+            SpawnCharacter(false);
+        }
+    }
+
+    /// <summary>
+    /// The person leaves the player's train (and the scene, when asked).
+    /// </summary>
+    public void Untrain(bool removeCharacter)
+    {
+        Pool.train.Remove(UID);
+        if (removeCharacter)
+        {
+            RemoveCharacter();
+        }
+    }
+
+    public bool IsInTrain
+    {
+        get { return Pool.train.Contains(UID); }
+    }
+
+    /// <summary>
+    /// The person joins the player's team.
+    /// </summary>
+    public void Hire()
+    {
+        if (!Pool.team.Contains(UID))
+        {
+            Pool.team.Add(UID);
+        }
+    }
+
+    public void Fire()
+    {
+        Pool.team.Remove(UID);
+    }
+
+    public bool IsPlayerControlled
+    {
+        get { return Pool.controlled.Contains(UID); }
+        set
+        {
+            Pool.controlled.Remove(UID);
+            if (value)
+            {
+                Pool.controlled.Add(UID);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Whether the person is placed in that town.
+    /// </summary>
+    public bool IsInTown(string townName)
+    {
+        TownLocation location = Pool.townLocations.Find(l => l.townName == townName);
+        return location != null && location.places.Exists(p => p.personUID == UID);
     }
 }

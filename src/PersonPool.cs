@@ -15,10 +15,28 @@ public class PersonPool
     {
         public List<Person> persons = new List<Person>();
         public int nextUID;
+        public int heroUID = 1;
         public List<NpcLocation> npcLocations = new List<NpcLocation>();
+        public List<TownLocation> townLocations = new List<TownLocation>();
+        /// <summary>
+        /// The player's team, the persons the player controls, and those on the player's train.
+        /// </summary>
+        public List<int> team = new List<int>();
+        public List<int> controlled = new List<int>();
+        public List<int> train = new List<int>();
+        /// <summary>
+        /// The town or person that a random key of the quests stands for, once picked.
+        /// </summary>
+        public Dictionary<string, string> randomTowns = new Dictionary<string, string>();
+        public Dictionary<string, int> randomPersons = new Dictionary<string, int>();
     }
 
     private Data _data;
+
+    public Data data
+    {
+        get { return _data; }
+    }
 
     private static PersonDataBase DataBase
     {
@@ -36,6 +54,9 @@ public class PersonPool
             data.persons.Add(person.Clone());
         }
         data.nextUID = data.persons.Count == 0 ? 1 : data.persons.Max(p => p.UID) + 1;
+        data.team.Add(data.heroUID);
+        data.controlled.Add(data.heroUID);
+        data.train.Add(data.heroUID);
         return data;
     }
 
@@ -63,9 +84,110 @@ public class PersonPool
         return _data.persons.Find(p => p.UID == uid);
     }
 
+    public Person PersonByRef(PersonRef personRef)
+    {
+        return PersonById(personRef.personUID);
+    }
+
+    /// <summary>
+    /// The player's own person.
+    /// </summary>
+    public Person Hero()
+    {
+        return PersonById(_data.heroUID);
+    }
+
+    /// <summary>
+    /// Takes the person out of the player's team, train and control, and out of every town and
+    /// station; the person stays in the pool.
+    /// </summary>
+    public void RemovePerson(int uid)
+    {
+        _data.team.Remove(uid);
+        _data.controlled.Remove(uid);
+        _data.train.Remove(uid);
+        _data.townLocations.ForEach(l => l.places.RemoveAll(p => p.personUID == uid));
+        _data.npcLocations.ForEach(l => l.places.RemoveAll(p => p.personUID == uid));
+    }
+
+    /// <summary>
+    /// Removes the person from the game.
+    /// </summary>
     public void DestroyPerson(int uid)
     {
+        RemovePerson(uid);
         _data.persons.RemoveAll(p => p.UID == uid);
+    }
+
+    /// <summary>
+    /// The person is dead: removed from everywhere, and out of the scene.
+    /// </summary>
+    public void OnPersonKilled(int uid)
+    {
+        Person person = PersonById(uid);
+        if (person == null)
+        {
+            return;
+        }
+        person.status = Person.EStatus.Dead;
+        person.RemoveCharacter();
+        RemovePerson(uid);
+    }
+
+    /// <summary>
+    /// The persons placed in that town, made when it has none.
+    /// </summary>
+    public TownLocation GetTownLocation(string townName)
+    {
+        TownLocation location = _data.townLocations.Find(l => l.townName == townName);
+        if (location == null)
+        {
+            location = new TownLocation { townName = townName };
+            _data.townLocations.Add(location);
+        }
+        return location;
+    }
+
+    /// <summary>
+    /// The town that a quest's random key ("#town...") stands for, picked once at random; any
+    /// other key is given back as it is.
+    /// </summary>
+    public string RandomTownNameById(string key)
+    {
+        string town;
+        if (_data.randomTowns.TryGetValue(key, out town))
+        {
+            return town;
+        }
+        if (!key.StartsWith("#town", StringComparison.OrdinalIgnoreCase))
+        {
+            return key;
+        }
+        List<WorldMapTown> towns = Game.wmNodeManager.TownList;
+        town = towns[Game.random.Range(0, towns.Count)].Name;
+        _data.randomTowns[key] = town;
+        return town;
+    }
+
+    /// <summary>
+    /// The person that a quest's random key ("#person...") stands for, picked once at random
+    /// among the living but the hero; -1 for any other key.
+    /// </summary>
+    public int RandomPersonUIDById(string key)
+    {
+        int uid;
+        if (_data.randomPersons.TryGetValue(key, out uid))
+        {
+            return uid;
+        }
+        if (!key.StartsWith("#person", StringComparison.OrdinalIgnoreCase))
+        {
+            return -1;
+        }
+        List<Person> living = _data.persons.FindAll(p => p.status == Person.EStatus.Alive && p.UID != _data.heroUID);
+        uid = living.Count == 0 ? -1 : living[Game.random.Range(0, living.Count)].UID;
+        _data.randomPersons[key] = uid;
+        return uid;
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 
 /// <summary>
 /// A reference to a person of the person pool, by the person's UID (-1 for none).
@@ -7,6 +8,10 @@ using System;
 public class PersonRef
 {
     public int personUID = -1;
+    /// <summary>
+    /// A name to show instead of the person's.
+    /// </summary>
+    public string personName;
 
     public PersonRef()
     {
@@ -20,8 +25,27 @@ public class PersonRef
     public PersonRef(PersonRef other)
     {
         personUID = other.personUID;
+        personName = other.personName;
     }
 
+    /// <summary>
+    /// The name to show: the one given, else the person's.
+    /// </summary>
+    [JsonIgnore]
+    public string Name
+    {
+        get
+        {
+            if (!string.IsNullOrEmpty(personName))
+            {
+                return personName;
+            }
+            Person person = Game.personPool.PersonByRef(this);
+            return person == null ? null : person.name;
+        }
+    }
+
+    [JsonIgnore]
     public string LocalizedName
     {
         get

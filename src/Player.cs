@@ -21,6 +21,15 @@ public class Player
         /// </summary>
         public int level;
         public List<ScoreBoard> scoreRecords = new List<ScoreBoard>();
+        /// <summary>
+        /// The money received (positive) and paid (negative) for each kind of payment.
+        /// </summary>
+        public Dictionary<EPayment, float> payments = new Dictionary<EPayment, float>();
+        /// <summary>
+        /// The hero's chest on the train, and the goods (item ids) that the train carries.
+        /// </summary>
+        public ItemStorage heroChest = new ItemStorage();
+        public List<int> goods = new List<int>();
     }
 
     private Data _data = new Data();
@@ -71,6 +80,77 @@ public class Player
         get { return Game.wmNodeManager.CurrentNodeId; }
     }
 
+    public ItemStorage HeroChest
+    {
+        get { return _data.heroChest; }
+    }
+
+    /// <summary>
+    /// The name of the town the player is in, or an empty string.
+    /// </summary>
+    public string CurrentTownName
+    {
+        get
+        {
+            WorldMapTown town = Game.wmNodeManager.CurrentTown;
+            return town == null ? string.Empty : town.Name;
+        }
+    }
+
+    /// <summary>
+    /// Changes the player's money by amount, booked as that kind of payment; gives the money
+    /// changed.
+    /// </summary>
+    public float ChangeMoney(float amount, EPayment payment)
+    {
+        _data.money += amount;
+        float booked;
+        _data.payments.TryGetValue(payment, out booked);
+        _data.payments[payment] = booked + amount;
+        return amount;
+    }
+
+    /// <summary>
+    /// Loads that many crates of the goods onto the train; gives their item ids.
+    /// </summary>
+    public List<int> AddGoods(EEconomyGoodsType type, int quantity)
+    {
+        List<int> ids = Game.itemManager.CreateGoods(type, quantity);
+        _data.goods.AddRange(ids);
+        return ids;
+    }
+
+    /// <summary>
+    /// Takes that many crates of the goods off the train (and, with fromPlatform, off the player's
+    /// platform in the current town when the train has too few); tells the player when asked.
+    /// </summary>
+    public void DeleteGoods(EEconomyGoodsType type, int quantity, bool fromPlatform, bool notify)
+    {
+        int removed = Game.itemManager.RemoveGoods(_data.goods, type, quantity);
+        WorldMapTown town = Game.wmNodeManager.CurrentTown;
+        if (fromPlatform && removed < quantity && town != null)
+        {
+            removed += Game.itemManager.RemoveGoods(Game.itemManager.Platform(town.ParentId), type, quantity - removed);
+        }
+        if (notify && removed > 0 && UIManager.IsAlive)
+        {
+            UIManager.instance.InfoPanel.AddText("Lost {goods}".Localize(ELCategory.Quest).Replace("{goods}", EconomyGoods.Localized(type, removed)));
+        }
+    }
+
+    /// <summary>
+    /// Puts that many crates of the goods on the player's platform in the town.
+    /// </summary>
+    public void AddGoodsToPlayerPlatformInTown(EEconomyGoodsType type, int quantity, int townId)
+    {
+        Game.itemManager.Platform(townId).AddRange(Game.itemManager.CreateGoods(type, quantity));
+    }
+
+    public List<int> Goods
+    {
+        get { return _data.goods; }
+    }
+
     public List<ScoreBoard> ScoreRecords
     {
         get { return _data.scoreRecords; }
@@ -96,6 +176,7 @@ public class Player
     public void Load(Data data)
     {
         _data = data;
+        _data.heroChest.Link();
     }
 
     public Data GetSaveData()

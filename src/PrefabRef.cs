@@ -7,4 +7,10 @@ using System;
 public class PrefabRef
 {
     public string uri;
+
+    [Newtonsoft.Json.JsonIgnore]
+    public string Name
+    {
+        get { return uri; }
+    }
 }

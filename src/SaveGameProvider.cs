@@ -28,16 +28,6 @@ public static class SaveGameProvider
 
     private class FieldResolver : DefaultContractResolver
     {
-        /// <summary>
-        /// The game's own lists (FList) are saved by their fields too.
-        /// </summary>
-        protected override JsonContract CreateContract(Type objectType)
-        {
-            return objectType.IsGenericType || objectType.BaseType == null || !objectType.BaseType.IsGenericType || objectType.BaseType.GetGenericTypeDefinition() != typeof(FList<>)
-                ? base.CreateContract(objectType)
-                : CreateObjectContract(objectType);
-        }
-
         protected override List<MemberInfo> GetSerializableMembers(Type objectType)
         {
             var members = new List<MemberInfo>();
@@ -152,7 +142,8 @@ public static class SaveGameProvider
             return "The save has no game or scene";
         }
         if (ssd.player == null || ssd.timeLine == null || ssd.wmNodes == null || ssd.economy == null || ssd.persons == null
-            || ssd.features == null || ssd.wmNpcs == null || ssd.items == null)
+            || ssd.features == null || ssd.wmNpcs == null || ssd.items == null
+            || ssd.quests == null || ssd.historyEvents == null || ssd.gevents == null || ssd.mail == null)
         {
             return "The save has no game state";
         }

@@ -42,6 +42,16 @@ public class UIManager : MonoBehaviour
     private NewspaperGameOver newspaperGameOver;
     [SerializeField]
     private NUEconomy economy;
+    [SerializeField]
+    private PanelTop panelTop;
+    [SerializeField]
+    private PanelTrainInfo panelTrainInfo;
+    [SerializeField]
+    private CharacterPanel characterPanel;
+    [SerializeField]
+    private SharesDialog sharesDialog;
+    [SerializeField]
+    private NUMailDialog mailDialog;
 
     private readonly List<IEventUpdateable> _eventUpdateables = new List<IEventUpdateable>();
 
@@ -98,6 +108,31 @@ public class UIManager : MonoBehaviour
     public NUEconomy Economy
     {
         get { return economy; }
+    }
+
+    public PanelTop PanelTop
+    {
+        get { return panelTop; }
+    }
+
+    public PanelTrainInfo PanelTrainInfo
+    {
+        get { return panelTrainInfo; }
+    }
+
+    public CharacterPanel CharacterPanel
+    {
+        get { return characterPanel; }
+    }
+
+    public SharesDialog SharesDialog
+    {
+        get { return sharesDialog; }
+    }
+
+    public NUMailDialog MailDialog
+    {
+        get { return mailDialog; }
     }
 
     public NUDimmer Dimmer { get; private set; }

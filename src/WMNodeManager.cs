@@ -23,6 +23,7 @@ public class WMNodeManager
         public int lastVisitedTownId;
         public List<VisitedTown> visitedTowns = new List<VisitedTown>();
         public List<int> subscriptions = new List<int>();
+        public WaysData ways = new WaysData();
     }
 
     private Data _data;
@@ -35,6 +36,36 @@ public class WMNodeManager
     {
         TownList = WorldMap.Towns.Select(t => t.GetCopy()).ToList();
         _nodes = WorldMap.NodeContextList.Select(n => new WMNode(n.id)).ToList();
+    }
+
+    public WaysData WaysData
+    {
+        get { return _data.ways; }
+    }
+
+    /// <summary>
+    /// The towns (their nodes) at most radius steps of route away from the node, a route counting
+    /// step, the node's own town left out.
+    /// </summary>
+    public List<int> TownsByRadius(int nodeId, int radius, int step)
+    {
+        var distances = new Dictionary<int, int> { { nodeId, 0 } };
+        var open = new Queue<int>();
+        open.Enqueue(nodeId);
+        while (open.Count > 0)
+        {
+            int node = open.Dequeue();
+            foreach (Route route in WorldMap.RouteMatrix.routes)
+            {
+                int next = route.startNodeId == node ? route.destinationNodeId : route.destinationNodeId == node ? route.startNodeId : -1;
+                if (next != -1 && !distances.ContainsKey(next) && distances[node] + step <= radius)
+                {
+                    distances[next] = distances[node] + step;
+                    open.Enqueue(next);
+                }
+            }
+        }
+        return TownList.Where(t => t.ParentId != nodeId && distances.ContainsKey(t.ParentId)).Select(t => t.ParentId).ToList();
     }
 
     public WMNode GetNode(int nodeId)
@@ -90,6 +121,10 @@ public class WMNodeManager
         WorldMapTown start = WorldMap.Towns.Find(t => t.Name == SpecialModifiers.Context.startSceneName);
         var data = new Data { currentNodeId = start.ParentId, lastVisitedTownId = start.ParentId };
         data.visitedTowns.Add(new VisitedTown { nodeId = start.ParentId, date = GameTimeLine.startDate, goods = start.Economy.GetCopy().goods });
+        foreach (Route route in WorldMap.RouteMatrix.routes)
+        {
+            data.ways.ways.Add(new WayCellData { first = route.startNodeId, second = route.destinationNodeId });
+        }
         return data;
     }
 

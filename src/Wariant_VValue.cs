@@ -603,3 +603,743 @@ public class VValueQuestRef : VValue
         value = jObj.GetValue("value").ToObject<QuestRef>();
     }
 }
+
+[Serializable]
+public class VValuePersonRef : VValue
+{
+    public PersonRef value;
+
+    public VValuePersonRef() : base(EType.PersonRef)
+    {
+        value = new PersonRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<PersonRef>();
+    }
+}
+
+[Serializable]
+public class VValueTownRef : VValue
+{
+    public TownRef value;
+
+    public VValueTownRef() : base(EType.TownRef)
+    {
+        value = new TownRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<TownRef>();
+    }
+}
+
+[Serializable]
+public class VValueItemRef : VValue
+{
+    public QuestItemRef value;
+
+    public VValueItemRef() : base(EType.ItemRef)
+    {
+        value = new QuestItemRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<QuestItemRef>();
+    }
+}
+
+[Serializable]
+public class VValueNpcRef : VValue
+{
+    public WMNpcAsset value;
+
+    public VValueNpcRef() : base(EType.NpcRef)
+    {
+        value = new WMNpcAsset();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<WMNpcAsset>();
+    }
+}
+
+[Serializable]
+public class VValueNpcAreaRef : VValue
+{
+    public WMNpcAreaAsset value;
+
+    public VValueNpcAreaRef() : base(EType.NpcAreaRef)
+    {
+        value = new WMNpcAreaAsset();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<WMNpcAreaAsset>();
+    }
+}
+
+[Serializable]
+public class VValuePersonTownPlace : VValue
+{
+    public PersonTownPlace value;
+
+    public VValuePersonTownPlace() : base(EType.PersonTownPlace)
+    {
+        value = new PersonTownPlace();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<PersonTownPlace>();
+    }
+}
+
+[Serializable]
+public class VValueOrganizationRef : VValue
+{
+    public OrganizationRef value;
+
+    public VValueOrganizationRef() : base(EType.OrganizationRef)
+    {
+        value = new OrganizationRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<OrganizationRef>();
+    }
+}
+
+[Serializable]
+public class VValueBuilding : VValue
+{
+    public ETownBuilding value;
+
+    public VValueBuilding() : base(EType.Building)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (ETownBuilding)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueCarriageLocation : VValue
+{
+    public ECarriageLocation value;
+
+    public VValueCarriageLocation() : base(EType.CarriageLocation)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (ECarriageLocation)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueFeatureRef : VValue
+{
+    public FeatureRef value;
+
+    public VValueFeatureRef() : base(EType.FeatureRef)
+    {
+        value = new FeatureRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<FeatureRef>();
+    }
+}
+
+[Serializable]
+public class VValueMailRef : VValue
+{
+    public MailRef value;
+
+    public VValueMailRef() : base(EType.MailRef)
+    {
+        value = new MailRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<MailRef>();
+    }
+}
+
+[Serializable]
+public class VValueDialogRef : VValue
+{
+    public TextAssetRef value;
+
+    public VValueDialogRef() : base(EType.DialogRef)
+    {
+        value = new TextAssetRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<TextAssetRef>();
+    }
+}
+
+[Serializable]
+public class VValueSpanRef : VValue
+{
+    public SpanRef value;
+
+    public VValueSpanRef() : base(EType.SpanRef)
+    {
+        value = new SpanRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<SpanRef>();
+    }
+}
+
+[Serializable]
+public class VValueActions : VValue
+{
+    public ActionSet value;
+
+    public VValueActions() : base(EType.Actions)
+    {
+        value = new ActionSet();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<ActionSet>();
+    }
+}
+
+[Serializable]
+public class VValuePrefabRef : VValue
+{
+    public PrefabRef value;
+
+    public VValuePrefabRef() : base(EType.PrefabRef)
+    {
+        value = new PrefabRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<PrefabRef>();
+    }
+}
+
+[Serializable]
+public class VValueCarriageModifier : VValue
+{
+    public CarriageModifiersContext value;
+
+    public VValueCarriageModifier() : base(EType.CarriageModifier)
+    {
+        value = new CarriageModifiersContext();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<CarriageModifiersContext>();
+    }
+}
+
+[Serializable]
+public class VValueQuestCounterRef : VValue
+{
+    public QuestCounterRef value;
+
+    public VValueQuestCounterRef() : base(EType.QuestCounterRef)
+    {
+        value = new QuestCounterRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<QuestCounterRef>();
+    }
+}
+
+[Serializable]
+public class VValueWariantFList : VValue
+{
+    public WariantFList value;
+
+    public VValueWariantFList() : base(EType.WariantFList)
+    {
+        value = new WariantFList();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<WariantFList>();
+    }
+}
+
+[Serializable]
+public class VValueCompanyType : VValue
+{
+    public EStationCompanyType value;
+
+    public VValueCompanyType() : base(EType.CompanyType)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (EStationCompanyType)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueActionList : VValue
+{
+    public ActionSet value;
+
+    public VValueActionList() : base(EType.ActionList)
+    {
+        value = new ActionSet();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<ActionSet>();
+    }
+}
+
+[Serializable]
+public class VValueTutorialRef : VValue
+{
+    public TutorialRef value;
+
+    public VValueTutorialRef() : base(EType.TutorialRef)
+    {
+        value = new TutorialRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<TutorialRef>();
+    }
+}
+
+[Serializable]
+public class VValuePersonGroup : VValue
+{
+    public Person.EGroup value;
+
+    public VValuePersonGroup() : base(EType.PersonGroup)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (Person.EGroup)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueDateTime : VValue
+{
+    public DateTime value;
+
+    public VValueDateTime() : base(EType.DateTime)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj["value"].Value<DateTime>();
+    }
+}
+
+[Serializable]
+public class VValueTownDistrict : VValue
+{
+    public ETownDistrict value;
+
+    public VValueTownDistrict() : base(EType.TownDistrict)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (ETownDistrict)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueGameScene : VValue
+{
+    public GameSceneAsset value;
+
+    public VValueGameScene() : base(EType.GameScene)
+    {
+        value = new GameSceneAsset();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<GameSceneAsset>();
+    }
+}
+
+[Serializable]
+public class VValueGameOverType : VValue
+{
+    public NUGameOverDialog.EType value;
+
+    public VValueGameOverType() : base(EType.GameOverType)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (NUGameOverDialog.EType)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueQuestTemplateRef : VValue
+{
+    public QuestTemplateRef value;
+
+    public VValueQuestTemplateRef() : base(EType.QuestTemplateRef)
+    {
+        value = new QuestTemplateRef();
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", JObject.FromObject(value));
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = jObj.GetValue("value").ToObject<QuestTemplateRef>();
+    }
+}
+
+[Serializable]
+public class VValueStat : VValue
+{
+    public EStat value;
+
+    public VValueStat() : base(EType.Stat)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (EStat)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueGameContentFlags : VValue
+{
+    public EGameContentFlags value;
+
+    public VValueGameContentFlags() : base(EType.GameContentFlags)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (EGameContentFlags)jObj["value"].Value<int>();
+    }
+}
+
+[Serializable]
+public class VValueAchievement : VValue
+{
+    public EAchievement value;
+
+    public VValueAchievement() : base(EType.Achievement)
+    {
+    }
+
+    public override JObject Serialize()
+    {
+        JObject jObj = new JObject();
+        jObj.Add("type", (int)type);
+        jObj.Add("name", name);
+        jObj.Add("value", (int)value);
+        return jObj;
+    }
+
+    public override void Deserialize(JObject jObj)
+    {
+        value = (EAchievement)jObj["value"].Value<int>();
+    }
+}

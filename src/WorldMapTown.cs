@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// A town of the world map, on its node: its name, its government and its market.
@@ -34,6 +36,22 @@ public class WorldMapTown
         get { return isVisited; }
     }
 
+    public List<BuildingData> buildings = new List<BuildingData>();
+
+    /// <summary>
+    /// The town's building of that type, made when it has none.
+    /// </summary>
+    public BuildingData BuildingData(ETownBuilding type)
+    {
+        BuildingData building = buildings.Find(b => b.type == type);
+        if (building == null)
+        {
+            building = new BuildingData { type = type };
+            buildings.Add(building);
+        }
+        return building;
+    }
+
     /// <summary>
     /// A town of its own, with a market of its own, as a game plays it.
     /// </summary>
@@ -42,6 +60,7 @@ public class WorldMapTown
         var copy = (WorldMapTown)MemberwiseClone();
         copy.economy = economy.GetCopy();
         copy.economy.Town = copy;
+        copy.buildings = buildings.Select(b => new BuildingData { type = b.type, person = new PersonRef(b.person) }).ToList();
         return copy;
     }
 

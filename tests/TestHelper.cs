@@ -26,7 +26,9 @@ public static class TestHelper
     {
         return new SerializableSaveData { gameGuid = game, sceneName = scene, player = Player.GetInitData(), timeLine = GameTimeLine.GetInitData(),
             wmNodes = WMNodeManager.GetInitData(), economy = EconomyManager.GetInitData(), persons = PersonPool.GetInitData(),
-            features = FeatureManager.GetInitData(), wmNpcs = new WMNpcManager.Data(), items = ItemManager.GetInitData() };
+            features = FeatureManager.GetInitData(), wmNpcs = new WMNpcManager.Data(), items = ItemManager.GetInitData(),
+            quests = new QuestManager.Data(), historyEvents = HistoryEventManager.GetInitData(), gevents = GEventManager.GetInitData(),
+            mail = MailManager.GetInitData() };
     }
 
     public static string FreshFolder()

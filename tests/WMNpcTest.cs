@@ -50,11 +50,14 @@ public class WMNpcTest : BaseTest
         Assert.AreEqual(Start, sierra.wakeUpDate);
         Assert.IsNull(Area("Plains").CurrentFraction.Org);
 
+        // A game frame of one second: an hour of game time passes, and the areas update.
+        TestHelper.Frame(1);
         Game.Instance.SendMessage("Update");
+        Assert.AreEqual(Start.AddHours(1), Game.timeLine.Date);
         Assert.AreEqual("Active", sierra.StateToString());
         Assert.AreEqual("Gang", sierra.wmNpc.name);
-        Assert.AreEqual(Start.AddDays(10), sierra.wmNpc.finishDate);
-        Assert.AreEqual(Start.AddDays(1), sierra.wmNpc.updateDate);
+        Assert.AreEqual(Start.AddHours(1).AddDays(10), sierra.wmNpc.finishDate);
+        Assert.AreEqual(Start.AddHours(1).AddDays(1), sierra.wmNpc.updateDate);
         Assert.AreEqual("Bandit camp", Game.wmNodeManager.GetNode(2).NpcTown.name);
         Assert.IsTrue(Game.wmNodeManager.GetNode(2).IsDirty);
         Assert.IsTrue(sierra.wmNpc.IsOnRoad);

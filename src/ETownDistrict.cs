@@ -1,0 +1,9 @@
+/// <summary>
+/// The districts of a town, where persons are placed.
+/// </summary>
+public enum ETownDistrict
+{
+    Station,
+    Market,
+    Street
+}

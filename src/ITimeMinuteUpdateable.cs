@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that the time line tells when game minutes pass.
+/// </summary>
+public interface ITimeMinuteUpdateable
+{
+    void OnMinuteUpdate(int minutes);
+}

@@ -1,0 +1,24 @@
+using System;
+using Newtonsoft.Json;
+
+/// <summary>
+/// A reference to a quest counter, by its name.
+/// </summary>
+[Serializable]
+public class QuestCounterRef
+{
+    public string name;
+
+    /// <summary>
+    /// The counter, or null when the quests have none of that name.
+    /// </summary>
+    [JsonIgnore]
+    public QuestCounter Obj
+    {
+        get
+        {
+            QuestCounter counter;
+            return Game.questManager.QuestCounters().TryGetValue(name, out counter) ? counter : null;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// A step of a quest's phase, checked when done.
+/// </summary>
+[Serializable]
+public class QuestStep
+{
+    public string text;
+    public bool pointChecked;
+}
