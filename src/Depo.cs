@@ -8,6 +8,16 @@ public class Depo
     private readonly List<CarriageDataContainer> _repairLine = new List<CarriageDataContainer>();
     private readonly List<CarriageDataContainer> _parked = new List<CarriageDataContainer>();
 
+    public IEnumerable<CarriageDataContainer> RepairLine
+    {
+        get { return _repairLine; }
+    }
+
+    public IEnumerable<CarriageDataContainer> Parked
+    {
+        get { return _parked; }
+    }
+
     public void AddCarriage(CarriageDataContainer container, bool inRepair)
     {
         if (inRepair)

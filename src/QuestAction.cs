@@ -280,6 +280,11 @@ public class QuestAction : ICloneable
 					if (t == null && townsStr != null) {
 						t = "{person}: {townNames} attitude changed by {attitude}";
 					}
+					if (townsStr != null) {
+						_addSubst<VValuePersonRef>(2, Game.personPool.PersonByRef(personRef).LocalizedName);
+						_substs.Add("townNames", townsStr);
+						_addSubst<VValueFloat>(3, UIHelper.NumberWithSignToString(walue.ByIndex<VValueFloat>(3).value * 100f));
+					}
                 }
 				break;
 			}

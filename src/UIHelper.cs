@@ -62,7 +62,7 @@ public static class UIHelper
     /// </summary>
     public static string DaysHoursToString(float days, int parts)
     {
-        int hours = (int)Math.Round(days * 24);
+        int hours = (int)Math.Round(Math.Abs(days) * 24);
         var text = new List<string>();
         if (hours >= 24)
         {
@@ -72,7 +72,7 @@ public static class UIHelper
         {
             text.Add(hours % 24 + " " + "h".Localize(ELCategory.PhysUnits));
         }
-        return string.Join(" ", text.Take(parts));
+        return (days < 0 ? "-" : string.Empty) + string.Join(" ", text.Take(parts));
     }
 
     public static string IntPercentToString(int percent)

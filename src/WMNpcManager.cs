@@ -148,9 +148,12 @@ public class WMNpcManager
         area.Sleep();
     }
 
+    /// <summary>
+    /// The area of that name (which a quest's random key "#name" names too), or null.
+    /// </summary>
     public WMNpcArea GetNpcArea(WMNpcAreaAsset areaAsset)
     {
-        return _data.areas.Find(a => a.name == areaAsset.name);
+        return _data.areas.Find(a => a.name == areaAsset.name.TrimStart('#'));
     }
 
     public void RemoveNpc(WMNpc npc)
