@@ -15,7 +15,7 @@ public class NUMailDialog : NUDialog<NUMailDialog>
     {
         _callback = callback;
         Person from = Game.personPool.PersonByRef(mail.data.from);
-        sender.text = from == null ? string.Empty : from.LocalizedName;
+        sender.text = from == null ? string.Empty : UIHelper.LocalizedPersonName(from.name);
         subject.text = mail.data.subject.Localize(ELCategory.Quest);
         body.text = mail.data.body.Localize(ELCategory.Quest);
         Show(true);
