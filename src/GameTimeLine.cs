@@ -12,7 +12,13 @@ public class GameTimeLine
 
     public const float MinutesPerSecond = 60;
 
+    /// <summary>
+    /// How much faster game time runs while it is advanced.
+    /// </summary>
+    public const float AdvanceRate = 10;
+
     private readonly List<ITimeMinuteUpdateable> _minuteListeners = new List<ITimeMinuteUpdateable>();
+    private readonly List<ITimeTickUpdateable> _tickListeners = new List<ITimeTickUpdateable>();
     private float _minutes;
 
     [Serializable]
@@ -44,12 +50,45 @@ public class GameTimeLine
         _minuteListeners.Remove(listener);
     }
 
+    public void RegisterOneTickListener(ITimeTickUpdateable listener)
+    {
+        if (!_tickListeners.Contains(listener))
+        {
+            _tickListeners.Add(listener);
+        }
+    }
+
+    public void UnregisterOneTickListener(ITimeTickUpdateable listener)
+    {
+        _tickListeners.Remove(listener);
+    }
+
     /// <summary>
-    /// dt seconds of game time pass.
+    /// Whether game time is stopped.
+    /// </summary>
+    public bool Paused
+    {
+        get { return Game.IsPaused; }
+    }
+
+    /// <summary>
+    /// Whether the player is advancing game time, which then runs AdvanceRate times faster.
+    /// </summary>
+    public bool IsAdvancing { get; set; }
+
+    /// <summary>
+    /// dt seconds of game time pass: a tick, when time runs.
     /// </summary>
     public void Update(float dt)
     {
-        _minutes += dt * MinutesPerSecond;
+        if (dt > 0)
+        {
+            foreach (ITimeTickUpdateable listener in _tickListeners.ToArray())
+            {
+                listener.OnTickUpdate(1);
+            }
+        }
+        _minutes += dt * MinutesPerSecond * (IsAdvancing ? AdvanceRate : 1);
         int minutes = (int)_minutes;
         if (minutes == 0)
         {

@@ -78,6 +78,18 @@ public static class Options
         set { SetBool("ShowMonthlyReport", value); }
     }
 
+    public static bool QuestPanelShown
+    {
+        get { return GetBool("QuestPanelShown", true); }
+        set { SetBool("QuestPanelShown", value); }
+    }
+
+    public static bool EventPanelShown
+    {
+        get { return GetBool("EventPanelShown", false); }
+        set { SetBool("EventPanelShown", value); }
+    }
+
     /// <summary>
     /// The guid of the game being played.
     /// </summary>

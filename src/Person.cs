@@ -54,6 +54,38 @@ public class Person
         get { return name.Localize(ELCategory.Name); }
     }
 
+    /// <summary>
+    /// The colour of the person's name: grey once dead.
+    /// </summary>
+    public UnityEngine.Color Color
+    {
+        get { return status == EStatus.Dead ? UnityEngine.Color.grey : UnityEngine.Color.white; }
+    }
+
+    /// <summary>
+    /// The person's icon: the organization's.
+    /// </summary>
+    public UnityEngine.Sprite Icon
+    {
+        get
+        {
+            Organization organization = org.Org;
+            return organization == null ? null : organization.Icon;
+        }
+    }
+
+    /// <summary>
+    /// The tool tip of the person: the name, the organization and the level.
+    /// </summary>
+    public string LocalizedToolTipText
+    {
+        get
+        {
+            return UIHelper.LocalizedPersonName(name) + "\n" + (org.name ?? string.Empty).Localize(ELCategory.Name)
+                + "\n" + "Level".Localize(ELCategory.UGUI) + " " + (level + 1);
+        }
+    }
+
     public Person Clone()
     {
         var clone = (Person)MemberwiseClone();

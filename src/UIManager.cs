@@ -52,6 +52,8 @@ public class UIManager : MonoBehaviour
     private SharesDialog sharesDialog;
     [SerializeField]
     private NUMailDialog mailDialog;
+    [SerializeField]
+    private NUEventPanelMgr eventPanelMgr;
 
     private readonly List<IEventUpdateable> _eventUpdateables = new List<IEventUpdateable>();
 
@@ -170,10 +172,14 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The game's events have changed: what follows them is updated.
+    /// The game's events have changed: the event panels and what follows them are updated.
     /// </summary>
     public void UpdateEventPanel(bool force = false)
     {
+        if (eventPanelMgr.isActiveAndEnabled)
+        {
+            eventPanelMgr.UpdateInfo(force);
+        }
         foreach (IEventUpdateable updateable in _eventUpdateables.ToArray())
         {
             updateable.OnEventUpdate();

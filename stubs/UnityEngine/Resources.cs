@@ -227,8 +227,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Reads an event's wired calls: the target component is the one on the target object
-        /// that has the method; an argument of an engine object type is a path like any other.
+        /// Reads an event's wired calls: the target is the component on the target object that
+        /// has the method, else the object itself (SetActive); an argument of an engine object type is a path like any other.
         /// </summary>
         private class EventConverter : JsonConverter
         {
@@ -261,8 +261,9 @@ namespace UnityEngine
                 {
                     string path = (string)call["target"], method = (string)call["method"];
                     Transform target = FindPath(_root, path);
-                    Component component = target == null ? null
-                        : target.GetComponents<Component>().FirstOrDefault(c => PersistentCall.FindMethod(c.GetType(), method) != null);
+                    Object component = target == null ? null
+                        : target.GetComponents<Component>().Cast<Object>().Concat(new Object[] { target.gameObject })
+                            .FirstOrDefault(c => PersistentCall.FindMethod(c.GetType(), method) != null);
                     if (component == null)
                     {
                         throw new InvalidDataException("No " + method + " at \"" + path + "\" in " + _root.name);

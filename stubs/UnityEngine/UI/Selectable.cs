@@ -193,3 +193,13 @@ namespace UnityEngine
     {
     }
 }
+
+namespace UnityEngine.UI
+{
+    /// <summary>
+    /// Lays its children out in a row (nothing is drawn).
+    /// </summary>
+    public class HorizontalLayoutGroup : MonoBehaviour
+    {
+    }
+}

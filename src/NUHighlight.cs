@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The highlight of a UI object: it shows while enabled.
+/// </summary>
+public class NUHighlight : MonoBehaviour
+{
+}
