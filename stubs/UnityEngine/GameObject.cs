@@ -149,24 +149,6 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default(T);
-        }
-
-        public static GameObject Find(string name)
-        {
-            return all.FirstOrDefault(go => !go.destroyed && !go.isAsset && go.activeInHierarchy && go.name == name);
-        }
-
         internal void DestroyTree()
         {
             foreach (Transform child in transform.children.ToArray())

@@ -18,11 +18,6 @@ namespace UnityEngine
             set { _name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return RuntimeHelpers.GetHashCode(this);
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -63,11 +58,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj)
-        {
-            DestroyImmediate(obj);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             DestroyImmediate(obj);
         }
@@ -123,11 +113,6 @@ namespace UnityEngine
             go.name = go.name + "(Clone)";
             go.RefreshState();
             return clone;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
         }
 
         /// <summary>
