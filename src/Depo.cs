@@ -13,11 +13,6 @@ public class Depo
         get { return _repairLine; }
     }
 
-    public IEnumerable<CarriageDataContainer> Parked
-    {
-        get { return _parked; }
-    }
-
     public void AddCarriage(CarriageDataContainer container, bool inRepair)
     {
         if (inRepair)
