@@ -37,7 +37,8 @@ public class Game : MonoBehaviour
     public static bool isEntryStart = true;
 
     /// <summary>
-    /// Set by the tests, which skip what only a player's start needs.
+    /// Whether unit tests run the game (the tests set it): the menu's first entry then skips the
+    /// check of the player's saves.
     /// </summary>
     public static bool IsUnitTestRunning;
 

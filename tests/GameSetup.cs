@@ -13,6 +13,7 @@ public class GameSetup
     public void CreateGame()
     {
         Application.persistentDataPath = TestHelper.FreshFolder();
+        Game.IsUnitTestRunning = true;
         Game.Create();
     }
 }

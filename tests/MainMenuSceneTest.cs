@@ -70,6 +70,8 @@ public class MainMenuSceneTest
     [Test, Order(1)]
     public void FirstEntryChecksSavesAndShowsTheLogos()
     {
+        // A player's start, not a test run: the saves are checked.
+        Game.IsUnitTestRunning = false;
         Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Saves"));
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "Saves", "old.User.save"), "{ not json");
         SpecialModifiersDebugFlags.Context.worldMapTest = true;
@@ -107,6 +109,7 @@ public class MainMenuSceneTest
 
         Object.Destroy(_scene.gameObject);
         Assert.IsTrue(UIManager.instance.transform.Find("GamePanels").gameObject.activeSelf);
+        Game.IsUnitTestRunning = true;
     }
 
     [Test, Order(2)]
