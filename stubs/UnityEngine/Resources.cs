@@ -155,10 +155,26 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// A converter that only reads: assets are never written.
+        /// </summary>
+        private abstract class ReadConverter : JsonConverter
+        {
+            public override bool CanWrite
+            {
+                get { return false; }
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        /// <summary>
         /// Reads a reference to an engine object: a path in the asset being built, another asset,
         /// or a placeholder for art.
         /// </summary>
-        private class ObjectReferenceConverter : JsonConverter
+        private class ObjectReferenceConverter : ReadConverter
         {
             private readonly GameObject _root;
 
@@ -170,16 +186,6 @@ namespace UnityEngine
             public override bool CanConvert(Type objectType)
             {
                 return typeof(Object).IsAssignableFrom(objectType);
-            }
-
-            public override bool CanWrite
-            {
-                get { return false; }
-            }
-
-            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-            {
-                throw new NotSupportedException();
             }
 
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
@@ -230,7 +236,7 @@ namespace UnityEngine
         /// Reads an event's wired calls: the target is the component on the target object that
         /// has the method, else the object itself (SetActive); an argument of an engine object type is a path like any other.
         /// </summary>
-        private class EventConverter : JsonConverter
+        private class EventConverter : ReadConverter
         {
             private readonly GameObject _root;
 
@@ -242,16 +248,6 @@ namespace UnityEngine
             public override bool CanConvert(Type objectType)
             {
                 return typeof(UnityEventBase).IsAssignableFrom(objectType);
-            }
-
-            public override bool CanWrite
-            {
-                get { return false; }
-            }
-
-            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-            {
-                throw new NotSupportedException();
             }
 
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
