@@ -33,7 +33,7 @@ public class Carriage
 
     public bool IsOwnedByPlayer { get; set; }
 
-    public float Health { get; private set; }
+    public float Health { get; set; }
 
     /// <summary>
     /// The modifier applied to the carriage, or null.

@@ -173,13 +173,16 @@ public class Game : MonoBehaviour
     private static void InitGame(SerializableSaveData ssd)
     {
         Instance.GameProgress = ssd.gameProgress;
+        itemManager = new ItemManager();
+        itemManager.Load(ssd.items);
         player = new Player();
         player.Load(ssd.player);
         if (mailManager != null)
         {
             MailManager.Destroy();
         }
-        timeLine = new GameTimeLine();
+        // One time line for the run: what listens to it (the event panels) hears every game.
+        timeLine = timeLine ?? new GameTimeLine();
         timeLine.Load(ssd.timeLine);
         mailManager = MailManager.Instance();
         mailManager.Load(ssd.mail);
@@ -188,8 +191,6 @@ public class Game : MonoBehaviour
         wmNodeManager.Load(ssd.wmNodes);
         economyManager = new EconomyManager();
         economyManager.Load(ssd.economy);
-        itemManager = new ItemManager();
-        itemManager.Load(ssd.items);
         personPool = new PersonPool();
         personPool.Load(ssd.persons);
         featureManager = new FeatureManager();
@@ -205,6 +206,8 @@ public class Game : MonoBehaviour
         Singleton<StationCarriageManager>.Fini();
         Singleton<StationCarriageManager>.Init();
         Train.userTrain = new Train();
+        Train.userTrain.Load(ssd.train ?? Train.GetInitData());
+        TutorialManager.Instance.Load(ssd.tutorials ?? TutorialManager.GetInitData());
         sceneDescription = sceneDescription ?? new SceneDescription();
         wmNpcManager = new WMNpcManager();
         wmNpcManager.Load(ssd.wmNpcs ?? WMNpcManager.GetInitData());
@@ -229,6 +232,8 @@ public class Game : MonoBehaviour
             features = featureManager.GetSaveData(),
             wmNpcs = wmNpcManager.GetSaveData(),
             items = itemManager.GetSaveData(),
+            train = Train.userTrain.GetSaveData(),
+            tutorials = TutorialManager.Instance.GetSaveData(),
             quests = questManager.GetSaveData(),
             historyEvents = historyEventManager.GetSaveData(),
             gevents = geventManager.GetSaveData(),

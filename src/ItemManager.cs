@@ -54,6 +54,25 @@ public class ItemManager
     }
 
     /// <summary>
+    /// The item is in the game: held by a holder, it is kept again after it was taken out of another.
+    /// </summary>
+    public void Keep(Item item)
+    {
+        if (!_data.items.Contains(item))
+        {
+            _data.items.Add(item);
+        }
+    }
+
+    /// <summary>
+    /// The item is gone from the game.
+    /// </summary>
+    public void Forget(Item item)
+    {
+        _data.items.Remove(item);
+    }
+
+    /// <summary>
     /// The items (ids) on the player's platform in the town of that node.
     /// </summary>
     public List<int> Platform(int townId)

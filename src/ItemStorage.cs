@@ -35,15 +35,19 @@ public class ItemStorage : IItemHoldable
         currentItemId = item == null ? -1 : ((Item)item).id;
     }
 
+    /// <summary>
+    /// The item is held here, and so in the game (again, when it was taken out of another holder).
+    /// </summary>
     public void AddItem(IItemable item)
     {
         items.Add(((Item)item).id);
         item.Holder = this;
+        Game.itemManager.Keep((Item)item);
     }
 
     /// <summary>
-    /// Takes count pieces of the item out (all of it for -1 or its whole count); false when the
-    /// item is not here.
+    /// Takes count pieces of the item out, which are gone from the game (all of it for -1 or its
+    /// whole count); false when the item is not here.
     /// </summary>
     public bool RemoveItem(IItemable item, int count, bool aForce)
     {
@@ -54,7 +58,7 @@ public class ItemStorage : IItemHoldable
         }
         if (count >= 0 && count < it.Count)
         {
-            it.Pop(count);
+            it.count -= count;
             return true;
         }
         items.Remove(it.id);
@@ -63,6 +67,7 @@ public class ItemStorage : IItemHoldable
             currentItemId = -1;
         }
         it.Holder = null;
+        Game.itemManager.Forget(it);
         return true;
     }
 

@@ -11,13 +11,26 @@ public class Organization : MonoBehaviour
 
     public Sprite icon;
     /// <summary>
-    /// The organization's attitude to the player, from -1 (hostile) to 1 (friendly).
+    /// The organization's attitude to the player at the start of a game, from -1 (hostile) to 1
+    /// (friendly).
     /// </summary>
     public float attitude;
 
     public Sprite Icon
     {
         get { return icon; }
+    }
+
+    /// <summary>
+    /// The attitude to the player in the game being played.
+    /// </summary>
+    public float Attitude
+    {
+        get
+        {
+            float value;
+            return Game.personPool.data.attitudes.TryGetValue(name, out value) ? value : attitude;
+        }
     }
 
     /// <summary>
@@ -57,7 +70,7 @@ public class Organization : MonoBehaviour
     /// </summary>
     public void ChangeAttitude(float amount, int personUID, bool spread)
     {
-        attitude = Mathf.Clamp(attitude + amount, -1, 1);
+        Game.personPool.data.attitudes[name] = Mathf.Clamp(Attitude + amount, -1, 1);
         Debug.Log(name + " attitude changed by " + amount + " for person " + personUID);
         Organization parent = transform.parent == null ? null : transform.parent.GetComponent<Organization>();
         if (spread && parent != null)

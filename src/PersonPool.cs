@@ -29,6 +29,10 @@ public class PersonPool
         /// </summary>
         public Dictionary<string, string> randomTowns = new Dictionary<string, string>();
         public Dictionary<string, int> randomPersons = new Dictionary<string, int>();
+        /// <summary>
+        /// The organizations' attitudes to the player (by the organization's name), once changed.
+        /// </summary>
+        public Dictionary<string, float> attitudes = new Dictionary<string, float>();
     }
 
     private Data _data;

@@ -18,6 +18,8 @@ public class SerializableSaveData
     public FeatureManager.Data features;
     public WMNpcManager.Data wmNpcs;
     public ItemManager.Data items;
+    public Train.Data train;
+    public TutorialManager.Data tutorials;
     public QuestManager.Data quests;
     public HistoryEventManager.Data historyEvents;
     public GEventManager.Data gevents;

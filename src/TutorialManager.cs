@@ -1,13 +1,20 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The tutorials: each runs once, and the one running is shown to the player.
+/// The tutorials: each runs once a game, and the one running is shown to the player.
 /// </summary>
 public class TutorialManager
 {
     private static TutorialManager _instance;
 
-    private readonly List<string> _started = new List<string>();
+    [Serializable]
+    public class Data
+    {
+        public List<string> started = new List<string>();
+    }
+
+    private Data _data = new Data();
 
     public static TutorialManager Instance
     {
@@ -16,16 +23,32 @@ public class TutorialManager
 
     public TutorialRef Running { get; private set; }
 
+    public static Data GetInitData()
+    {
+        return new Data();
+    }
+
+    public void Load(Data data)
+    {
+        _data = data;
+        Running = null;
+    }
+
+    public Data GetSaveData()
+    {
+        return _data;
+    }
+
     /// <summary>
     /// Runs the tutorial unless it has run already.
     /// </summary>
     public void RunTutorial(TutorialRef tutorial)
     {
-        if (_started.Contains(tutorial.name))
+        if (_data.started.Contains(tutorial.name))
         {
             return;
         }
-        _started.Add(tutorial.name);
+        _data.started.Add(tutorial.name);
         Running = tutorial;
         if (UIManager.IsAlive)
         {

@@ -24,6 +24,11 @@ public class WMNodeManager
         public List<VisitedTown> visitedTowns = new List<VisitedTown>();
         public List<int> subscriptions = new List<int>();
         public WaysData ways = new WaysData();
+        /// <summary>
+        /// The towns' buildings, with the persons put into them, and their depots, by the town's node.
+        /// </summary>
+        public Dictionary<int, List<BuildingData>> buildings = new Dictionary<int, List<BuildingData>>();
+        public Dictionary<int, Depo> depots = new Dictionary<int, Depo>();
     }
 
     private Data _data;
@@ -141,6 +146,16 @@ public class WMNodeManager
         foreach (int nodeId in data.subscriptions)
         {
             GetTown(nodeId).Economy.HasSubscription = true;
+        }
+        foreach (WorldMapTown town in TownList)
+        {
+            if (!data.buildings.ContainsKey(town.ParentId))
+            {
+                data.buildings[town.ParentId] = town.buildings;
+                data.depots[town.ParentId] = new Depo();
+            }
+            town.buildings = data.buildings[town.ParentId];
+            town.Depo = data.depots[town.ParentId];
         }
     }
 

@@ -69,9 +69,16 @@ public class WMNpcManager
         return data;
     }
 
+    /// <summary>
+    /// The game's areas and NPCs; an awake area's NPC town is on its node again.
+    /// </summary>
     public void Load(Data data)
     {
         _data = data;
+        foreach (WMNpcArea area in data.areas.Where(a => !a.IsEmpty))
+        {
+            Game.wmNodeManager.CreateNpcTown(area.takedNodeId, FindContext(area.wmNpc.name));
+        }
     }
 
     public Data GetSaveData()

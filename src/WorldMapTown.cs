@@ -64,14 +64,8 @@ public class WorldMapTown
         return copy;
     }
 
-    [NonSerialized]
-    private Depo _depo;
-
     /// <summary>
-    /// The town's depot, made when first asked for.
+    /// The town's depot, as the game keeps it.
     /// </summary>
-    public Depo Depo
-    {
-        get { return _depo ?? (_depo = new Depo()); }
-    }
+    public Depo Depo { get; set; }
 }

@@ -137,6 +137,21 @@ public class QuestActionTest : BaseTest
         Assert.AreEqual("Lost NPRC share x 4", remove.Text(null));
     }
 
+    /// <summary>
+    /// A locomotive at half health into Denver's repair line.
+    /// </summary>
+    private static void LocomotiveToDenversRepairLine()
+    {
+        Act(EType.ProvideCarriage, w =>
+        {
+            w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(200, 1);
+            w.ByIndex<VValueInt>(1).value = 1;
+            w.ByIndex<VValueCarriageLocation>(2).value = ECarriageLocation.Depot_Repair_Line;
+            w.ByIndex<VValueTownRef>(3).value.townName = "Denver";
+            w.ByIndex<VValueCarriageModifier>(4).value.healthRate = 0.5f;
+        }).Action();
+    }
+
     [Test]
     public void CarriagesGoOnTheTrainOrIntoADepot()
     {
@@ -146,14 +161,7 @@ public class QuestActionTest : BaseTest
         Assert.IsTrue(Train.userTrain.Carriages.All(c => c.IsOwnedByPlayer));
 
         // A locomotive into Denver's repair line brings its tender, kept as data there.
-        Act(EType.ProvideCarriage, w =>
-        {
-            w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(200, 1);
-            w.ByIndex<VValueInt>(1).value = 1;
-            w.ByIndex<VValueCarriageLocation>(2).value = ECarriageLocation.Depot_Repair_Line;
-            w.ByIndex<VValueTownRef>(3).value.townName = "Denver";
-            w.ByIndex<VValueCarriageModifier>(4).value.healthRate = 0.5f;
-        }).Action();
+        LocomotiveToDenversRepairLine();
         CarriageDataContainer depot = Game.wmNodeManager.GetTown("Denver").Depo.RepairLine.Single();
         Assert.AreEqual(new[] { 200, 201 }, depot.carriages.Select(c => c.itemTypeID).ToArray());
         Assert.AreEqual(500, depot.carriages[0].health);
@@ -203,11 +211,11 @@ public class QuestActionTest : BaseTest
     public void AttitudesChangeAndSpread()
     {
         Organization army = Organization.Find("U.S. Army"), us = Organization.Find("U.S."), cs = Organization.Find("C.S.");
-        float armyBefore = army.attitude, usBefore = us.attitude, csBefore = cs.attitude;
+        float armyBefore = army.Attitude, usBefore = us.Attitude, csBefore = cs.Attitude;
         QuestAction change = QuestAction.AttitudeAction(new OrganizationRef { name = "U.S. Army" }, new PersonRef(1), 0.2f);
         change.Action();
-        Assert.AreEqual(armyBefore + 0.2f, army.attitude, 1e-5f);
-        Assert.AreEqual(usBefore + 0.1f, us.attitude, 1e-5f);
+        Assert.AreEqual(armyBefore + 0.2f, army.Attitude, 1e-5f);
+        Assert.AreEqual(usBefore + 0.1f, us.Attitude, 1e-5f);
         Assert.AreEqual("Walter: U.S. Army attitude changed by +20", change.Text(null));
 
         // Salt Lake City's neighbours within two routes: Sacramento and Denver, and the centre.
@@ -219,13 +227,9 @@ public class QuestActionTest : BaseTest
             w.ByIndex<VValueFloat>(3).value = -0.1f;
             w.ByIndex<VValueBool>(4).value = true;
         }).Action();
-        Assert.AreEqual(usBefore + 0.1f - 0.1f, us.attitude, 1e-5f);
-        Assert.AreEqual(csBefore - 0.1f, cs.attitude, 1e-5f);
+        Assert.AreEqual(usBefore + 0.1f - 0.1f, us.Attitude, 1e-5f);
+        Assert.AreEqual(csBefore - 0.1f, cs.Attitude, 1e-5f);
         StringAssert.Contains("Salt Lake City", _logs.Last());
-        army.attitude = armyBefore;
-        us.attitude = usBefore;
-        cs.attitude = csBefore;
-        Organization.Find("Civilians").attitude += 0.1f;
     }
 
     [Test]
@@ -363,5 +367,62 @@ public class QuestActionTest : BaseTest
         Assert.AreEqual(UIManager.instance.GameOverDialog, NUDimmer.Top());
         Assert.AreEqual("Fail to get 51%", UIManager.instance.GameOverDialog.Caption);
         SoundManager.SoundOn = true;
+    }
+
+    [Test]
+    public void ASavedGameIsLoadedWholeAndANewGameStartsAnew()
+    {
+        UIManager.instance.OnLeaveMainMenu();
+        int items = Game.itemManager.GetSaveData().items.Count;
+        Action<EType, int> letters = (type, count) => Act(type, w => { w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(50, 1); w.ByIndex<VValueInt>(1).value = count; }).Action();
+        letters(EType.ProvideQuestItem, 3);
+        letters(EType.RemoveQuestItem, 1);
+        Assert.AreEqual(items + 1, Game.itemManager.GetSaveData().items.Count);
+        Act(EType.ActivateWMNPC, w => { w.ByIndex<VValueNpcRef>(0).value.name = "Gang"; w.ByIndex<VValueNpcAreaRef>(1).value.name = "Sierra"; }).Action();
+        QuestAction.AttitudeAction(new OrganizationRef { name = "U.S. Army" }, new PersonRef(1), 0.2f).Action();
+        Act(EType.PutPersonToBuilding, w => { w.ByIndex<VValuePersonRef>(0).value = new PersonRef(4); w.ByIndex<VValueTownRef>(1).value.townName = "Omaha"; w.ByIndex<VValueBuilding>(2).value = ETownBuilding.Bank; }).Action();
+        Act(EType.ProvideCarriage, w => { w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(202, 1); w.ByIndex<VValueInt>(1).value = 1; }).Action();
+        LocomotiveToDenversRepairLine();
+        Action tutorial = () => Act(EType.StartTutorial, w => w.ByIndex<VValueTutorialRef>(0).value.name = "Trading").Action();
+        tutorial();
+        Game.SaveGame(ESaveType.Quick);
+
+        Organization army = Organization.Find("U.S. Army");
+        Game.StartNewGame();
+        Assert.AreEqual(army.attitude, army.Attitude);
+        Assert.AreEqual(0, Train.userTrain.Count);
+        tutorial();
+        Assert.AreEqual("Trading", TutorialManager.Instance.Running.name);
+
+        Game.LoadGame(SaveGameProvider.FindSlot(null, ESaveType.Quick));
+        Item letter = Game.itemManager.ItemById(Game.player.HeroChest.Items.Single());
+        Assert.AreSame(Game.player.HeroChest, letter.Holder);
+        Assert.AreEqual(2, letter.Count);
+        Assert.AreEqual("Bandit camp", Game.wmNodeManager.GetNode(2).NpcTown.name);
+        Assert.AreEqual(army.attitude + 0.2f, army.Attitude, 1e-5f);
+        Assert.AreEqual(4, Game.wmNodeManager.GetTown("Omaha").BuildingData(ETownBuilding.Bank).person.personUID);
+        Assert.AreEqual(202, Train.userTrain.Carriages.Single().BaseTypeID);
+        CarriageDataContainer depot = Game.wmNodeManager.GetTown("Denver").Depo.RepairLine.Single();
+        Assert.AreEqual(new[] { 200, 201 }, depot.carriages.Select(c => c.itemTypeID).ToArray());
+        Assert.AreEqual(500, depot.carriages[0].health);
+        tutorial();
+        Assert.IsNull(TutorialManager.Instance.Running);
+        Act(EType.MoveQuestItem, w =>
+        {
+            w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(50, 1);
+            w.ByIndex<VValueInt>(1).value = 2;
+            w.ByIndex<VValuePersonRef>(2).value = new PersonRef(1);
+            w.ByIndex<VValuePersonRef>(3).value = new PersonRef(4);
+        }).Action();
+        Assert.AreSame(letter, Game.itemManager.ItemById(P(4).inventory.Items.Single()));
+        P(4).inventory.RemoveItem(letter, -1, false);
+        Assert.AreEqual(items, Game.itemManager.GetSaveData().items.Count);
+
+        // The event panels hear the loaded game's time line.
+        Game.questManager.ActivateQuest("Shares");
+        UIManager.instance.UpdateEventPanel();
+        Game.timeLine.Update(0.05f);
+        Assert.AreEqual(1, UIManager.instance.GetComponentInChildren<NUEventPanelMgr>().GetComponentsInChildren<NUEventPanel>(true)[0].EntriesCount);
+        UIManager.instance.OnEnterMainMenu();
     }
 }
