@@ -62,12 +62,11 @@ public class NUEventPanel : MonoBehaviour
     public void RebuildPanel()
     {
         ClearPanel();
-        DateTime now = Game.timeLine.Date;
         if ((allowedEvents & EEventType.Quests) != 0)
         {
             foreach (Quest quest in Game.questManager.Quests.Where(q => q.IsActive))
             {
-                Add(quest.name.Localize(ELCategory.Quest), now.AddDays(quest.daysLeft - (Game.timeLine.GameDays - quest.timeActivated)));
+                Add(quest.name.Localize(ELCategory.Quest), GameTimeLine.startDate.AddDays(quest.timeActivated + quest.daysLeft));
             }
         }
         if ((allowedEvents & EEventType.Events) != 0)

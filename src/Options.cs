@@ -100,12 +100,13 @@ public static class Options
     }
 
     /// <summary>
-    /// Puts the options into effect: running in the background and the shadows.
+    /// Puts the options into effect: running in the background, the shadows and the hi-res textures.
     /// </summary>
     public static void Apply()
     {
         Application.runInBackground = RunInBackground;
         QualitySettings.shadows = UseRealtimeShadows ? ShadowQuality.All : ShadowQuality.Disable;
+        QualitySettings.masterTextureLimit = Game.UseHiResTextures ? 0 : 1;
     }
 
     public static void Save()

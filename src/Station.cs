@@ -17,6 +17,7 @@ public class Station : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        Game.SceneType = ESceneType.Station;
     }
 
     private void OnDestroy()

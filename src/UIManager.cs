@@ -176,10 +176,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void UpdateEventPanel(bool force = false)
     {
-        if (eventPanelMgr.isActiveAndEnabled)
-        {
-            eventPanelMgr.UpdateInfo(force);
-        }
+        eventPanelMgr.UpdateInfo(force);
         foreach (IEventUpdateable updateable in _eventUpdateables.ToArray())
         {
             updateable.OnEventUpdate();

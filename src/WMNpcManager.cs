@@ -22,7 +22,7 @@ public class WMNpcManager
     private Data _data;
 
     /// <summary>
-    /// The fight level offset of the area being updated.
+    /// The fight level offset of the area being updated, or that an NPC is created in.
     /// </summary>
     public int FightLevelOffset { get; private set; }
 
@@ -127,6 +127,7 @@ public class WMNpcManager
             return;
         }
         context = (WMNpcContext)context.Clone();
+        FightLevelOffset = area.offsetPlayerLevelForFight;
         var npc = new WMNpc();
         npc.Init(context, persons, strictLevelChoice);
         if (!string.IsNullOrEmpty(toolTip))

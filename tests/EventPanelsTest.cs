@@ -91,11 +91,19 @@ public class EventPanelsTest : BaseTest
         Assert.IsTrue(Options.EventPanelShown);
         Assert.IsTrue(panels[1].gameObject.activeSelf);
 
+        // The quest's end is fixed by its activation: 20 hours later it has 364 d 4 h left.
+        Game.timeLine.Load(new GameTimeLine.Data { date = GameTimeLine.startDate.AddHours(20) });
         UIManager.instance.UpdateEventPanel(true);
         Assert.AreEqual(1, panels[0].EntriesCount);
+        Assert.AreEqual("Gather the shareholders 364 d 4 h", panels[0].GetComponentsInChildren<Text>().Last().text);
+
+        // An event added while the panels are hidden is listed when they are shown.
         mgr.Show(false);
         Assert.IsFalse(mgr.gameObject.activeSelf);
+        Game.geventManager.CreateEvent(new ActionSet(), 2);
+        UIManager.instance.UpdateEventPanel();
         mgr.Show();
+        Assert.AreEqual(2, panels[1].EntriesCount);
         UIManager.instance.OnEnterMainMenu();
     }
 }

@@ -58,7 +58,9 @@ public class MailManagerTest : BaseTest
         mail.SpawnMail(new MailRef("mail-escort"));
         Assert.IsFalse(NUDimmer.Activated());
 
-        Game.SceneType = ESceneType.Station;
+        // The station scene's Station makes it a station.
+        GameObject station = new GameObject("Station");
+        station.AddComponent<Station>();
         Game.timeLine.Update(1);
         NUMailDialog dialog = UIManager.instance.MailDialog;
         Assert.AreEqual(dialog, NUDimmer.Top());
@@ -73,6 +75,7 @@ public class MailManagerTest : BaseTest
         Assert.AreEqual("Doc Holliday", dialog.sender.text);
         dialog.OnCloseAction();
         Assert.IsTrue(mail.Mails().All(m => m.shown));
+        Object.Destroy(station);
     }
 
     [Test]

@@ -75,7 +75,10 @@ public class MainMenuSceneTest
         Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Saves"));
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "Saves", "old.User.save"), "{ not json");
         SpecialModifiersDebugFlags.Context.worldMapTest = true;
+        SystemInfo.graphicsMemorySize = 1024;
         Enter();
+        Assert.AreEqual(1, QualitySettings.masterTextureLimit);
+        SystemInfo.graphicsMemorySize = 4096;
 
         Assert.IsTrue(UIManager.messagePool.messages.Any(m => m.text.StartsWith("The save old.User.save can't be loaded")));
         Assert.IsTrue(UIManager.messagePool.messages.Any(m => m.text == "First release"));

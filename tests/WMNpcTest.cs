@@ -139,9 +139,8 @@ public class WMNpcTest : BaseTest
         Assert.IsTrue(gang.DisableUpdateByGameLevel);
         Assert.AreEqual(new[] { 1, 2 }, gang.Persons.Select(p => p.personUID).ToArray());
         Assert.AreEqual("The gang", gang.toolTip);
-        Assert.AreEqual("Ambush_L1", gang.CurrentSceneObstacle.action);
-
-        // Its area's update runs at the area's fight level offset: player level 0 + 1 is L2.
+        // Made and updated at its area's fight level offset: player level 0 + 1 is L2.
+        StringAssert.EndsWith("_L2", gang.CurrentSceneObstacle.action);
         Date(Start.AddDays(1));
         _manager.Update();
         StringAssert.EndsWith("_L2", gang.CurrentSceneObstacle.action);
