@@ -21,9 +21,15 @@ public class FeatureManager
         return _data.values.TryGetValue(feature.name, out value) ? value : defaultValue;
     }
 
+    /// <summary>
+    /// Sets the feature's value; a feature of an empty name is none.
+    /// </summary>
     public void SetFeatureValue(FeatureRef feature, bool value)
     {
-        _data.values[feature.name] = value;
+        if (!string.IsNullOrEmpty(feature.name))
+        {
+            _data.values[feature.name] = value;
+        }
     }
 
     public static Data GetInitData()

@@ -226,7 +226,11 @@ public class PersonPool
         for (int i = 0; i < quota.count && quota.sets.Count > 0; i++)
         {
             Person person = GeneratePersonBySet(quota.sets[Game.random.Range(0, quota.sets.Count)], Game.player.Level, 0);
-            refs.Add(new PersonRef(person.UID));
+            // A person of an unknown set (logged) is skipped.
+            if (person != null)
+            {
+                refs.Add(new PersonRef(person.UID));
+            }
         }
         return refs;
     }

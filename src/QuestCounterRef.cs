@@ -10,7 +10,7 @@ public class QuestCounterRef
     public string name;
 
     /// <summary>
-    /// The counter, or null when the quests have none of that name.
+    /// The counter, or null when the quests have none of that name (or the name is empty).
     /// </summary>
     [JsonIgnore]
     public QuestCounter Obj
@@ -18,7 +18,7 @@ public class QuestCounterRef
         get
         {
             QuestCounter counter;
-            return Game.questManager.QuestCounters().TryGetValue(name, out counter) ? counter : null;
+            return !string.IsNullOrEmpty(name) && Game.questManager.QuestCounters().TryGetValue(name, out counter) ? counter : null;
         }
     }
 }

@@ -19,7 +19,9 @@ public class TacticalPointsLibrary
     public TacticalPointsLibrary(string path)
     {
         GameObject go = Preloader.LoadGameObject(path);
-        _uris = go.GetComponent<TacticalPointsLibraryHolder>().entries.Select(entry => entry.uri).ToArray();
+        // A library or a point whose asset can't be loaded counts as none.
+        IEnumerable<string> uris = go == null ? new string[0] : go.GetComponent<TacticalPointsLibraryHolder>().entries.Select(entry => entry.uri);
+        _uris = uris.Where(uri => TacticalPoint.Factory.Instance.GetContextFromUri(uri) != null).ToArray();
         TacticalPointContext[] contexts = _uris.Select(uri => TacticalPoint.Factory.Instance.GetContextFromUri(uri)).ToArray();
         for (int kind = 0; kind < _kinds.Length; ++kind)
         {

@@ -67,7 +67,13 @@ public class WMNpcContext : BaseContext, ICloneable
 	{
 		get
 		{
-			var ring = Preloader.LoadPrefab(stationNpcAsset.uri).GetComponent<WorldMapTownHolder>();
+			// A station asset that can't be loaded (logged) gives no town.
+			var go = Preloader.LoadPrefab(stationNpcAsset.uri);
+			if (go == null)
+			{
+				return null;
+			}
+			var ring = go.GetComponent<WorldMapTownHolder>();
 			var ctx = ring.Context;
 			return ctx.GetCopy();
 		}

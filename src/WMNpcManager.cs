@@ -157,11 +157,11 @@ public class WMNpcManager
     }
 
     /// <summary>
-    /// The area of that name (which a quest's random key "#name" names too), or null.
+    /// The area of that name (which a quest's random key "#name" names too), or null (for an empty name too).
     /// </summary>
     public WMNpcArea GetNpcArea(WMNpcAreaAsset areaAsset)
     {
-        return _data.areas.Find(a => a.name == areaAsset.name.TrimStart('#'));
+        return _data.areas.Find(a => a.name == areaAsset.name?.TrimStart('#'));
     }
 
     public void RemoveNpc(WMNpc npc)

@@ -305,7 +305,7 @@ public abstract class VValue
                 h = (this as VValueFeatureRef).value.ToString();
                 break;
             case EType.MailRef:
-                h = (this as VValueMailRef).value.Obj.data.name;
+                h = (this as VValueMailRef).value.Obj?.data.name;
                 break;
             case EType.DialogRef:
                 h = (this as VValueDialogRef).value.Name;
@@ -320,7 +320,7 @@ public abstract class VValue
                 h = ((VValueCarriageModifier)this).value.ToString();
                 break;
             case EType.QuestCounterRef:
-                h = ((VValueQuestCounterRef)this).value.Obj.name;
+                h = ((VValueQuestCounterRef)this).value.Obj?.name;
                 break;
             case EType.WariantFList:
                 h = ((VValueWariantFList)this).value.ToString();

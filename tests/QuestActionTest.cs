@@ -425,4 +425,22 @@ public class QuestActionTest : BaseTest
         Assert.AreEqual(1, UIManager.instance.GetComponentInChildren<NUEventPanelMgr>().GetComponentsInChildren<NUEventPanel>(true)[0].EntriesCount);
         UIManager.instance.OnEnterMainMenu();
     }
+
+    [Test]
+    public void MistakesInTheDataAreLoggedAndSkipped()
+    {
+        const string library = "Database/System/TacticalPoints/Library/UnitTest/";
+        Assert.AreEqual(1, new TacticalPointsLibrary(library + "MissingPointLibrary").Count);
+        Assert.AreEqual(0, new TacticalPointsLibrary(library + "None").Count);
+        Game.wmNodeManager.CreateNpcTown(2, new WMNpcContext { stationNpcAsset = new StationNpcAsset { uri = "Stations/None" } });
+        Assert.IsNull(Game.wmNodeManager.GetNode(2).NpcTown);
+        Assert.AreEqual(0, Game.personPool.GetPersonsByQuota(new PersonQuota { sets = { "Nobody" }, count = 1 }).Count);
+        foreach (EType type in new[] { EType.EnableFeature, EType.DisableFeature, EType.ChangeCounter, EType.SetCounter, EType.ActivateWMNPC, EType.DeactivateWMNPC })
+        {
+            Act(type).Action();
+        }
+        Assert.Contains("Can't create NPC  in area ", _logs);
+        Assert.IsNull(Act(EType.SendMail).walue.ByIndex<VValueMailRef>(0).ToString(false));
+        Assert.IsNull(Act(EType.SetCounter).walue.ByIndex<VValueQuestCounterRef>(0).ToString(false));
+    }
 }

@@ -120,12 +120,11 @@ public class WMNpcTest : BaseTest
         sierra.UpdateAggressiveType();
         Assert.IsFalse(sierra.IsAggressive);
 
-        SpecialModifiers.Context.difficultyOptions = new[] { new DifficultyOptionContext { option = EHardcoreOptions.NPCAggressionLevel, value = 0.5f } };
+        // The settings raise the rate by half for the hardcore option.
         Game.player.Load(new Player.Data { difficultyFlags = EHardcoreOptions.NPCAggressionLevel });
         GameRandom.random = new DummyRandom(new[] { 0.25f }, 1);
         sierra.UpdateAggressiveType();
         Assert.IsTrue(sierra.IsAggressive);
-        SpecialModifiers.Context.difficultyOptions = new DifficultyOptionContext[0];
     }
 
     [Test]
