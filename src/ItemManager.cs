@@ -54,7 +54,8 @@ public class ItemManager
     }
 
     /// <summary>
-    /// The item is in the game: held by a holder, it is kept again after it was taken out of another.
+    /// The item is in the game: held by a holder, it is kept again after it was taken out of
+    /// another.
     /// </summary>
     public void Keep(Item item)
     {

@@ -100,7 +100,8 @@ public static class Options
     }
 
     /// <summary>
-    /// Puts the options into effect: running in the background, the shadows and the hi-res textures.
+    /// Puts the options into effect: running in the background, the shadows and the hi-res
+    /// textures.
     /// </summary>
     public static void Apply()
     {

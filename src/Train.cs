@@ -49,7 +49,8 @@ public class Train
     }
 
     /// <summary>
-    /// The player's carriages of the data are made again, on this train and in the game's carriages.
+    /// The player's carriages of the data are made again, on this train and in the game's
+    /// carriages.
     /// </summary>
     public void Load(Data data)
     {

@@ -25,7 +25,8 @@ public class WMNodeManager
         public List<int> subscriptions = new List<int>();
         public WaysData ways = new WaysData();
         /// <summary>
-        /// The towns' buildings, with the persons put into them, and their depots, by the town's node.
+        /// The towns' buildings, with the persons put into them, and their depots, by the town's
+        /// node.
         /// </summary>
         public Dictionary<int, List<BuildingData>> buildings = new Dictionary<int, List<BuildingData>>();
         public Dictionary<int, Depo> depots = new Dictionary<int, Depo>();

@@ -157,7 +157,8 @@ public class WMNpcManager
     }
 
     /// <summary>
-    /// The area of that name (which a quest's random key "#name" names too), or null (for an empty name too).
+    /// The area of that name (which a quest's random key "#name" names too), or null (for an
+    /// empty name too).
     /// </summary>
     public WMNpcArea GetNpcArea(WMNpcAreaAsset areaAsset)
     {
