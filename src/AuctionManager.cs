@@ -34,6 +34,7 @@ public class AuctionManager
             {
                 auctions.Remove(auction);
                 auction.actions.Run();
+                UIManager.instance.UpdateEventPanel();
             }
         }
     }

@@ -53,6 +53,7 @@ public class GEventManager
             {
                 _data.events.Remove(e);
                 e.actions.Run();
+                UIManager.instance.UpdateEventPanel();
             }
         }
     }

@@ -211,6 +211,10 @@ public class Game : MonoBehaviour
         sceneDescription = sceneDescription ?? new SceneDescription();
         wmNpcManager = new WMNpcManager();
         wmNpcManager.Load(ssd.wmNpcs ?? WMNpcManager.GetInitData());
+        if (UIManager.IsAlive)
+        {
+            UIManager.instance.UpdateEventPanel();
+        }
     }
 
     /// <summary>

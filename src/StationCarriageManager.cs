@@ -4,8 +4,8 @@
 /// </summary>
 public class StationCarriageManager
 {
-    private readonly ICallbackProvider _ownershipProvider = new CarriageLineProvider();
-    private readonly ICallbackProvider _marketProvider = new CarriageLineProvider();
+    private readonly ICallbackProvider _ownershipProvider = new CarriageLineProvider(true);
+    private readonly ICallbackProvider _marketProvider = new CarriageLineProvider(false);
 
     public ICallbackProvider OwnershipProvider
     {

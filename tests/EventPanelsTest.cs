@@ -104,6 +104,10 @@ public class EventPanelsTest : BaseTest
         UIManager.instance.UpdateEventPanel();
         mgr.Show();
         Assert.AreEqual(2, panels[1].EntriesCount);
+
+        // An event that ends with no action of its own leaves the panel.
+        Game.geventManager.Update();
+        Assert.AreEqual(1, panels[1].EntriesCount);
         UIManager.instance.OnEnterMainMenu();
     }
 }

@@ -138,16 +138,16 @@ public class QuestActionTest : BaseTest
     }
 
     /// <summary>
-    /// A locomotive at half health into Denver's repair line.
+    /// A locomotive at half health into the town's repair line.
     /// </summary>
-    private static void LocomotiveToDenversRepairLine()
+    private static void LocomotiveToRepairLine(string town = "Denver")
     {
         Act(EType.ProvideCarriage, w =>
         {
             w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(200, 1);
             w.ByIndex<VValueInt>(1).value = 1;
             w.ByIndex<VValueCarriageLocation>(2).value = ECarriageLocation.Depot_Repair_Line;
-            w.ByIndex<VValueTownRef>(3).value.townName = "Denver";
+            w.ByIndex<VValueTownRef>(3).value.townName = town;
             w.ByIndex<VValueCarriageModifier>(4).value.healthRate = 0.5f;
         }).Action();
     }
@@ -161,7 +161,7 @@ public class QuestActionTest : BaseTest
         Assert.IsTrue(Train.userTrain.Carriages.All(c => c.IsOwnedByPlayer));
 
         // A locomotive into Denver's repair line brings its tender, kept as data there.
-        LocomotiveToDenversRepairLine();
+        LocomotiveToRepairLine();
         CarriageDataContainer depot = Game.wmNodeManager.GetTown("Denver").Depo.RepairLine.Single();
         Assert.AreEqual(new[] { 200, 201 }, depot.carriages.Select(c => c.itemTypeID).ToArray());
         Assert.AreEqual(500, depot.carriages[0].health);
@@ -382,19 +382,30 @@ public class QuestActionTest : BaseTest
         QuestAction.AttitudeAction(new OrganizationRef { name = "U.S. Army" }, new PersonRef(1), 0.2f).Action();
         Act(EType.PutPersonToBuilding, w => { w.ByIndex<VValuePersonRef>(0).value = new PersonRef(4); w.ByIndex<VValueTownRef>(1).value.townName = "Omaha"; w.ByIndex<VValueBuilding>(2).value = ETownBuilding.Bank; }).Action();
         Act(EType.ProvideCarriage, w => { w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(202, 1); w.ByIndex<VValueInt>(1).value = 1; }).Action();
-        LocomotiveToDenversRepairLine();
+        LocomotiveToRepairLine();
+        Game.SceneType = ESceneType.Station;
+        LocomotiveToRepairLine("Portland");
+        Game.SceneType = ESceneType.WorldMap;
+        Game.questManager.ActivateQuest("Shares");
         Action tutorial = () => Act(EType.StartTutorial, w => w.ByIndex<VValueTutorialRef>(0).value.name = "Trading").Action();
         tutorial();
+        NUEventPanel tasks = UIManager.instance.GetComponentInChildren<NUEventPanelMgr>().GetComponentsInChildren<NUEventPanel>(true)[0];
+        Game.timeLine.Update(0.05f);
+        Assert.AreEqual(1, tasks.EntriesCount);
         Game.SaveGame(ESaveType.Quick);
 
         Organization army = Organization.Find("U.S. Army");
         Game.StartNewGame();
+        Game.timeLine.Update(0.05f);
+        Assert.AreEqual(0, tasks.EntriesCount);
         Assert.AreEqual(army.attitude, army.Attitude);
         Assert.AreEqual(0, Train.userTrain.Count);
         tutorial();
         Assert.AreEqual("Trading", TutorialManager.Instance.Running.name);
 
         Game.LoadGame(SaveGameProvider.FindSlot(null, ESaveType.Quick));
+        Game.timeLine.Update(0.05f);
+        Assert.AreEqual(1, tasks.EntriesCount);
         Item letter = Game.itemManager.ItemById(Game.player.HeroChest.Items.Single());
         Assert.AreSame(Game.player.HeroChest, letter.Holder);
         Assert.AreEqual(2, letter.Count);
@@ -405,6 +416,7 @@ public class QuestActionTest : BaseTest
         CarriageDataContainer depot = Game.wmNodeManager.GetTown("Denver").Depo.RepairLine.Single();
         Assert.AreEqual(new[] { 200, 201 }, depot.carriages.Select(c => c.itemTypeID).ToArray());
         Assert.AreEqual(500, depot.carriages[0].health);
+        Assert.AreEqual(new[] { 200, 201 }, Game.wmNodeManager.GetTown("Portland").Depo.RepairLine.Single().carriages.Select(c => c.itemTypeID).ToArray());
         tutorial();
         Assert.IsNull(TutorialManager.Instance.Running);
         Act(EType.MoveQuestItem, w =>
@@ -417,12 +429,6 @@ public class QuestActionTest : BaseTest
         Assert.AreSame(letter, Game.itemManager.ItemById(P(4).inventory.Items.Single()));
         P(4).inventory.RemoveItem(letter, -1, false);
         Assert.AreEqual(items, Game.itemManager.GetSaveData().items.Count);
-
-        // The event panels hear the loaded game's time line.
-        Game.questManager.ActivateQuest("Shares");
-        UIManager.instance.UpdateEventPanel();
-        Game.timeLine.Update(0.05f);
-        Assert.AreEqual(1, UIManager.instance.GetComponentInChildren<NUEventPanelMgr>().GetComponentsInChildren<NUEventPanel>(true)[0].EntriesCount);
         UIManager.instance.OnEnterMainMenu();
     }
 
