@@ -548,8 +548,13 @@ public class LeaderboardManager
             UIManager.instance.InfoPanel.AddText(text, true);
             UIManager.instance.InfoPanel.AddText(textRank);
 
-            // load only this board
-            LoadBoard(boardId);
+            // load only this board; while a load is still running, the board joins its queue, so
+            // the load goes on and its callback still comes
+            if (_scoreLoaded || _boardsLoadError || _scoreLoadError) {
+                LoadBoard(boardId);
+            } else if (!_toLoadScores.Contains(boardId)) {
+                _toLoadScores.Enqueue(boardId);
+            }
 		}
     }
 }

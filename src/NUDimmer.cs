@@ -152,8 +152,8 @@ public class NUDimmer : MonoBehaviour
 		NUDimmer._instance._dialogs.Remove(t);
 		if (NUDimmer._instance._dialogs.Count == 0)
 		{
-			// After a fade-out the screen stays black: Deactivate only starts the fade back and
-			// returns early, so time is not resumed and pinch zoom is not re-enabled on this path.
+			// After a fade-out the screen stays black: Deactivate starts the fade back, which hides
+			// the overlay once it is clear.
 			if (this._state == NUDimmer.State.Normal)
 			{
 				NUDimmer._instance.gameObject.SetActive(false);
@@ -161,7 +161,6 @@ public class NUDimmer : MonoBehaviour
 			else if (this._state == NUDimmer.State.Black)
 			{
 				this._state = NUDimmer.State.FadingIn;
-				return;
 			}
 			if (this.PauseGameTime && !NUDimmer._instance._pausedBefore)
 			{

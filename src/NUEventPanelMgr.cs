@@ -148,8 +148,10 @@ public class NUEventPanelMgr : NUBaseObject, IEventUpdateable, ITimeTickUpdateab
     [UsedImplicitly]
 	private void OnDestroy()
 	{
-        // Game.timeLine is not null-checked here, unlike in Awake.
-        Game.timeLine.UnregisterOneTickListener(this);
+        if (Game.timeLine != null)
+        {
+            Game.timeLine.UnregisterOneTickListener(this);
+        }
 	}
 
 	public override void Show(bool showState = true)

@@ -91,12 +91,12 @@ public class WorldObjectLoader : MonoBehaviour
 				WorldObjectHolder worldObject = tObject.GetComponent<WorldObjectHolder>();
 				// Each list entry is instantiated count times from its single template object.
 				WorldObject wo = WorldObject.Factory.Instance.CreateLandscapeObject(worldObject.Context, landscapeRoot);
-                wo.RailroadMinOffset = woList.railroadMinOffset;
-                wo.RailroadMaxOffset = woList.railroadMaxOffset;
-                // Places the object at random within plus or minus half of worldLengthHor around
-                // zero.
-                wo.SetPosition(SpecialModifiers.Context.worldLengthHor * (-0.5f + Random.value));
                 if (wo != null) {
+					wo.RailroadMinOffset = woList.railroadMinOffset;
+					wo.RailroadMaxOffset = woList.railroadMaxOffset;
+					// Places the object at random within plus or minus half of worldLengthHor around
+					// zero.
+					wo.SetPosition(SpecialModifiers.Context.worldLengthHor * (-0.5f + Random.value));
 					WorldObjectManager.instance.Add(wo);
 				}
 			}

@@ -58,6 +58,12 @@ public class EventPanelsTest : BaseTest
     [Test]
     public void PanelsListTasksAndEventsAndBlink()
     {
+        // Made and destroyed with no time line, as in the menu.
+        GameTimeLine timeLine = Game.timeLine;
+        Game.timeLine = null;
+        Object.Destroy(new GameObject("Panels").AddComponent<NUEventPanelMgr>().gameObject);
+        Game.timeLine = timeLine;
+
         Options.QuestPanelShown = true;
         UIManager.instance.OnLeaveMainMenu();
         var mgr = UIManager.instance.GetComponentInChildren<NUEventPanelMgr>();

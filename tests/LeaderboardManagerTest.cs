@@ -105,6 +105,15 @@ public class LeaderboardManagerTest
         Pump();
         StringAssert.EndsWith("Your rank remains #<color=#FFCC33FF>11</color>", Info);
         Assert.IsFalse(Info.Contains("new rank"));
+
+        // A score submitted while all boards load leaves the load going, its callback kept.
+        _manager.Load(_results.Add);
+        Pump(3);
+        _manager.SubmitScore("Campaign", 9850);
+        Pump();
+        Assert.AreEqual(new[] { true }, _results.ToArray());
+        Assert.IsTrue(_manager.IsBoardValid("Tycoon"));
+        Assert.AreEqual(2, _manager.GetScore("Campaign").First(r => r.userId == User.m_SteamID).rank);
     }
 
     [Test]

@@ -102,5 +102,20 @@ public class NUDimmerTest
         Assert.IsTrue(clear);
         Assert.AreEqual(0, image.color.a);
         Assert.IsFalse(NUDimmer.Activated());
+
+        // The last dialog closed while black fades back and resumes time.
+        Game.ResumeTime();
+        NUDialogBase dialog = Dialog("Dialog");
+        dialog.Show(true);
+        NUDimmer.FadeOut(2);
+        TestHelper.Frame(0.6f);
+        dimmer.SendMessage("Update");
+        dialog.Show(false);
+        TestHelper.Frame(0.6f);
+        dimmer.SendMessage("Update");
+        Assert.IsFalse(NUDimmer.Activated());
+        Assert.IsFalse(Game.IsPaused);
+        Assert.IsTrue(_camera.GetComponent<PinchRecognizer>().enabled);
+        Object.Destroy(dialog.gameObject);
     }
 }
