@@ -75,7 +75,7 @@ public class Sound
         {
             // Moves forward from the last index and wraps. Example: count 3, last 2, offset 1
             // gives 0. With one clip it is always index 0.
-            _lastPlayedIndex = (_lastPlayedIndex + Random.Range(0, count - 1)) % count;
+            _lastPlayedIndex = (_lastPlayedIndex + Random.Range(0, count)) % count;
             return _desc.sounds[_lastPlayedIndex];
         }
         return null;
@@ -178,7 +178,8 @@ public class Sound
 
     /// <summary>
     /// Returns the fade time in seconds: fadeOutSpeed 0.25 gives 4 s, and 0 gives 0. The source is
-    /// handed to FadeOut, not released here, and _audio is cleared either way.
+    /// handed to FadeOut, not released here, and _audio, a pending delay and the pause are cleared
+    /// either way.
     /// </summary>
     public float Stop()
     {
@@ -191,6 +192,8 @@ public class Sound
             }
         }
 
+        _isDelayed = false;
+        _isPaused = false;
         _audio = null;
         return _desc.fadeOutSpeed > 0.0f ? 1.0f / _desc.fadeOutSpeed : 0.0f;
     }

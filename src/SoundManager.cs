@@ -254,15 +254,15 @@ public class SoundManager
 	}
 
 	/// <summary>
-	/// If the requested first clip is already the current one, or the desc is empty, the current
-	/// track fades back in instead of restarting.
+	/// If the requested first clip is already the current one, or the desc is empty or has no
+	/// sounds, the current track fades back in instead of restarting.
 	/// </summary>
 	public void PlaySoundTrack(SoundDesc desc, Transform tr = null)
 	{
 		float delay = 0.0f;
 		if(SoundTrack != null)
 		{
-			if(desc.sounds.Length == 0 || SoundTrack.CurrentClip == desc.sounds[0] || desc.sounds[0] == null)
+			if(desc.sounds == null || desc.sounds.Length == 0 || SoundTrack.CurrentClip == desc.sounds[0] || desc.sounds[0] == null)
 			{
 				if (MusicOn)
 				{
@@ -503,6 +503,7 @@ public class SoundManager
 		if(this._pool.Contains(audio))
 		{
 			Debug.LogError(audio.name + " is already in Pool");
+			return;
 		}
 		this._pool.Push(audio);
 

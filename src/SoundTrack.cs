@@ -78,6 +78,9 @@ public class SoundTrack
 
 	private void OnTimer()
 	{
+		if (_isPaused)
+			return;
+
 		AudioClip next = GetNext();
 
 		if (next == null)

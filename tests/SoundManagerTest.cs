@@ -68,6 +68,12 @@ public class SoundManagerTest
     [Test]
     public void PoolDestroysTheSurplus()
     {
+        // A source released twice is pooled once.
+        AudioSource once = _manager.GetAudioSource();
+        _manager.Release(once);
+        _manager.Release(once);
+        Assert.AreNotSame(_manager.GetAudioSource(), _manager.GetAudioSource());
+
         int max = SpecialModifiersSound.Context.MaxAudioSourcePoolSize;
         AudioSource[] sources = Enumerable.Range(0, max + 1).Select(i => _manager.GetAudioSource()).ToArray();
         foreach (AudioSource source in sources)

@@ -75,6 +75,16 @@ public class SoundTest
         Assert.IsNull(sound.AudioSource);
         Game.soundManager.Update(4);
         Assert.AreEqual(0, source.volume);
+
+        // Played again and again, both clips come up.
+        var played = new HashSet<string>();
+        for (int i = 0; i < 10; i++)
+        {
+            sound.Play();
+            played.Add(sound.CurrentClip.name);
+        }
+        Assert.AreEqual(2, played.Count);
+        sound.Stop();
         sound.Destroy();
         Object.Destroy(root.gameObject);
     }
@@ -99,6 +109,20 @@ public class SoundTest
         sound.Update();
         Assert.IsNull(sound.AudioSource);
         Assert.IsFalse(source.enabled);
+
+        // A stop drops a pending delay and the pause, so the next clip ends as usual.
+        sound.Play(1);
+        sound.Stop();
+        TestHelper.Frame(1.5f);
+        sound.Update();
+        Assert.IsFalse(sound.IsPlaying);
+        sound.Play();
+        sound.Pause = true;
+        sound.Stop();
+        sound.Play();
+        TestHelper.Frame(1.5f);
+        sound.Update();
+        Assert.IsNull(sound.AudioSource);
         sound.Destroy();
     }
 
@@ -123,6 +147,16 @@ public class SoundTest
             last = source.clip;
             TestHelper.Frame(1.5f);
         }
+
+        // Paused while it waits for the next clip, it stays silent until resumed.
+        track.Update(0);
+        track.Pause = true;
+        track.Update(2.1f);
+        Assert.IsFalse(source.isPlaying);
+        track.Pause = false;
+        track.Update(0);
+        track.Update(2.1f);
+        Assert.IsTrue(source.isPlaying);
         Object.Destroy(source.gameObject);
     }
 
