@@ -249,7 +249,7 @@ public class QuestAction : ICloneable
 				}
 				Person person = Game.personPool.PersonById(walue.ByIndex<VValuePersonRef>(1).value.personUID);
 				string organization = walue.ByIndex<VValueOrganizationRef>(0).value.Name.Localize(ELCategory.Name);
-				string personStr = person.LocalizedName;
+				string personStr = person != null ? person.LocalizedName : string.Empty;
 				string attitudeStr = UIHelper.NumberWithSignToString(walue.ByIndex<VValueFloat>(2).value * 100f);
 				t = t.Localize(ELCategory.Quest).Replace("{person}", personStr);
 				t = t.Replace("{organization}", organization);
@@ -624,6 +624,7 @@ public class QuestAction : ICloneable
 						if (loc == ECarriageLocation.OnTrain) {
 							if (c.CarriageType == ECarriageType.Locomotive) {
 								Debug.LogError("Can't add locomotive to user train by QuestAction!");
+								continue;
 							}
 							if (Station.Instance != null) {
 								var sc = Station.Instance.Context;

@@ -151,13 +151,13 @@ public class SpecialModifiersEconomyContext : BaseSpecialModifiersContext{
     public int MaxCoalQuantityBigStation = 100;
 
     [Header("Discount/Margin by attitude")]
-    [Range(-0.5f, 0)]
+    [Range(0, 0.5f)]
     public float MarginAttitudeVeryBad = 0.3f;
-    [Range(-0.5f, 0)]
+    [Range(0, 0.5f)]
     public float MarginAttitudeBad = 0.15f;
-    [Range(0, 0.5f)]
+    [Range(-0.5f, 0)]
     public float DiscountAttitudeGood = -0.15f;
-    [Range(0, 0.5f)]
+    [Range(-0.5f, 0)]
     public float DiscountAttitudeVeryGood = -0.3f;
 
     [Header("Player economy")]

@@ -268,12 +268,13 @@ public class Wariant : ICloneable
 
         VValue addValue = VValue.Create(type, _name);
 
-        // An existing entry of the same type is kept as it is, but the new object is returned.
-        // Changes made to that returned value do not reach this Wariant in that case.
+        // An existing entry of the same type is kept as it is, and returned.
         if (index >= _realValues.Count)
             _realValues.Add(addValue);
         else if (_realValues[index].type != type)
             _realValues[index] = addValue;
+        else
+            addValue = _realValues[index];
 
         ApplyValues();
         _ready = true;
@@ -302,14 +303,15 @@ public class Wariant : ICloneable
             }
         }
 
-        // Same rule as above. When the name already exists with a matching type, the returned T is
-        // detached, and the caller's writes are lost.
+        // Same rule as above.
         T value = VValue.Create<T>(_name);
 
         if (index >= _realValues.Count)
             _realValues.Add(value);
         else if (_realValues[index].type != value.type)
             _realValues[index] = value;
+        else
+            value = (T)_realValues[index];
         
         ApplyValues();
         _ready = true;
@@ -355,10 +357,10 @@ public class Wariant : ICloneable
     public bool TryToAbsorb(Wariant other)
     {
         EnsureSynched();
+        other.EnsureSynched();
         HashSet<int> absorbed = new HashSet<int>();
         for (int myIdx = 0; myIdx < _realValues.Count; myIdx++)
         {
-            // other is not resynced here, so its cache must already be filled.
             for (int otherIdx = 0; otherIdx < other._realValues.Count; otherIdx++)
             {
                 bool myIsFloat = _realValues[myIdx].type == VValue.EType.Float;
@@ -371,9 +373,8 @@ public class Wariant : ICloneable
                 {
                     if (_realValues[myIdx].type == other._realValues[otherIdx].type)
                     {
-                        // Stores other's object itself, so both Wariants now share the same VValue
-                        // object.
-                        _realValues[myIdx] = other._realValues[otherIdx];
+                        // Stores a copy of other's value, so the two Wariants don't share it.
+                        _realValues[myIdx] = VValue.Create(other._realValues[otherIdx].Serialize());
                         absorbed.Add(otherIdx);
                     }
                     else
@@ -430,11 +431,10 @@ public class Wariant : ICloneable
 
         string bodyText = text;
 
-        // Set once, outside the loop. After one negative number is recoloured, every following
-        // replacement also uses the bad colour.
-        string useGoodColor = good;
         for (int idx = 0; idx < this.Count; idx++)
         {
+            // Set for each value, so only a negative number takes the bad colour.
+            string useGoodColor = good;
             VValue value = ByIndex(idx);
 
             string fieldName = value.name;

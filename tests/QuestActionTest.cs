@@ -159,6 +159,9 @@ public class QuestActionTest : BaseTest
         Act(EType.ProvideCarriage, w => { w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(202, 1); w.ByIndex<VValueInt>(1).value = 2; }).Action();
         Assert.AreEqual(2, Train.userTrain.Count);
         Assert.IsTrue(Train.userTrain.Carriages.All(c => c.IsOwnedByPlayer));
+        Act(EType.ProvideCarriage, w => { w.ByIndex<VValueItemRef>(0).value = new QuestItemRef(200, 1); w.ByIndex<VValueInt>(1).value = 1; }).Action();
+        Assert.AreEqual(2, Train.userTrain.Count);
+        Assert.Contains("Can't add locomotive to user train by QuestAction!", _logs);
 
         // A locomotive into Denver's repair line brings its tender, kept as data there.
         LocomotiveToRepairLine();
@@ -217,6 +220,7 @@ public class QuestActionTest : BaseTest
         Assert.AreEqual(armyBefore + 0.2f, army.Attitude, 1e-5f);
         Assert.AreEqual(usBefore + 0.1f, us.Attitude, 1e-5f);
         Assert.AreEqual("Walter: U.S. Army attitude changed by +20", change.Text(null));
+        Assert.AreEqual(": U.S. Army attitude changed by +20", QuestAction.AttitudeAction(new OrganizationRef { name = "U.S. Army" }, new PersonRef(-1), 0.2f).Text(null));
 
         // Salt Lake City's neighbours within two routes: Sacramento and Denver, and the centre.
         Act(EType.ChangeTownAttitude, w =>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NUnit.Framework;
 using UnityEngine;
@@ -98,6 +99,13 @@ public class WariantTest : BaseTest
         Assert.AreEqual("x", mine.ByIndex<VValueString>(2).value);
         Assert.AreEqual("x", inner.ByIndex<VValueString>(0).value);
         Assert.AreEqual(4, mine.Count);
+
+        // A loaded Wariant is parsed before it is absorbed.
+        other.ApplyValues();
+        var loaded = JsonConvert.DeserializeObject<Wariant>(JsonConvert.SerializeObject(other));
+        mine.ByIndex<VValueString>(2).value = "y";
+        mine.TryToAbsorb(loaded);
+        Assert.AreEqual("x", mine.ByIndex<VValueString>(2).value);
     }
 
     [Test]
@@ -123,9 +131,9 @@ public class WariantTest : BaseTest
 
         Assert.AreEqual("1200 5.0 -2 0.2 Denver Black_Bart gang leader Bandits Shares Oil 50 \"two words\"", w.ApplyToText(text));
         Assert.AreEqual("$1,200.00 +5 -2 d 25% Denver Black Bart gang leader Bandits Shares Oil 50 two words", w.ApplyToText(text, true));
-        // Recoloured, a negative number turns every later value to the bad colour.
+        // Recoloured, a negative number alone takes the bad colour.
         string colored = w.ApplyToText("{price} {days} {town}", true, true);
-        Assert.AreEqual("<color=#7A5200>$1,200.00</color> <color=#551111>-2 d</color> <color=#551111>Denver</color>", colored);
+        Assert.AreEqual("<color=#7A5200>$1,200.00</color> <color=#551111>-2 d</color> <color=#7A5200>Denver</color>", colored);
     }
 
     [Test]
