@@ -47,40 +47,40 @@ public class EconomyContentItem
 		{
 			selectedColumnGoodsIndex++;
 		}
-		PriceItem priceItem = itemA.priceItemArray[selectedColumnGoodsIndex];
-		PriceItem priceItem2 = itemB.priceItemArray[selectedColumnGoodsIndex];
+		PriceItem priceA = itemA.priceItemArray[selectedColumnGoodsIndex];
+		PriceItem priceB = itemB.priceItemArray[selectedColumnGoodsIndex];
 		// Buy mode puts the cheapest first; sell mode puts the highest sell price first. Ties go
 		// to larger stock, then ordinal town name.
 		if (NUEconomy.ShowPriceBuyInTown)
 		{
-			if (priceItem.priceBuy == priceItem2.priceBuy)
+			if (priceA.priceBuy == priceB.priceBuy)
 			{
-				if (priceItem.quantity == priceItem2.quantity)
+				if (priceA.quantity == priceB.quantity)
 				{
 					return string.CompareOrdinal(itemA.TownName, itemB.TownName);
 				}
-				return (priceItem.quantity <= priceItem2.quantity) ? 1 : -1;
+				return (priceA.quantity <= priceB.quantity) ? 1 : -1;
 			}
 			else
 			{
-				if (priceItem.priceBuy >= priceItem2.priceBuy)
+				if (priceA.priceBuy >= priceB.priceBuy)
 				{
 					return 1;
 				}
 				return -1;
 			}
 		}
-		else if (priceItem.priceSell == priceItem2.priceSell)
+		else if (priceA.priceSell == priceB.priceSell)
 		{
-			if (priceItem.quantity == priceItem2.quantity)
+			if (priceA.quantity == priceB.quantity)
 			{
 				return string.CompareOrdinal(itemA.TownName, itemB.TownName);
 			}
-			return (priceItem.quantity <= priceItem2.quantity) ? 1 : -1;
+			return (priceA.quantity <= priceB.quantity) ? 1 : -1;
 		}
 		else
 		{
-			if (priceItem.priceSell <= priceItem2.priceSell)
+			if (priceA.priceSell <= priceB.priceSell)
 			{
 				return 1;
 			}
@@ -94,17 +94,17 @@ public class EconomyContentItem
 	public static int ComparisonByGoodsIncrementRatio(EconomyContentItem itemA, EconomyContentItem itemB)
 	{
 		int selectedColumnGoodsIndex = NUEconomy.SelectedColumnGoodsIndex - 2;
-		PriceItem priceItem = itemA.priceItemArray[selectedColumnGoodsIndex];
-		PriceItem priceItem2 = itemB.priceItemArray[selectedColumnGoodsIndex];
-		if (MathHelper.AreFloatsEqual(priceItem.incrementGoodsRatio, priceItem2.incrementGoodsRatio))
+		PriceItem priceA = itemA.priceItemArray[selectedColumnGoodsIndex];
+		PriceItem priceB = itemB.priceItemArray[selectedColumnGoodsIndex];
+		if (MathHelper.AreFloatsEqual(priceA.incrementGoodsRatio, priceB.incrementGoodsRatio))
 		{
 			return string.CompareOrdinal(itemA.TownName, itemB.TownName);
 		}
 		if (NUEconomy.ShowPriceBuyInTown)
 		{
-			return (priceItem.incrementGoodsRatio <= priceItem2.incrementGoodsRatio) ? 1 : -1;
+			return (priceA.incrementGoodsRatio <= priceB.incrementGoodsRatio) ? 1 : -1;
 		}
-		return (priceItem.incrementGoodsRatio >= priceItem2.incrementGoodsRatio) ? 1 : -1;
+		return (priceA.incrementGoodsRatio >= priceB.incrementGoodsRatio) ? 1 : -1;
 	}
 
 	/// <summary>

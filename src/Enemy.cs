@@ -54,8 +54,7 @@ public class Enemy
 		TContextHolder holder = null;
 		if (go != null)
 		{
-			TContextHolder componentTContextHolder = go.GetComponent<TContextHolder>();
-			holder = componentTContextHolder;
+			holder = go.GetComponent<TContextHolder>();
 		}
 		TContext result = holder != null ? holder.Context : null;
 		if (result == null)

@@ -286,7 +286,7 @@ public class ItemHelper
 		return -1;
 	}
 
-	public static int GenerateSecondaryWeapon(Character person, EGameLevelOffset levelOffset = default(EGameLevelOffset))
+	public static int GenerateSecondaryWeapon(Character character, EGameLevelOffset levelOffset = default(EGameLevelOffset))
 	{
 		return -1;
 	}
@@ -310,7 +310,7 @@ public class ItemHelper
 	{
 		var playerLevel = Game.player.Level;
 		var offsetInt = (int)offset;
-		return (EGameLevel)Mathf.Clamp(playerLevel + offsetInt, 0, 9);
+		return (EGameLevel)Mathf.Clamp(playerLevel + offsetInt, (int)EGameLevel.L1, (int)EGameLevel.L10);
 	}
 
 	/// <summary>

@@ -41,7 +41,7 @@ public class LeaderboardManager
 
 	private readonly CallResult<LeaderboardFindResult_t> LeaderboardFindResult;
 	private readonly CallResult<LeaderboardScoresDownloaded_t> LeaderboardScoresDownloaded;
-	private readonly CallResult<LeaderboardScoresDownloaded_t> LeaderboardScoresDownloaded2;
+	private readonly CallResult<LeaderboardScoresDownloaded_t> LeaderboardTopScoresDownloaded;
 	private readonly CallResult<LeaderboardScoreUploaded_t> LeaderboardScoreUploaded;
 
 	private bool _loading;
@@ -79,7 +79,7 @@ public class LeaderboardManager
 
 		LeaderboardFindResult = CallResult<LeaderboardFindResult_t>.Create(OnLeaderboardFindResult);
 		LeaderboardScoresDownloaded = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardScoresDownloaded);
-		LeaderboardScoresDownloaded2 = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardScoresDownloaded2);
+		LeaderboardTopScoresDownloaded = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardTopScoresDownloaded);
 		LeaderboardScoreUploaded = CallResult<LeaderboardScoreUploaded_t>.Create(OnLeaderboardScoreUploaded);
 	}
 
@@ -348,7 +348,7 @@ public class LeaderboardManager
         SteamAPICall_t handle;
         if (fromTop) {
             handle = SteamUserStats.DownloadLeaderboardEntries(_leaderboards[boardId].id, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, rNum);
-            LeaderboardScoresDownloaded2.Set(handle, null);
+            LeaderboardTopScoresDownloaded.Set(handle, null);
 		}
 		else
 		{
@@ -454,7 +454,7 @@ public class LeaderboardManager
 		_downloadScores(_boardId(param.m_hSteamLeaderboard), nextRowsCount, true);
 	}
 
-    private void OnLeaderboardScoresDownloaded2(LeaderboardScoresDownloaded_t param, bool biofailure)
+    private void OnLeaderboardTopScoresDownloaded(LeaderboardScoresDownloaded_t param, bool biofailure)
     {
         _log("OnLeaderboardScoresDownloaded");
 

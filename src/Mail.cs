@@ -29,9 +29,9 @@ public class Mail
 	/// <summary>
 	/// Copies the data. shown and creationDay keep their defaults.
 	/// </summary>
-	public Mail(MailData _data)
+	public Mail(MailData mailData)
 	{
-		data = new MailData(_data);
+		data = new MailData(mailData);
 	}
 }
 

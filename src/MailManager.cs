@@ -68,14 +68,14 @@ public class MailManager : ITimeMinuteUpdateable, IObjManager<Mail, MailRef>
         if (prefabMailDatasCached != null)
             return prefabMailDatasCached;
 
-        GameObject gameObject = Preloader.LoadGameObject(prefabPath, false);
-        if (gameObject == null)
+        GameObject prefab = Preloader.LoadGameObject(prefabPath, false);
+        if (prefab == null)
         {
             Debug.LogError("Can't load prefab: " + prefabPath);
             return null;
         }
 
-        GameObject go = UnityEngine.Object.Instantiate(gameObject) as GameObject;
+        GameObject go = UnityEngine.Object.Instantiate(prefab);
         if (go == null)
         {
             Debug.LogError("Can't instantiate prefab: " + prefabPath);
@@ -106,8 +106,7 @@ public class MailManager : ITimeMinuteUpdateable, IObjManager<Mail, MailRef>
 //-----------------------------------------------------------------------------
     public static Data GetInitData()
     {
-        Data ret= new Data();
-        return ret;
+        return new Data();
     }
 
 //-----------------------------------------------------------------------------
@@ -160,15 +159,15 @@ public class MailManager : ITimeMinuteUpdateable, IObjManager<Mail, MailRef>
         List<MailData> mails = PrefabMails();
         // Locates the prefab entry whose guid matches the requested id; -1 means the id is unknown
         // to the database.
-        int randomIndex = Array.FindIndex(mails.ToArray(), o=>o.guid.strGuid == mailRef.Id);
-        if (randomIndex == -1)
+        int index = Array.FindIndex(mails.ToArray(), o=>o.guid.strGuid == mailRef.Id);
+        if (index == -1)
         {
             Debug.LogError("Unknown mail Id " + mailRef.Id);
             return;
         }
         // Copies the prefab entry so quest and subject changes below touch only this instance, not
         // the cached database.
-        MailData data = new MailData( mails[randomIndex] );
+        MailData data = new MailData( mails[index] );
         var from = Game.personPool.PersonByRef(data.from);
         // Mail from an unknown or dead sender is dropped silently and is not stored, so a later
         // spawn of the same id may still succeed.
