@@ -360,9 +360,8 @@ public class MainMenuScene : MonoBehaviour , ILocalized
         // проверяем слот на испорченные данные
         if (slot != null)
         {
-            SerializableSaveData temp = slot.ssd;
             // A non-null result marks the data as corrupted, and then nothing can be continued.
-            string corrupted = SaveGameProvider.IsCorrectSaveData(temp);
+            string corrupted = SaveGameProvider.IsCorrectSaveData(slot.ssd);
             if (corrupted != null)
                 slot = null;
         }

@@ -66,13 +66,13 @@ public class NUDimmer : MonoBehaviour
 		{
 			return NUDimmer._instance;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(SpecialModifiersGUI.Context.PrefNUDimmer);
-		if (gameObject != null)
+		GameObject dimmerObject = UnityEngine.Object.Instantiate<GameObject>(SpecialModifiersGUI.Context.PrefNUDimmer);
+		if (dimmerObject != null)
 		{
-			gameObject.name = "NUDimmer";
-			gameObject.transform.SetParent(UIManager.instance.NURoot, false);
-			gameObject.SetActive(false);
-			NUDimmer._instance = gameObject.GetComponent<NUDimmer>();
+			dimmerObject.name = "NUDimmer";
+			dimmerObject.transform.SetParent(UIManager.instance.NURoot, false);
+			dimmerObject.SetActive(false);
+			NUDimmer._instance = dimmerObject.GetComponent<NUDimmer>();
 		}
 		return NUDimmer._instance;
 	}
@@ -130,10 +130,10 @@ public class NUDimmer : MonoBehaviour
 				pinchRecognizer.enabled = false;
 			}
 			NUDimmer._instance._state = NUDimmer.State.Normal;
-			Image component = NUDimmer._instance.GetComponent<Image>();
-			Color color = component.color;
+			Image image = NUDimmer._instance.GetComponent<Image>();
+			Color color = image.color;
 			color.a = 0.5f;
-			component.color = color;
+			image.color = color;
 		}
 		NUDimmer._instance._dialogs.Add(t);
 		Transform nuroot = UIManager.instance.NURoot;
@@ -206,10 +206,10 @@ public class NUDimmer : MonoBehaviour
 		NUDimmer._instance.OnFadeOut = doAfterFadeOut;
 		if (!NUDimmer.Activated())
 		{
-			Image component = NUDimmer._instance.GetComponent<Image>();
-			Color color = component.color;
+			Image image = NUDimmer._instance.GetComponent<Image>();
+			Color color = image.color;
 			color.a = 0f;
-			component.color = color;
+			image.color = color;
 			NUDimmer._instance.gameObject.SetActive(true);
 			NUDimmer._instance._fadeOnly = true;
 		}
@@ -225,10 +225,10 @@ public class NUDimmer : MonoBehaviour
 		NUDimmer._instance.OnFadeIn = doAfterFadeIn;
 		if (!NUDimmer.Activated())
 		{
-			Image component = NUDimmer._instance.GetComponent<Image>();
-			Color color = component.color;
+			Image image = NUDimmer._instance.GetComponent<Image>();
+			Color color = image.color;
 			color.a = 1f;
-			component.color = color;
+			image.color = color;
 			NUDimmer._instance.gameObject.SetActive(true);
 			NUDimmer._instance._fadeOnly = true;
 		}
@@ -242,12 +242,12 @@ public class NUDimmer : MonoBehaviour
 		{
 			return;
 		}
-		Image component = base.GetComponent<Image>();
-		Color color = component.color;
+		Image image = base.GetComponent<Image>();
+		Color color = image.color;
 		// Plus one raises alpha toward black, minus one lowers it; real delta time is used so
 		// fading still advances while game time is stopped.
-		int num = (this._state != NUDimmer.State.FadingOut) ? -1 : 1;
-		color.a += Game.RealDeltaTime * num * this._fadeSpeed;
+		int direction = (this._state != NUDimmer.State.FadingOut) ? -1 : 1;
+		color.a += Game.RealDeltaTime * direction * this._fadeSpeed;
 		if (color.a > 1f)
 		{
 			color.a = 1f;
@@ -286,7 +286,7 @@ public class NUDimmer : MonoBehaviour
 				}
 			}
 		}
-		component.color = color;
+		image.color = color;
 	}
 
 	private void OnDestroy()

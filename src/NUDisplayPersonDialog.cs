@@ -55,28 +55,28 @@ public class NUDisplayPersonDialog : NUDialog<NUDisplayPersonDialog>
 
 	private void _addTeammate(Person person, bool isPrisoner)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.teammateTemplate);
-		gameObject.SetActive(true);
-		gameObject.transform.SetParent(this.crewItems.transform);
-		gameObject.transform.localScale = Vector3.one;
+		GameObject card = UnityEngine.Object.Instantiate<GameObject>(this.teammateTemplate);
+		card.SetActive(true);
+		card.transform.SetParent(this.crewItems.transform);
+		card.transform.localScale = Vector3.one;
 		// Only the first space-separated word is shown; if the name starts with a space, the whole
 		// name is used instead. Underscores turn into spaces after localization.
-		Text component = gameObject.transform.FindChild("Name").gameObject.GetComponent<Text>();
-		string[] array = person.name.Split(new char[]
+		Text nameText = card.transform.FindChild("Name").gameObject.GetComponent<Text>();
+		string[] words = person.name.Split(new char[]
 		{
 			' '
 		});
-		string text = ((!string.IsNullOrEmpty(array[0])) ? array[0] : person.name).Localize(ELCategory.Name);
-		text = text.Replace('_', ' ');
-		component.text = text;
-		component.color = person.Color;
-		Image component2 = gameObject.transform.FindChild("Icon").gameObject.GetComponent<Image>();
-		component2.sprite = person.Icon;
-		Transform transform = gameObject.transform.FindChild("Icon/imgGrates");
-		transform.gameObject.SetActive(isPrisoner);
-		NUToolTip component3 = gameObject.GetComponent<NUToolTip>();
-		component3.isLocalized = true;
-		component3.text = person.LocalizedToolTipText;
-		this._map.Add(gameObject, person);
+		string shownName = ((!string.IsNullOrEmpty(words[0])) ? words[0] : person.name).Localize(ELCategory.Name);
+		shownName = shownName.Replace('_', ' ');
+		nameText.text = shownName;
+		nameText.color = person.Color;
+		Image icon = card.transform.FindChild("Icon").gameObject.GetComponent<Image>();
+		icon.sprite = person.Icon;
+		Transform grates = card.transform.FindChild("Icon/imgGrates");
+		grates.gameObject.SetActive(isPrisoner);
+		NUToolTip toolTip = card.GetComponent<NUToolTip>();
+		toolTip.isLocalized = true;
+		toolTip.text = person.LocalizedToolTipText;
+		this._map.Add(card, person);
 	}
 }

@@ -102,7 +102,7 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 
 	private void FillTable()
 	{
-		int num = 0;
+		int row = 0;
 		int i = 0;
 		int count = this._nuEconomyItemList.Count;
 		while (i < count)
@@ -111,7 +111,7 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 			nuEconomyItem.Fill(this._economyContentItemList[i]);
 			// Every odd row gets a dark translucent background; even rows get a fully transparent
 			// color.
-			nuEconomyItem.imgBG.color = ((num++ % 2 != 0) ? UIHelper.GetColor(0, 0, 0, 50) : default(Color));
+			nuEconomyItem.imgBG.color = ((row++ % 2 != 0) ? UIHelper.GetColor(0, 0, 0, 50) : default(Color));
 			i++;
 		}
 	}
@@ -130,15 +130,15 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 			// One header fewer than goods kinds, because one goods kind has no column.
 			for (int i = 0; i < Economy.GoodsKindQuantity - 1; i++)
 			{
-				string text = "goodsHeader (" + i + ")";
-				Button component = this.headerGoodsGO.transform.FindChild(text + "/Panel/buttonSortLeft").GetComponent<Button>();
+				string headerName = "goodsHeader (" + i + ")";
+				Button sortButton = this.headerGoodsGO.transform.FindChild(headerName + "/Panel/buttonSortLeft").GetComponent<Button>();
 				// Copied per iteration so each lambda captures its own column number. The value
 				// passed is i plus 2 because the first two highlight slots belong to distance and
 				// town name; header 0 uses slot 2.
-				int tempVar = i;
-				component.onClick.AddListener(delegate
+				int column = i;
+				sortButton.onClick.AddListener(delegate
 				{
-					this.SortColumn(NUEconomy.EColumn.Goods, tempVar + 2);
+					this.SortColumn(NUEconomy.EColumn.Goods, column + 2);
 				});
 			}
 			int j = 0;
@@ -146,12 +146,12 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 			// the scene.
 			while (true)
 			{
-				Transform transform = this.scrollPanelGO.transform.FindChild("lineItem (" + j + ")");
-				if (transform == null)
+				Transform lineItem = this.scrollPanelGO.transform.FindChild("lineItem (" + j + ")");
+				if (lineItem == null)
 				{
 					break;
 				}
-				this._nuEconomyItemList.Add(new NUEconomyItem(transform.gameObject));
+				this._nuEconomyItemList.Add(new NUEconomyItem(lineItem.gameObject));
 				j++;
 			}
 		}
@@ -160,14 +160,14 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 		List<WorldMapTown> townList = Game.wmNodeManager.TownList;
 		foreach (WorldMapTown current in townList)
 		{
-			float num = (float)WorldMap.GetDistanceBetweenTownsInMiles(lastVisitedTownId, current.ParentId);
+			float distance = (float)WorldMap.GetDistanceBetweenTownsInMiles(lastVisitedTownId, current.ParentId);
 			if (UIHelper.IsMetricSystem)
 			{
 				// Miles to kilometres, then truncated on the cast: 10 miles gives 16.09, which
 				// shows as 16.
-				num *= 1.609344f;
+				distance *= 1.609344f;
 			}
-			this._economyContentItemList.Add(new EconomyContentItem(current.Economy, (int)num));
+			this._economyContentItemList.Add(new EconomyContentItem(current.Economy, (int)distance));
 		}
 		// Reapplies the last sort; with minus one, a goods sort keeps the previously selected
 		// column.
@@ -190,9 +190,9 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 	private void SortColumn(NUEconomy.EColumn column, int goodsIndex = -1)
 	{
 		this._lastSortedColumn = column;
-		foreach (GameObject gameObject in this._selectColumn)
+		foreach (GameObject highlight in this._selectColumn)
 		{
-			gameObject.SetActive(false);
+			highlight.SetActive(false);
 		}
 		switch (this._lastSortedColumn)
 		{
@@ -214,32 +214,32 @@ public class NUEconomy : NUDialog<NUEconomy>, IEventUpdateable, ILocalized
 			{
 				this._selectColumn[NUEconomy.SelectedColumnGoodsIndex].SetActive(true);
 			}
-			List<EconomyContentItem> list = new List<EconomyContentItem>();
-			List<EconomyContentItem> list2 = new List<EconomyContentItem>();
+			List<EconomyContentItem> ordered = new List<EconomyContentItem>();
+			List<EconomyContentItem> unvisited = new List<EconomyContentItem>();
 			// Only visited towns are sorted by price; unvisited towns keep their current order and
 			// go after them.
 			foreach (EconomyContentItem current in this._economyContentItemList)
 			{
 				if (current.town.IsVisited)
 				{
-					list.Add(current);
+					ordered.Add(current);
 				}
 				else
 				{
-					list2.Add(current);
+					unvisited.Add(current);
 				}
 			}
-			list.Sort(new Comparison<EconomyContentItem>(EconomyContentItem.ComparisonByPrice));
-			foreach (EconomyContentItem current2 in list2)
+			ordered.Sort(new Comparison<EconomyContentItem>(EconomyContentItem.ComparisonByPrice));
+			foreach (EconomyContentItem current in unvisited)
 			{
-				list.Add(current2);
+				ordered.Add(current);
 			}
 			this._economyContentItemList.Clear();
 			int i = 0;
-			int count = list.Count;
+			int count = ordered.Count;
 			while (i < count)
 			{
-				this._economyContentItemList.Add(list[i]);
+				this._economyContentItemList.Add(ordered[i]);
 				i++;
 			}
 			break;

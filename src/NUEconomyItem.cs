@@ -26,20 +26,20 @@ public class NUEconomyItem
 
 	public NUEconomyItem(GameObject go)
 	{
-		Transform transform = go.transform;
+		Transform root = go.transform;
 		this.imgBG = go.GetComponent<Image>();
-		this.txtDistance = transform.FindChild("imgDistance/txtDistance").GetComponent<Text>();
-		this.txtTownName = transform.FindChild("panelTown/txtTown").GetComponent<Text>();
-		this.imgFraction = transform.FindChild("panelTown/Image").GetComponent<Image>();
-		this.imgClock = transform.FindChild("panelTown/imgClock").GetComponent<Image>();
+		this.txtDistance = root.FindChild("imgDistance/txtDistance").GetComponent<Text>();
+		this.txtTownName = root.FindChild("panelTown/txtTown").GetComponent<Text>();
+		this.imgFraction = root.FindChild("panelTown/Image").GetComponent<Image>();
+		this.imgClock = root.FindChild("panelTown/imgClock").GetComponent<Image>();
 		this.clockToolTip = this.imgClock.GetComponent<NUToolTip>();
-		this.panelText = transform.FindChild("panelGoods/captionImg/Text").gameObject;
-		this.panelGoods = transform.FindChild("panelGoods/goodsItemGrid").gameObject;
-		GameObject gameObject = transform.FindChild("panelGoods/goodsItemGrid").gameObject;
+		this.panelText = root.FindChild("panelGoods/captionImg/Text").gameObject;
+		this.panelGoods = root.FindChild("panelGoods/goodsItemGrid").gameObject;
+		GameObject goodsGrid = root.FindChild("panelGoods/goodsItemGrid").gameObject;
 		for (int i = 0; i < Economy.GoodsKindQuantity - 1; i++)
 		{
-			string text = "goodsItem (" + i + ")";
-			this.nuGoodsItemList[i] = new NUGoodsItem(gameObject.transform.FindChild(text).gameObject);
+			string itemName = "goodsItem (" + i + ")";
+			this.nuGoodsItemList[i] = new NUGoodsItem(goodsGrid.transform.FindChild(itemName).gameObject);
 		}
 	}
 
@@ -58,20 +58,20 @@ public class NUEconomyItem
 		else
 		{
 			this.txtDistance.text = economyItem.distance.ToString(string.Empty);
-			Image imgWalter2 = UIManager.instance.Economy.imgWalter;
+			Image imgWalter = UIManager.instance.Economy.imgWalter;
 			// The marker is hidden only when it currently sits in this row, so the row that still
 			// holds the current town keeps it.
-			if (imgWalter2.transform.parent == this.txtDistance.transform)
+			if (imgWalter.transform.parent == this.txtDistance.transform)
 			{
-				imgWalter2.gameObject.SetActive(false);
+				imgWalter.gameObject.SetActive(false);
 			}
 		}
 		this.txtTownName.text = economyItem.town.Name.Localize(ELCategory.Name);
 		this.imgFraction.sprite = economy.Town.government.Org.Icon;
 		// Subscribed towns and the town the player is in show live goods; other towns show cached
 		// goods, falling back to live ones when nothing is cached.
-		bool flag = economy.HasSubscription || economy.Town.ParentId == Game.player.CurrentNodeId;
-		if (flag || !economy.Town.IsVisited)
+		bool showLiveGoods = economy.HasSubscription || economy.Town.ParentId == Game.player.CurrentNodeId;
+		if (showLiveGoods || !economy.Town.IsVisited)
 		{
 			this.imgClock.gameObject.SetActive(false);
 		}
@@ -80,40 +80,39 @@ public class NUEconomyItem
 			this.imgClock.gameObject.SetActive(true);
 			this.clockToolTip.text = economy.SubscriptionToolTipText;
 		}
-		int num = 0;
+		int slot = 0;
 		bool isVisited = economyItem.town.IsVisited;
-		// Goods kind 8 has no on-screen slot, so a separate counter packs the remaining kinds into
+		// Coal has no on-screen slot, so a separate counter packs the remaining kinds into
 		// consecutive items.
 		for (int i = 0; i < Economy.GoodsKindQuantity; i++)
 		{
-			if (i != 8)
+			if (i != (int)EEconomyGoodsType.Coal)
 			{
-				NUGoodsItem nugoodsItem = this.nuGoodsItemList[num++];
-				EconomyGoods economyGoods = (!flag) ? economy.GetCachedGoods((EEconomyGoodsType)i) : economy[i];
+				NUGoodsItem nugoodsItem = this.nuGoodsItemList[slot++];
+				EconomyGoods economyGoods = (!showLiveGoods) ? economy.GetCachedGoods((EEconomyGoodsType)i) : economy[i];
 				if (economyGoods == null)
 				{
 					economyGoods = economy[i];
 				}
-				EconomyGoods economyGoods2 = economyGoods;
 				nugoodsItem.SetVisible(isVisited);
-				nugoodsItem.imgContraband.gameObject.SetActive(economyGoods2.isContraband);
+				nugoodsItem.imgContraband.gameObject.SetActive(economyGoods.isContraband);
 				if (isVisited)
 				{
 					this.panelGoods.SetActive(true);
 					this.panelText.SetActive(false);
-					if (economyGoods2.IsMinorUsing || !Game.economyManager.TradingClues)
+					if (economyGoods.IsMinorUsing || !Game.economyManager.TradingClues)
 					{
 						nugoodsItem.imgTrandSmall.gameObject.SetActive(false);
 					}
 					else
 					{
 						nugoodsItem.imgTrandSmall.gameObject.SetActive(true);
-						nugoodsItem.imgTrandSmall.sprite = ((economyGoods2.incrementRate <= 0f) ? SpecialModifiersGUI.Context.iconGoodsTrandDown : SpecialModifiersGUI.Context.iconGoodsTrandUp);
+						nugoodsItem.imgTrandSmall.sprite = ((economyGoods.incrementRate <= 0f) ? SpecialModifiersGUI.Context.iconGoodsTrandDown : SpecialModifiersGUI.Context.iconGoodsTrandUp);
 					}
-					float num2 = (!NUEconomy.ShowPriceBuyInTown) ? economyGoods2.SellPrice : economyGoods2.BuyPrice;
-					nugoodsItem.txtPrice.text = UIHelper.MoneyToString(num2, true, false, false);
-					nugoodsItem.txtQuantity.text = economyGoods2.Quantity.ToString(string.Empty);
-					if (economyGoods2.Quantity == 0)
+					float price = (!NUEconomy.ShowPriceBuyInTown) ? economyGoods.SellPrice : economyGoods.BuyPrice;
+					nugoodsItem.txtPrice.text = UIHelper.MoneyToString(price, true, false, false);
+					nugoodsItem.txtQuantity.text = economyGoods.Quantity.ToString(string.Empty);
+					if (economyGoods.Quantity == 0)
 					{
 						nugoodsItem.txtQuantity.text = nugoodsItem.txtQuantity.text.SetColor(Color.grey);
 					}

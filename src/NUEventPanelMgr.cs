@@ -56,19 +56,19 @@ public class NUEventPanelMgr : NUBaseObject, IEventUpdateable, ITimeTickUpdateab
 
 	public void Start()
 	{
-		GameObject _questsContent = transform.FindChild("QuestsButton/Panel").gameObject;
-		GameObject _eventsContent = transform.FindChild("EventsButton/Panel").gameObject;
+		GameObject questsContent = transform.FindChild("QuestsButton/Panel").gameObject;
+		GameObject eventsContent = transform.FindChild("EventsButton/Panel").gameObject;
 
-		_questsContent.SetActive(false);
-		_eventsContent.SetActive(false);
+		questsContent.SetActive(false);
+		eventsContent.SetActive(false);
 
 		QuestsToggleButton.isOn = Options.QuestPanelShown;
 		// The two panels are exclusive at startup: the events panel opens only if the quests panel
 		// stays closed.
 		EventsToggleButton.isOn = !QuestsToggleButton.isOn && Options.EventPanelShown;
 
-		_questsContent.SetActive(QuestsToggleButton.isOn);
-		_eventsContent.SetActive(EventsToggleButton.isOn);
+		questsContent.SetActive(QuestsToggleButton.isOn);
+		eventsContent.SetActive(EventsToggleButton.isOn);
 	}
 
 	public void ShowPanels()
