@@ -383,9 +383,9 @@ public class QuestAction : ICloneable
 			// The text is localized a second time here; for cases that already localized and
 			// substituted, this second pass runs on the substituted result.
 			t = t.Localize(ELCategory.Quest);
-			foreach (KeyValuePair<string, string> kps in _substs) {
-				string from = "{" + kps.Key + "}";
-				string to = kps.Value;
+			foreach (KeyValuePair<string, string> subst in _substs) {
+				string from = "{" + subst.Key + "}";
+				string to = subst.Value;
 				if (colored) {
 					to = to.SetColor(UIHelper.ClrHighlight);
 				}
@@ -608,17 +608,17 @@ public class QuestAction : ICloneable
 						c.IsOwnedByPlayer = true;
 						CarriageData d = new CarriageData { modifiersContext = mc };
 						c.ApplyModifiers(d);
-						Carriage cc = null;
+						Carriage tender = null;
 						// A locomotive whose context names a tender also gets that tender created
 						// as its contained carriage, and the tender is stored alongside it in
 						// every destination.
 						if (c.CarriageType == ECarriageType.Locomotive && h.Context.tenderCarriage.itemTypeUID != -1) {
-							var h1 = ItemDataBase.GetItem<CarriageHolder, CarriageContext>(h.Context.tenderCarriage.itemTypeUID);
-							if (h1 != null) {
-								h1.Context.itemUID = h.Context.tenderCarriage.itemTypeUID;
-								cc = Carriage.Factory.Instance.CreateModel(h1.Context);
-								cc.IsOwnedByPlayer = true;
-								c.ContainableCarriage = cc;
+							var tenderHolder = ItemDataBase.GetItem<CarriageHolder, CarriageContext>(h.Context.tenderCarriage.itemTypeUID);
+							if (tenderHolder != null) {
+								tenderHolder.Context.itemUID = h.Context.tenderCarriage.itemTypeUID;
+								tender = Carriage.Factory.Instance.CreateModel(tenderHolder.Context);
+								tender.IsOwnedByPlayer = true;
+								c.ContainableCarriage = tender;
 							}
 						}
 						if (loc == ECarriageLocation.OnTrain) {
@@ -637,8 +637,8 @@ public class QuestAction : ICloneable
 						}
 						else if (Game.IsStation && Game.wmNodeManager.CurrentTown == town) {
 							Singleton<CarriageManager>.instance.Add(c);
-							if (cc != null) {
-								Singleton<CarriageManager>.instance.Add(cc);
+							if (tender != null) {
+								Singleton<CarriageManager>.instance.Add(tender);
 							}
 							ICallbackProvider provider = loc == ECarriageLocation.Depot_Repair_Line
 								? Singleton<StationCarriageManager>.instance.OwnershipProvider
@@ -648,8 +648,8 @@ public class QuestAction : ICloneable
 						else {
 							var dataCarr = new CarriageDataContainer();
 							dataCarr.carriages.Add(OwnershipHelper.CollectDataFromCarriage(c));
-							if (cc != null) {
-								dataCarr.carriages.Add(OwnershipHelper.CollectDataFromCarriage(cc));
+							if (tender != null) {
+								dataCarr.carriages.Add(OwnershipHelper.CollectDataFromCarriage(tender));
 							}
 							var inRepair = loc == ECarriageLocation.Depot_Repair_Line;
 							town.Depo.AddCarriage(dataCarr, inRepair);
@@ -777,9 +777,9 @@ public class QuestAction : ICloneable
 					// Experience is split evenly among team members that have a spawned character.
 					// Example: 90 with three such members gives each 30. With no eligible member
 					// nothing is granted.
-					float level = walue.ByIndex<VValueFloat>(0).value / team.Count;
+					float experience = walue.ByIndex<VValueFloat>(0).value / team.Count;
 					foreach (Character ch in team) {
-						ch.GainFreeExperience(level);
+						ch.GainFreeExperience(experience);
 					}
 				}
 				notify = false;
@@ -885,14 +885,14 @@ public class QuestAction : ICloneable
 			}
 			case EType.KidnapValuedPassenger: {
 				#region
-				float val = walue.ByIndex<VValueFloat>(0).value;
+				float minPrice = walue.ByIndex<VValueFloat>(0).value;
 				// Only the first controlled passenger worth at least the threshold, and either on
 				// the train or in the current station town, is destroyed.
 				foreach  (int pUID in Game.personPool.data.controlled) {
 					var person = Game.personPool.PersonById(pUID);
 					if (person != null 
 					&& (person.group & Person.EGroup.Passenger) != 0
-					&& person.priceForHire >= val) {
+					&& person.priceForHire >= minPrice) {
 						if (person.IsInTrain || (Game.IsStation 
 						&& person.IsInTown(Game.player.CurrentTownName))) {
 							Game.personPool.DestroyPerson(person.UID);
@@ -1371,9 +1371,9 @@ public class QuestAction : ICloneable
 			}
 			case EType.GameOver: {
 				#region
-				var go = walue.ByIndex<VValueGameOverType>(0).value;
+				var gameOverType = walue.ByIndex<VValueGameOverType>(0).value;
 				if (UIManager.IsAlive) {
-					UIManager.instance.GameOverDialog.Show(go);
+					UIManager.instance.GameOverDialog.Show(gameOverType);
 				}
 				break;
 				#endregion

@@ -218,17 +218,17 @@ public class Sound
         {
             // The multiplier is 1 with no key provider. Example: curve 0.5, base 0.8, parent 1
             // gives 0.4.
-            var c = 1.0f;
+            var multiplier = 1.0f;
             if (_volumeKeyProvider != null)
             {
                 // Logs only when debugSounds is on and the first clip's name matches.
-                if (BaseSpecialModifiers<SpecialModifiers, SpecialModifiersContextHolder, SpecialModifiersContext>.Context.debugSounds && "brakes_squel" == _desc.sounds[0].name)
+                if (SpecialModifiers.Context.debugSounds && "brakes_squel" == _desc.sounds[0].name)
                 {
                     Debug.Log(Time.realtimeSinceStartup + ". " + "<color=red>" + _audio.name + " / " + _desc.sounds[0].name + "</color> / " + _volumeKeyProvider() + " / " + _desc.volumeModifier.Evaluate(_volumeKeyProvider()));
                 }
-                c = _desc.volumeModifier.Evaluate(_volumeKeyProvider());
+                multiplier = _desc.volumeModifier.Evaluate(_volumeKeyProvider());
             }
-            _audio.volume = _baseVolume * c * ParentVolume;
+            _audio.volume = _baseVolume * multiplier * ParentVolume;
             if (_isPlaying) return;
         }
 

@@ -124,10 +124,10 @@ public class SoundManager
 
 	private void LoadAmbientSound(ESceneType type)
 	{
-		SoundDesc sounds = SpecialModifiersSound.Context.GetAmbientSound(type);
-		if (sounds != null)
+		SoundDesc desc = SpecialModifiersSound.Context.GetAmbientSound(type);
+		if (desc != null)
 		{
-			SoundAmbient = new Sound(sounds, AmbientSoundTr);
+			SoundAmbient = new Sound(desc, AmbientSoundTr);
 			SoundAmbient.Play();
 		}
 	}
@@ -531,13 +531,13 @@ public class SoundManager
 		Transform trackMusic = new GameObject("Music").transform;
 		trackMusic.SetParent(soundRoot, false);
 		AudioSource source = trackMusic.gameObject.AddComponent<AudioSource>();
-		AudioClip[] arr = context.musicMainMenu;
-		_soundTrackMainMenu = new SoundTrack(source, arr);
+		AudioClip[] clips = context.musicMainMenu;
+		_soundTrackMainMenu = new SoundTrack(source, clips);
 		_soundTrackMainMenu.Enable = MusicOn;
 		_soundTrackMainMenu.Volume = MusicVolume;
 		source = trackMusic.gameObject.AddComponent<AudioSource>();
-		arr = context.musicStation;
-		_soundTrackStation = new SoundTrack(source, arr);
+		clips = context.musicStation;
+		_soundTrackStation = new SoundTrack(source, clips);
 		_soundTrackStation.Enable = MusicOn;
 		_soundTrackStation.Volume = MusicVolume;
 		
@@ -586,10 +586,10 @@ public class SoundManager
 			if(source == null) continue;
 			GameObject.DestroyImmediate(source.gameObject);
 		}
-		foreach(FadeOutSound source in _fadeOutPool)
+		foreach(FadeOutSound fade in _fadeOutPool)
 		{
-			if(source.AudioSource)
-			GameObject.DestroyImmediate(source.AudioSource.gameObject);
+			if(fade.AudioSource)
+			GameObject.DestroyImmediate(fade.AudioSource.gameObject);
 		}
 	}
 

@@ -183,9 +183,9 @@ internal class SteamManager : MonoBehaviour
 
         // These flags are set before SALManager starts and the next scene loads, so both see the
         // final values.
-        BaseSpecialModifiers<SpecialModifiers, SpecialModifiersContextHolder, SpecialModifiersContext>.Context.enableTE = CheckDLC((AppId_t)TrainiumEditionAppId) || CheckDLC((AppId_t)TrainiumEditionAppId02);
+        SpecialModifiers.Context.enableTE = CheckDLC((AppId_t)TrainiumEditionAppId) || CheckDLC((AppId_t)TrainiumEditionAppId02);
         // DLC1 is always off.
-        BaseSpecialModifiers<SpecialModifiers, SpecialModifiersContextHolder, SpecialModifiersContext>.Context.enableDLC1 = false;
+        SpecialModifiers.Context.enableDLC1 = false;
         CrashReporting.Init("YOUR_CRASH_REPORTING_PROJECT_ID", Svn.Revision, UserID.ToString());
 
         Singleton<SALManager>.Init();
