@@ -477,8 +477,8 @@ public class WMNpc
 
         if ((bool)go)
         {
-            var ringHolder = go.GetComponent<WorldMapTownHolder>();
-            var townCtx = ringHolder.Context;
+            var townHolder = go.GetComponent<WorldMapTownHolder>();
+            var townCtx = townHolder.Context;
 
             _actionScene.station = townCtx.sceneAsset.name;
         }
@@ -530,7 +530,6 @@ public class WMNpc
     {
         var ind = -1;
         int minDelta = Int32.MaxValue;
-        var pLevel = level;
 
         var sceneList = new List<string>();
 
@@ -547,7 +546,7 @@ public class WMNpc
             }
 
             var sceneLevel = (int) sceneCtx.level;
-            var delta = Mathf.Abs(pLevel - sceneLevel);
+            var delta = Mathf.Abs(level - sceneLevel);
             if (delta < minDelta)
             {
                 minDelta = delta;

@@ -288,11 +288,11 @@ public class WMNpcArea
     {
         state = ENpcAreaState.Sleep;
 
-        var wmNpcAreaCtx = BaseSpecialModifiers<SpecialModifiers,
+        var modifiersCtx = BaseSpecialModifiers<SpecialModifiers,
             SpecialModifiersContextHolder, SpecialModifiersContext>.Context;
 
-        var wmNpcAreaAdditTime = wmNpcAreaCtx.baseWMNPCAreaRechargeTime.SystemTimeSpan;
-        var wmNpcAreaSpreadTime = wmNpcAreaCtx.baseWMNPCAreaRechargeTimeSpread.SystemTimeSpan;
+        var wmNpcAreaAdditTime = modifiersCtx.baseWMNPCAreaRechargeTime.SystemTimeSpan;
+        var wmNpcAreaSpreadTime = modifiersCtx.baseWMNPCAreaRechargeTimeSpread.SystemTimeSpan;
 
         wmNpcAreaAdditTime = new TimeSpan((long)(wmNpcAreaAdditTime.Ticks * rechargeTimeRate));
         wmNpcAreaSpreadTime = new TimeSpan((long)(wmNpcAreaSpreadTime.Ticks * rechargeTimeSpreadRate));
@@ -406,8 +406,7 @@ public class WMNpcArea
         for (int i = 0, iMax = nodeArray.Count; i < iMax; i++)
         {
             var node = nodeArray[i];
-            var q = MathHelper.CheckEntryToEllipse(ellipseAxles, position, rotation.eulerAngles.y, node.position);
-            if (!q)
+            if (!MathHelper.CheckEntryToEllipse(ellipseAxles, position, rotation.eulerAngles.y, node.position))
             {
                 continue;
             }

@@ -36,7 +36,6 @@ public class WMNpcAreaContext
 
 	public WMNpcAreaContext GetCopy()
 	{
-	    WMNpcAreaContext ret = (WMNpcAreaContext)MemberwiseClone();
-		return ret;
+		return (WMNpcAreaContext)MemberwiseClone();
 	}
 }

@@ -73,8 +73,8 @@ public class WMNpcContext : BaseContext, ICloneable
 			{
 				return null;
 			}
-			var ring = go.GetComponent<WorldMapTownHolder>();
-			var ctx = ring.Context;
+			var townHolder = go.GetComponent<WorldMapTownHolder>();
+			var ctx = townHolder.Context;
 			return ctx.GetCopy();
 		}
 	}

@@ -434,7 +434,7 @@ public class Wariant : ICloneable
         for (int idx = 0; idx < this.Count; idx++)
         {
             // Set for each value, so only a negative number takes the bad colour.
-            string useGoodColor = good;
+            string color = good;
             VValue value = ByIndex(idx);
 
             string fieldName = value.name;
@@ -490,7 +490,7 @@ public class Wariant : ICloneable
                 // of -3.
                 replText ??= value32.ToString();
                 if (value32 < 0 && recolor)
-                    useGoodColor = bad;
+                    color = bad;
             }
 
             VValueFloat asFloat = ByIndex<VValueFloat>(idx);
@@ -523,7 +523,7 @@ public class Wariant : ICloneable
                 // current culture.
                 replText ??= value32.ToString("F1");
                 if (value32 < 0 && recolor)
-                    useGoodColor = bad;
+                    color = bad;
             }
 
 
@@ -541,8 +541,8 @@ public class Wariant : ICloneable
                 WMNpcArea area = Game.wmNpcManager.GetNpcArea(asNpcArea.value);
                 if (area != null)
                 {
-                    SpanRef estate = area.Span;
-                    replText = estate.Name(localize);
+                    SpanRef span = area.Span;
+                    replText = span.Name(localize);
                 }
             }
 
@@ -582,7 +582,7 @@ public class Wariant : ICloneable
             {
                 if (localize)
                     bodyText = bodyText.SmartReplace("{" + fieldName + "}",
-                        recolor ? replText.SetColor(useGoodColor) : replText);
+                        recolor ? replText.SetColor(color) : replText);
                 else
                 {
                     // Without localisation, string values that contain spaces are wrapped in

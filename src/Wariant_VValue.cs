@@ -211,11 +211,9 @@ public abstract class VValue
     /// </summary>
     public static T Create<T>(string name) where T : VValue, new()
     {
-        T result;
         T val = new T();
         val.name = name;
-        result = val;
-        return result;
+        return val;
     }
 
     /// <summary>
@@ -263,10 +261,10 @@ public abstract class VValue
                 h = (this as VValueQuestRef).value.questId;
                 break;
             case EType.PersonRef:
-                PersonRef testPerson = (this as VValuePersonRef).value;
+                PersonRef personRef = (this as VValuePersonRef).value;
                 // A stored name is preferred and is always localised, whatever localize says. Only
                 // without a name is the person looked up.
-                if (string.IsNullOrEmpty(testPerson.personName))
+                if (string.IsNullOrEmpty(personRef.personName))
                 {
                     Person p = Game.personPool.PersonByRef((this as VValuePersonRef).value);
                     if (p != null)
@@ -274,7 +272,7 @@ public abstract class VValue
                 }
                 else
                 {
-                    h = UIHelper.LocalizedPersonName(testPerson.personName);
+                    h = UIHelper.LocalizedPersonName(personRef.personName);
                 }
 
                 break;

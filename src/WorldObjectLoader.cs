@@ -87,10 +87,10 @@ public class WorldObjectLoader : MonoBehaviour
 
 		foreach (WorldObjectList woList in context.worldObjectList) {
 			for (int i = 0; i < woList.count; i++) {
-				GameObject tObject = woList.landObject;
-				WorldObjectHolder worldObject = tObject.GetComponent<WorldObjectHolder>();
+				GameObject landObject = woList.landObject;
+				WorldObjectHolder holder = landObject.GetComponent<WorldObjectHolder>();
 				// Each list entry is instantiated count times from its single template object.
-				WorldObject wo = WorldObject.Factory.Instance.CreateLandscapeObject(worldObject.Context, landscapeRoot);
+				WorldObject wo = WorldObject.Factory.Instance.CreateLandscapeObject(holder.Context, landscapeRoot);
                 if (wo != null) {
 					wo.RailroadMinOffset = woList.railroadMinOffset;
 					wo.RailroadMaxOffset = woList.railroadMaxOffset;
