@@ -242,7 +242,7 @@ public class MiniGameTacticalPointsLibraryTest : BaseTest
 		string[] tacticalKindNames = Enum.GetNames(kindType);
 
 		TacticalPointsLibrary library = new TacticalPointsLibrary(TacticalPointsDbUnitTestPath);
-		int[] dummy = Enum.GetValues(typeof(EGameLevel)).Cast<int>().ToArray();
+		int[] levelValues = Enum.GetValues(typeof(EGameLevel)).Cast<int>().ToArray();
 		// The last enum name is skipped, so it is never checked by this loop.
 		for (int i = 0, len = tacticalKindNames.Length - 1; i < len; ++i)
 		{
@@ -254,7 +254,7 @@ public class MiniGameTacticalPointsLibraryTest : BaseTest
 
 			// Starts as every difficulty; each one that has a point of this kind is removed, and
 			// what remains must have a (-1, -1) interval.
-			List<int> ToUnited = new List<int>(dummy);
+			List<int> emptyDiffValues = new List<int>(levelValues);
 
 			int countOfKind = library.GetTpCountByKind(kind);
 			for (int j = 0; j < countOfKind; ++j)
@@ -267,9 +267,9 @@ public class MiniGameTacticalPointsLibraryTest : BaseTest
 				int intervalStart = diffsInd[2 * diffValue];
 				int intervalEnd = diffsInd[2 * diffValue + 1];
 
-				if (ToUnited.Contains(diffValue))
+				if (emptyDiffValues.Contains(diffValue))
 				{
-					ToUnited.Remove(diffValue);
+					emptyDiffValues.Remove(diffValue);
 				}
 
 				int globalIndex = library.GetTpGlobalIndexOfKind(kind, j);
@@ -281,11 +281,11 @@ public class MiniGameTacticalPointsLibraryTest : BaseTest
 				Assert.IsTrue(intervalStart <= globalIndex && globalIndex <= intervalEnd);
 			}
             
-			for (int j = 0, unitedLen = ToUnited.Count; j < unitedLen; ++j)
+			for (int j = 0, emptyCount = emptyDiffValues.Count; j < emptyCount; ++j)
 			{
-				int s = ToUnited[j];
-				int intervalStart = diffsInd[2 * s];
-				int intervalEnd = diffsInd[2 * s + 1];
+				int diffValue = emptyDiffValues[j];
+				int intervalStart = diffsInd[2 * diffValue];
+				int intervalEnd = diffsInd[2 * diffValue + 1];
 				Assert.AreEqual(intervalStart, -1);
 				Assert.AreEqual(intervalEnd, -1);
 			}
@@ -606,8 +606,8 @@ public class MiniGameTacticalPointsLibraryTest : BaseTest
 		TacticalPointsLibrary.InsertIndicesForTacticalPoint(tp, index, list);
 		List<int> tpIndices = list[tp.KindIndex];
 		Assert.IsTrue(tpIndices != null && tpIndices.Count > 0);
-		List<int> fund = tpIndices.FindAll(x => x == index);
-		Assert.AreEqual(fund.Count, 1);
-		Assert.AreEqual(fund[0], index);
+		List<int> found = tpIndices.FindAll(x => x == index);
+		Assert.AreEqual(found.Count, 1);
+		Assert.AreEqual(found[0], index);
 	}
 }
