@@ -178,7 +178,7 @@ public class MailManager : ITimeMinuteUpdateable, IObjManager<Mail, MailRef>
             var templateArgs = data.questTemplateArgs;
             // A template that yields no quest still delivers the mail, just with no quest
             // attached.
-            Quest q = Game.questManager.CreateQuestBytemplate(data.questTemplate.id, ref templateArgs);
+            Quest q = Game.questManager.CreateQuestByTemplate(data.questTemplate.id, ref templateArgs);
             if (q != null)
             {
                 Game.questManager.AddGeneratedQuest(q);

@@ -361,7 +361,7 @@ public class MainMenuScene : MonoBehaviour , ILocalized
         if (slot != null)
         {
             // A non-null result marks the data as corrupted, and then nothing can be continued.
-            string corrupted = SaveGameProvider.IsCorrectSaveData(slot.ssd);
+            string corrupted = SaveGameProvider.SaveDataError(slot.ssd);
             if (corrupted != null)
                 slot = null;
         }

@@ -1113,7 +1113,7 @@ public class QuestAction : ICloneable
 				bool activate = va == null || va.value;
 				var vwf = walue.ByIndex<VValueWariantFList>(3);
 				var wf = vwf != null ? vwf.value : new WariantFList();
-				var newq = Game.questManager.CreateQuestBytemplate(qt.id, ref wf);
+				var newq = Game.questManager.CreateQuestByTemplate(qt.id, ref wf);
 				if (newq != null) {
 					Game.questManager.AddGeneratedQuest(newq);
 					if (show) {

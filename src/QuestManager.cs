@@ -101,7 +101,7 @@ public class QuestManager
     /// A new quest from the template of that id (null and a log when there is none): its name is
     /// filled from the first of the arguments, which gain the fields its {#random} keys need.
     /// </summary>
-    public Quest CreateQuestBytemplate(string id, ref WariantFList args)
+    public Quest CreateQuestByTemplate(string id, ref WariantFList args)
     {
         Quest template = DataBase.templates.Find(t => t.id == id);
         if (template == null)

@@ -101,7 +101,7 @@ public static class SaveGameProvider
             try
             {
                 slot.ssd = JsonConvert.DeserializeObject<SerializableSaveData>(File.ReadAllText(path), Settings);
-                slot.corrupted = IsCorrectSaveData(slot.ssd);
+                slot.corrupted = SaveDataError(slot.ssd);
             }
             catch (Exception e) when (e is JsonException || e is IOException)
             {
@@ -131,7 +131,7 @@ public static class SaveGameProvider
     /// <summary>
     /// What is wrong with the data, or null when it can be loaded.
     /// </summary>
-    public static string IsCorrectSaveData(SerializableSaveData ssd)
+    public static string SaveDataError(SerializableSaveData ssd)
     {
         if (ssd == null)
         {

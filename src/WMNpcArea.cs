@@ -288,8 +288,7 @@ public class WMNpcArea
     {
         state = ENpcAreaState.Sleep;
 
-        var modifiersCtx = BaseSpecialModifiers<SpecialModifiers,
-            SpecialModifiersContextHolder, SpecialModifiersContext>.Context;
+        var modifiersCtx = SpecialModifiers.Context;
 
         var wmNpcAreaAdditTime = modifiersCtx.baseWMNPCAreaRechargeTime.SystemTimeSpan;
         var wmNpcAreaSpreadTime = modifiersCtx.baseWMNPCAreaRechargeTimeSpread.SystemTimeSpan;

@@ -48,10 +48,10 @@ public class SaveGameProviderTest
         SaveGameProvider.Slot quick = SaveGameProvider.FindSlot(ESaveType.Quick);
         Assert.IsNull(quick.ssd);
         Assert.IsNotNull(quick.corrupted);
-        Assert.AreEqual("The save is empty", SaveGameProvider.IsCorrectSaveData(null));
+        Assert.AreEqual("The save is empty", SaveGameProvider.SaveDataError(null));
         SerializableSaveData stateless = TestHelper.SaveData("g2", "Portland");
         stateless.player = null;
-        Assert.AreEqual("The save has no game state", SaveGameProvider.IsCorrectSaveData(stateless));
+        Assert.AreEqual("The save has no game state", SaveGameProvider.SaveDataError(stateless));
         Assert.AreEqual(2, SaveGameProvider.CheckSaves().Count);
     }
 }
